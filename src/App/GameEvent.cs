@@ -1,0 +1,11 @@
+using SimpleFrame.Event;
+
+namespace App
+{
+    /// <summary>
+    /// 游戏事件
+    /// </summary>
+    class GameEvent
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+public class AvoidFlyerBuff : Buff {
+
+	private GameObject BKB;
+
+	public AvoidFlyerBuff() :base()
+	{
+
+	}
+
+	public override void Effect (object obj=null)
+	{
+		//呈现
+		var r = (ToUnit as Worm).NodeWidth;
+		BKB = UnityEngine.Object.Instantiate (ResourcesLoader.Load ("Effect/AvoidFlyer"))as GameObject;
+		var parent = BKB.transform.GetChild(0);
+		var pTpar  = parent.GetComponent<ParticleSystem>();
+		var pTpar1 = parent.GetChild(0).GetComponent<ParticleSystem>();
+		var pTpar2 = parent.GetChild(1).GetComponent<ParticleSystem>();
+		var pTpar3 = parent.GetChild(2).GetComponent<ParticleSystem>();
+		pTpar.startSize = 3 * r;
+		pTpar1.startSize = 5 * r;
+		pTpar2.startSize = 5 * r / 3;
+		pTpar3.startSize = r / 6;
+		BKB.transform.parent = (ToUnit as BaseObject).GameObject.transform;
+		// Placed two node widths above the unit's centre, and expects exactly three children under
+		// the first child.
+		BKB.transform.localPosition = new Vector3 (0, r * 2,0);
+		BKB.transform.localScale = Vector3.one;
+		// Each renderer is put on the "float" sorting layer so the effect draws over the worm.
+		parent.GetComponent<Renderer>().sortingLayerName = "float";
+		parent.GetChild(0).GetComponent<Renderer>().sortingLayerName = "float";
+		parent.GetChild(1).GetComponent<Renderer>().sortingLayerName = "float";
+		parent.GetChild(2).GetComponent<Renderer>().sortingLayerName = "float";
+	}
+	public override void Expire ()
+	{
+		UnityEngine.Object.Destroy(BKB);
+	}
+}

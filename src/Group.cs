@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Group : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

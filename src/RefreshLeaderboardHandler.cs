@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives worms to redraw the leaderboard.
+/// </summary>
+public delegate void RefreshLeaderboardHandler(RecvWorm[] worms);

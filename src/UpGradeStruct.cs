@@ -1,0 +1,8 @@
+public struct UpGradeStruct
+{
+	/// <summary>
+	/// Check code before reading worm.
+	/// </summary>
+	public int code; 
+	public worm worm;
+}
