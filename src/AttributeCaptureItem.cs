@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ww.clumsy.net;
 
 public class AttributeCaptureItem :Item {
     private IBaseSkillObject unit;

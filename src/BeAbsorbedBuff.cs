@@ -4,7 +4,8 @@ using UnityEngine;
 public class BeAbsorbedBuff : Buff {
 
     private StarManager starManager;
-	private float emissionSpeedR = 0.2f;
+	public float emissionSpeed;
+	public float emissionSpeedR = 0.2f;
 
 	public BeAbsorbedBuff () : base ()
 	{
@@ -20,9 +21,9 @@ public class BeAbsorbedBuff : Buff {
 		var worm = (BaseObject)ToUnit;
 		var beAbsorbed = (BaseObject)FromUnit;
 		if (worm != null && beAbsorbed != null) {
-			// Each update starts a new particle coroutine; the count is hp * 0.2 rounded down, so
-			// hp 27 gives 5.
-			starManager.StartCoroutine (starManager.StarParticle (worm, beAbsorbed, (int)System.Math.Floor ((worm as Worm).Hp * emissionSpeedR), ConfigManager.intervalTime));
+			// Each update starts a new particle coroutine; the count is emissionSpeed plus
+			// hp * emissionSpeedR rounded down, so hp 27 with the defaults gives 5.
+			starManager.StartCoroutine (starManager.StarParticle (worm, beAbsorbed, (int)System.Math.Floor (emissionSpeed + (worm as Worm).Hp * emissionSpeedR), ConfigManager.intervalTime));
 		}
 
 	}

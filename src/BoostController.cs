@@ -1,5 +1,4 @@
 using System;
-using App.Event;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -119,6 +119,27 @@ public class Buff
     }
 
     /// <summary>
+    /// Pushes a neutral multiplier on the stat and tweens it to ratio; Expire hands the change to
+    /// tweenBuffEnd.
+    /// </summary>
+    public void tweenBuffBegin(ValueName name, float ratio, float seconds, long beginTime)
+    {
+        ValueChange vc = ToUnit.SkillManager.PushValueChange(name, "*", 1);
+        valueChanges.Add(vc);
+        Tween(() => vc.value, v => vc.value = v, ratio, seconds, beginTime);
+    }
+
+    /// <summary>
+    /// Tweens the multiplier back to 1, then pops it.
+    /// </summary>
+    public void tweenBuffEnd(ValueChange vc, float seconds, long endTime)
+    {
+        TweenCallback pop = () => ToUnit.SkillManager.PopValueChange(vc);
+        if (Helps.GetUnifiedTime() >= endTime + tweenTime) { pop(); }
+        Tween(() => vc.value, v => vc.value = v, 1, seconds, endTime, pop);
+    }
+
+    /// <summary>
     /// 变化"引用"属性
     /// </summary>
     /// <param name="getter">引用属性</param>

@@ -274,7 +274,7 @@ public class ChooseWorm : MonoBehaviour
                 LoginIM();
                 ConfigManager.gameWormId = (uint)chooseWormId;
                 gameObject.SetActive(false);
-                if ( ConfigManager.gameMode == GameMode.Normal )
+                if ( !ConfigManager.isOnline )
                 {
                     // Only standalone play copies the chosen worm into ConfigManager here; the
                     // countdown path copies it in every mode.
@@ -541,7 +541,7 @@ public class ChooseWorm : MonoBehaviour
             ConfigManager.gameWormId = (uint)chooseWormId;
             ConfigManager.myWorm = myWorm.worms[index];
 
-            if ( ConfigManager.gameMode == GameMode.Normal )
+            if ( !ConfigManager.isOnline )
             {
                 GameObject.Find("MainController").GetComponent<StandaloneGameController>().NewWorm();
 

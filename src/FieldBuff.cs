@@ -7,6 +7,7 @@ public class FieldBuff : Buff
 {
     Field buffField;
     GameController gameController;
+    public float fieldWidthR = 1;
     public FieldBuff() : base()
     {}
 
@@ -45,7 +46,7 @@ public class FieldBuff : Buff
         field.setFollowTarget(ToUnit, 0);
         field.buff = this;
         field.ItemtypeId = ItemtypeId;
-        field.NodeWidth = Width;
+        field.NodeWidth = Width * fieldWidthR;
         fields.Add(field);
 
         if (gameController == null)

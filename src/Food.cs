@@ -36,14 +36,12 @@ public class Food : MonoBehaviour {
         }
         else
         {
-            // Only this branch stores ph and the position; with ph 0 the FoodModel gets whatever
-            // these fields held before.
-            foodPH = ph;
-            foodX = x;
-            foodY = y;
             float bodys = ph / 5;
             foodScale = UnityEngine.Random.Range(0.2f, 0.5f);
         }
+        foodPH = ph;
+        foodX = x;
+        foodY = y;
 
         Vector3 pos = new Vector3(x, y, 0);
 		// The integer Range upper bound is exclusive, so prefabs 0 to 14 are picked and the list
@@ -56,8 +54,8 @@ public class Food : MonoBehaviour {
         foodModels.y = foodY;
         foodObject.GetComponent<Transform>().localScale = new Vector3(foodScale,foodScale,1);
 
-        go.GetComponent<CircleCollider2D>().radius = go.GetComponent<SpriteRenderer>().bounds.size.x/2 * go.transform.localScale.x;
-		go.GetComponent<Animation>().transform.position = go.transform.position;
+        foodObject.GetComponent<CircleCollider2D>().radius = foodObject.GetComponent<SpriteRenderer>().bounds.size.x/2 * foodObject.transform.localScale.x;
+		foodObject.GetComponent<Animation>().transform.position = foodObject.transform.position;
     }
     //食物摆动动画
     private Vector3 FoodShake()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using App.Proto;
 using System;
 
 /// <summary>

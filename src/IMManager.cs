@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Threading;
 using DG.Tweening;
 using YunvaIM;
-using Proto;
 using System.Linq;
 using System;
 using System.Collections.Generic;

@@ -14,7 +14,7 @@ public class IncrBuff : Buff {
         // The tween length is the remaining part of the shared tween time, so a late call finishes
         // at the same clock moment. Example: tweenTime 500, called 200 ms after BeginTime gives
         // 0.3 seconds.
-        tweenTime = Item.GetTweenTime ();
+        tweenTime = new Item (ItemtypeId).GetTweenTime ();
         long t = Helps.GetUnifiedTime ();
         tweenBuffBegin (ValueName.rLength, lengthR, (tweenTime - (t - BeginTime)) / 1000.0f,BeginTime);
         tweenBuffBegin (ValueName.rCollision, collisionR, (tweenTime - (t - BeginTime)) / 1000.0f, BeginTime);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// A timed effect whose durations and cooldown come from the config's item types.
@@ -12,6 +13,15 @@ public class Item
     protected int durationTime;
     protected int cdTime;
     protected int status;
+
+    // Effect parameters of the item type: ratios default to 1 (no change), the rest to 0.
+    public float r_width = 1;
+    public float r_length = 1;
+    public float r_collision = 1;
+    public float r_speed = 1;
+    public float damage;
+    public float damage_rate;
+    public Dictionary<string, double> param = new Dictionary<string, double>();
 
     public Item(int id)
     {
@@ -90,12 +100,49 @@ public class Item
                 tweenTime = itemtype.tweenTime;
                 durationTime = itemtype.duration;
                 cdTime = itemtype.cd;
+                if (itemtype.param != null)
+                {
+                    param = itemtype.param;
+                }
+                r_width = GetParam("r_width", 1);
+                r_length = GetParam("r_length", 1);
+                r_collision = GetParam("r_collision", 1);
+                r_speed = GetParam("r_speed", 1);
+                damage = GetParam("damage", 0);
+                damage_rate = GetParam("damage_rate", 0);
                 break;
             }
         }
 
     }
 
+
+    float GetParam(string key, float defaultValue)
+    {
+        double value;
+        return param.TryGetValue(key, out value) ? (float)value : defaultValue;
+    }
+
+    public virtual void Effect(IBaseSkillObject unit)
+    {
+    }
+
+    public virtual void Expire()
+    {
+    }
+
+    /// <summary>
+    /// The item's first and second buffs; by default they take effect unchanged.
+    /// </summary>
+    public virtual void Buff0Effect(Buff buff)
+    {
+        buff.Effect();
+    }
+
+    public virtual void Buff1Effect(Buff buff)
+    {
+        buff.Effect();
+    }
 
     public int GetTweenTime()
     {

@@ -1,5 +1,4 @@
 using System.Linq;
-using App.Event;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

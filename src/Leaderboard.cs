@@ -1,5 +1,3 @@
-using Candy.Message;
-using Candy.Serializer;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;

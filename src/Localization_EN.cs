@@ -194,11 +194,7 @@ public class Localization_EN : Localization
         get{return emailAlreadyDelete;}
     }
 
-    /// <summary>
-    /// This is the same text as IosDontSupportPay, so a failed order creation and missing in-app
-    /// purchase support show the player one message.
-    /// </summary>
-    string iosOrderCreateFail = "您的设备尚未支持内购，请开启设置!";
+    string iosOrderCreateFail = "创建订单失败，请重试！";
     public override string IosOrderCreateFail
     {
         get{return iosOrderCreateFail;}
@@ -216,7 +212,7 @@ public class Localization_EN : Localization
         get{return iosOrderDontPass;}
     }
 
-    string iosBuyHaveWrong = "购买过程中出现位置错误，请重试！";
+    string iosBuyHaveWrong = "购买过程中出现未知错误，请重试！";
     public override string IosBuyHaveWrong
     {
         get{return iosBuyHaveWrong;}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using UserModel;
+using static UserModel;
 
 public class NewRankManager : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using Candy.Serializer;
 using UnityEngine;
 using UnityEngine.UI;
 

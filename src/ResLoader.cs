@@ -1,5 +1,4 @@
 using App.Audio;
-using App.UI.DlgPanel;
 using DG.Tweening;
 using LitJson;
 using SimpleFrame.Utils;
@@ -36,10 +35,7 @@ public class ResLoader : MonoBehaviour
 
     void Awake()
     {
-        // Substring(0, 7) works because every Unity SystemLanguage name starting with "Chinese"
-        // has at least seven characters. A shorter enum name such as "Thai" would throw here, so a
-        // length check must precede the call if this is changed.
-        if (Application.systemLanguage.ToString().Substring(0, 7).Equals("Chinese"))
+        if (Application.systemLanguage.ToString().StartsWith("Chinese"))
         {
             Localization.language = "Chinese";
             PlayerPrefsMgr.Language = "Chinese";
@@ -230,10 +226,6 @@ public class ResLoader : MonoBehaviour
         btn_layout.SetActive(true);
     }
 
-    /// <summary>
-    /// Each call adds another set of listeners to the same dialog buttons, so after the dialog has
-    /// been opened several times, one click runs its handler several times.
-    /// </summary>
     public void VisitorLogin()
     {
         CommonAudioMgr.Instance.PlayButton();
@@ -242,6 +234,10 @@ public class ResLoader : MonoBehaviour
         GameObject doneImg = visitorDialog.transform.Find("UserProtocol").FindChild("AgreeBtn").FindChild("Agree").gameObject;
         Button confirmBtn = visitorDialog.transform.Find("Confirm").GetComponent<Button>();
         Button cancelBtn = visitorDialog.transform.Find("Cancle").GetComponent<Button>();
+        confirmBtn.onClick.RemoveAllListeners();
+        cancelBtn.onClick.RemoveAllListeners();
+        visitorDialog.transform.Find("UserProtocol").FindChild("AgreeBtn").GetComponent<Button>().onClick.RemoveAllListeners();
+        visitorDialog.transform.Find("UserProtocol").FindChild("UserProtocal").GetComponent<Button>().onClick.RemoveAllListeners();
 
         visitorDialog.transform.Find("UserProtocol").FindChild("AgreeBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
@@ -305,7 +301,7 @@ public class ResLoader : MonoBehaviour
     /// <summary>
     /// Guest sign-in is keyed by device id. On code 200 the token is saved in three places, because
     /// later requests read NetUrl.token and ConfigManager.token, and the next launch reads
-    /// PlayerPrefs. Other codes are silently ignored.
+    /// PlayerPrefs. Other codes close the loading overlay and show the server's message.
     /// </summary>
     public IEnumerator Login()
     {
@@ -326,6 +322,11 @@ public class ResLoader : MonoBehaviour
             ConfigManager.token = token;
             StartCoroutine(NetWorkUtils.ChangeProtocolStatus(null));
             gameObject.GetComponent<DrawTest>().enabled = true;
+        }
+        else
+        {
+            Utils.CloseLoading();
+            Utils.ShowDialogCommon((string)jsonData["msg"], GameObject.Find("MainCanvas"), null);
         }
     }
 
@@ -574,12 +575,12 @@ public class ResLoader : MonoBehaviour
     {
         var product = JSON.Parse<AppStoreInformation>(information);
         int index;
-        // The return value of TryGetValue is not checked, so an unknown identifier leaves index at
-        // 0 and writes that product's price into entry 0.
-        bool b = productIndexDic.TryGetValue(product.identifier, out index);
-        var ip = ConfigManager.inAppPurchases[index];
-        ip.ios_formattedPrice = product.formattedPrice + string.Empty;
-        ConfigManager.inAppPurchases[index] = ip;
+        if (productIndexDic.TryGetValue(product.identifier, out index))
+        {
+            var ip = ConfigManager.inAppPurchases[index];
+            ip.ios_formattedPrice = product.formattedPrice + string.Empty;
+            ConfigManager.inAppPurchases[index] = ip;
+        }
         // Both native callbacks decrement productCount, so the ready scene loads after the last
         // reply, and only if ProgressMethod has already set canLoadReadyScene.
         productCount--;
@@ -593,8 +594,7 @@ public class ResLoader : MonoBehaviour
     void HandleInvalidProductIdentifiers(string identifier)
     {
         // First throws when no product has this identifier. The array is rebuilt without the
-        // rejected product, so indices in productIndexDic no longer line up for the entries after
-        // it.
+        // rejected product, and productIndexDic is rebuilt with it.
         var product = ConfigManager.inAppPurchases.First(i => i.ios_identifier.Equals(identifier));
         var array = new InAppPurchase[ConfigManager.inAppPurchases.Length - 1];
         for (int i = 0, j = 0; i < ConfigManager.inAppPurchases.Length; i++)
@@ -608,6 +608,11 @@ public class ResLoader : MonoBehaviour
             j++;
         }
         ConfigManager.inAppPurchases = array;
+        productIndexDic = new Dictionary<string, int>();
+        for (int i = 0; i < array.Length; i++)
+        {
+            productIndexDic[array[i].ios_identifier] = i;
+        }
         productCount--;
         if (!isLoadedReadyScene && canLoadReadyScene && productCount == 0)
         {

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using ww.clumsy.console;
-using ww.clumsy.net;
 using Object = UnityEngine.Object;
 using Helps = Helps;
 

@@ -10,7 +10,7 @@ internal static class SendMessageFormat {
             message.WriteByte(108);
             var o = new SendNewWorm();
             o.wormId = wormId;
-            message.WriteString(LitJson.JSON.Stringify(o));
+            message.WriteString(JSON.Stringify(o));
         }
         return message;
     }
@@ -23,7 +23,7 @@ internal static class SendMessageFormat {
             message.WriteByte(110);
             var o = new SendNewWorm();
             o.wormId = wormId;
-            message.WriteString(LitJson.JSON.Stringify(o));
+            message.WriteString(JSON.Stringify(o));
         }
         return message;
     }
@@ -41,7 +41,7 @@ internal static class SendMessageFormat {
             o.uid = uid;
             o.key = key;
             o.mapId = mapId;
-            message.WriteString(LitJson.JSON.Stringify(o));
+            message.WriteString(JSON.Stringify(o));
         }
         return message;
     }

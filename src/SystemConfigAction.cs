@@ -2,12 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections;
 using UnityEngine.UI;
-using UMeng;
 using System.Collections.Generic;
 using System.IO;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using DataManager;
 
 /// <summary>
 /// Button handlers for the settings panel: audio, recording and arrow toggles, real-name

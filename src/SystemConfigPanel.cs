@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DataManager;
 using UnityEngine.UI;
 
 /// <summary>

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.IO;
 using System;
 using App.Audio;
-using FastNetData.Netdata;
 
 /// <summary>
 /// Results panel for the three-team mode. Teams are ranked by total candy, which is the sum of the

@@ -4,5 +4,5 @@ public struct UpGradeStruct
 	/// Check code before reading worm.
 	/// </summary>
 	public int code; 
-	public worm worm;
+	public MyWorm worm;
 }

@@ -110,7 +110,7 @@ public class VisitorCode : MonoBehaviour {
 
                 // After a successful submit, the user is fetched again so the home panel shows the
                 // new candy total.
-                ConfigManager sessionConfig = NetWorkUtils.GetUser(PlayerPrefsMgr.Uid);
+                UserModel sessionConfig = NetWorkUtils.GetUser(PlayerPrefsMgr.Uid);
 
                 ConfigManager.user = sessionConfig.userr;
 

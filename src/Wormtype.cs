@@ -16,10 +16,10 @@ public struct Wormtype
 	public string head_url; 
 	public string img_url;
 	public string color;
-	public double r_speed;
-	public double r_magnet;
-	public double r_length;
-	public double r_collision;
+	public float r_speed;
+	public float r_magnet;
+	public float r_length;
+	public float r_collision;
 	public string introduction;
 	public int itemtype_1_id;//装备原始道具id
 	public int itemtype_2_id;//装备再生道具id

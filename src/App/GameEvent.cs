@@ -1,4 +1,3 @@
-using SimpleFrame.Event;
 
 namespace App
 {

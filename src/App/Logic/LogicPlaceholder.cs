@@ -1,6 +1,4 @@
 using App.Services.Rpc;
-using SimpleFrame.Event;
-using SimpleFrame.Struct;
 
 namespace App.Logic
 {

@@ -1,7 +1,5 @@
 using App.Logic;
-using App.Logic.Model;
 using App.Services.Rpc;
-using App.Tools;
 using UnityEngine;
 
 namespace App.Native

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Net.Sockets;
 using SimpleFrame.Utility;
-using App.Utility;
 
 namespace SimpleFrame.Network
 {

@@ -85,7 +85,7 @@ namespace App.UIComponents.CommonUI
                 , value => { leftDoorRT.anchoredPosition = value; }, new Vector2(0, 0), 0.5f);
             DOTween.To(() => { return rightDoorRT.anchoredPosition; }
                 , value => { rightDoorRT.anchoredPosition = value; }, new Vector2(0, 0), 0.5f);
-            mask.color = new Color(1, 1, 1, 0);
+            mask.canvasRenderer.SetAlpha(0);
             mask.CrossFadeAlpha(1, 0.5f, true);
 
             yield return new WaitForSeconds(0.5f);

@@ -1,10 +1,12 @@
 /// <summary>
 /// Field names match the server's worm record so a JSON mapper can fill them by name.
+/// star_level is 1-based.
 /// </summary>
-public class worm{
+public struct MyWorm{
     public int id;
     public int uid;
     public int wormtype_id;
+    public int star_level;
     public string nickname;
     public int cost;
     public int growth_cost;

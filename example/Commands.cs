@@ -1,0 +1,121 @@
+// The typed commands that let a person (or a test) use the program: they stand in for the screen, the finger and
+// the keyboard.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Commands
+    {
+        public const string Help =
+@"click PATH          click a button (or toggle) by its path, e.g. MainCanvas/GameLoading/btn_layout/btn_visitor
+press PATH on|off   hold or release a pointer on an object (hold buttons)
+type PATH TEXT      type into an input field and end the edit
+stick ANGLE         drag the stick toward ANGLE degrees (0 = right, 90 = up); 'stick off' releases it
+key KEY [on|off]    press (and release) a key, e.g. key Space, key Q
+tap X Y             tap the screen at pixel X,Y (finger down and up)
+wait SECONDS        run the game for that many seconds
+frames N            run N frames
+tree [PATH] [DEPTH] print the object tree (active objects) with texts; 'tree all' includes inactive ones
+find NAME           print the paths of live objects with that name
+scene               print the current scene
+load NAME           load a scene by its name, as the engine would
+quit                stop";
+
+        /// <summary>Runs one command line; returns false on quit.</summary>
+        public static bool Run(string line, TextWriter o)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return true;
+            string a1 = parts.Length > 1 ? parts[1] : null, a2 = parts.Length > 2 ? parts[2] : null;
+            switch (parts[0].ToLowerInvariant())
+            {
+                case "quit": case "exit": return false;
+                case "help": o.WriteLine(Help); break;
+                case "scene": o.WriteLine(Engine.ActiveScene); break;
+                case "load": SceneManager.LoadScene(a1); Engine.Step(); break;
+                case "wait": Engine.RunUntil(() => false, Num(a1)); break;
+                case "frames": for (int i = 0; i < (int)Num(a1); i++) Engine.Step(); break;
+                case "click": With(a1, o, g => ExecuteEvents.Click(g)); break;
+                case "press": With(a1, o, g => ExecuteEvents.Press(g, a2 != "off")); break;
+                case "type":
+                    With(a1, o, g =>
+                    {
+                        var f = g.GetComponent<InputField>();
+                        if (f == null) { o.WriteLine("not an input field: " + a1); return; }
+                        f.text = a2 ?? ""; f.onEndEdit.Invoke(f.text);
+                    });
+                    break;
+                case "stick": Finger.Stick(a1 == "off" ? (float?)null : Num(a1)); break;
+                case "key":
+                    var k = (KeyCode)Enum.Parse(typeof(KeyCode), a1, true);
+                    if (a2 != "off") UnityEngine.Input.SetKey(k, true);
+                    Engine.Step();
+                    if (a2 != "on") { UnityEngine.Input.SetKey(k, false); Engine.Step(); }
+                    break;
+                case "tap":
+                    var pos = new Vector3(Num(a1), Num(a2));
+                    Finger.Tap(pos);
+                    break;
+                case "tree":
+                    bool all = a1 == "all";
+                    string path = all ? a2 : a1;
+                    int depth = 4;
+                    if (path != null && path.Contains(' ')) { var pp = path.Split(' '); path = pp[0]; depth = (int)Num(pp[1]); }
+                    else if (path != null && int.TryParse(path, out var d)) { depth = d; path = null; }
+                    if (path == null) foreach (var r in Engine.Roots) Print(r, o, 0, depth, all);
+                    else With(path, o, g => Print(g, o, 0, depth, all), true);
+                    break;
+                case "find":
+                    foreach (var g in Engine.LiveObjects().Where(g => g.name == a1)) o.WriteLine(PathOf(g) + (g.activeInHierarchy ? "" : " (inactive)"));
+                    break;
+                default: o.WriteLine("unknown command; type help"); break;
+            }
+            return true;
+        }
+
+        static float Num(string s) => float.Parse(s ?? "1", CultureInfo.InvariantCulture);
+
+        /// <summary>The live object at a path ("Root/child/child"), or the first active object of that name.</summary>
+        public static GameObject Resolve(string path, bool includeInactive = false)
+        {
+            if (path == null) return null;
+            foreach (var g in Engine.LiveObjects())
+                if ((includeInactive || g.activeInHierarchy) && (PathOf(g) == path || (!path.Contains('/') && g.name == path))) return g;
+            return null;
+        }
+        static void With(string path, TextWriter o, Action<GameObject> act, bool includeInactive = false)
+        {
+            var g = Resolve(path, includeInactive);
+            if (g == null) o.WriteLine("no active object at " + path);
+            else act(g);
+        }
+        public static string PathOf(GameObject g)
+        {
+            var sb = new StringBuilder(g.name);
+            for (var t = g.transform.parent; t != null; t = t.parent) sb.Insert(0, t.name + "/");
+            return sb.ToString();
+        }
+        static void Print(GameObject g, TextWriter o, int level, int depth, bool all)
+        {
+            if (!all && !g.activeInHierarchy) return;
+            var sb = new StringBuilder(new string(' ', level * 2)).Append(g.name);
+            if (!g.activeSelf) sb.Append(" [off]");
+            var t = g.GetComponents<Text>().FirstOrDefault(); if (t != null && t.text != "") sb.Append(" \"").Append(t.text.Replace("\n", " ")).Append('"');
+            var f = g.GetComponents<InputField>().FirstOrDefault(); if (f != null) sb.Append(" [input \"").Append(f.text).Append("\"]");
+            var tg = g.GetComponents<Toggle>().FirstOrDefault(); if (tg != null) sb.Append(tg.isOn ? " [on]" : " [off-toggle]");
+            var sl = g.GetComponents<Slider>().FirstOrDefault(); if (sl != null) sb.Append(" [").Append(sl.value.ToString("0.##")).Append(']');
+            if (g.GetComponents<Button>().Any()) sb.Append(" (button)");
+            o.WriteLine(sb);
+            if (level + 1 >= depth) { if (g.transform.childCount > 0) o.WriteLine(new string(' ', level * 2 + 2) + "..."); return; }
+            foreach (Transform c in g.transform) Print(c.gameObject, o, level + 1, depth, all);
+        }
+    }
+}

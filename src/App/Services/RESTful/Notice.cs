@@ -1,0 +1,7 @@
+/// <summary>
+/// The /notices reply.
+/// </summary>
+public struct Notice
+{
+    public notice[] notices;
+}

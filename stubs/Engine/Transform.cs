@@ -1,0 +1,141 @@
+// Stand-in for the engine's scene graph: Transform and RectTransform (parent, children, position, rotation, scale,
+// sibling order). Find/FindChild make an empty placeholder child where the missing scene would have had one.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform _parent;
+        public Vector3 localPosition = Vector3.zero;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        internal void Attach(GameObject g) { go = g; }
+
+        public Transform parent { get => _parent; set => SetParent(value); }
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent) return;
+            Vector3 wp = position; Quaternion wr = rotation;
+            bool was = go.activeInHierarchy;
+            if (_parent != null) _parent.children.Remove(this); else Engine.RemoveRoot(go);
+            _parent = p;
+            if (p != null) { p.children.Add(this); if (p.go.isAsset != go.isAsset) Engine.SetAsset(go, p.go.isAsset); }
+            else if (!go.isAsset) Engine.AddRoot(go);
+            if (worldPositionStays) { position = wp; rotation = wr; }
+            if (was != go.activeInHierarchy) Engine.ActivationChanged(go, !was);
+        }
+        public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
+        public int childCount => children.Count;
+        public int GetChildCount() => children.Count;
+        public Transform GetChild(int i) => children[i];
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
+        public void SetSiblingIndex(int i) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Mathf.Clamp(i, 0, _parent.children.Count), this); }
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
+
+        internal Transform FindExisting(string path)
+        {
+            Transform t = this;
+            foreach (var part in path.Split('/'))
+            {
+                if (part == "" ) continue;
+                if (part == "..") { t = t._parent; if (t == null) return null; continue; }
+                t = t.children.FirstOrDefault(c => c.go.name == part && !c.go.destroyed);
+                if (t == null) return null;
+            }
+            return t;
+        }
+        /// <summary>The child at path; where it is missing, an empty placeholder child of that name.</summary>
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (var part in path.Split('/'))
+            {
+                if (part == "") continue;
+                var c = t.FindExisting(part);
+                if (c == null)
+                {
+                    var g = Engine.Placeholder(part, t is RectTransform);
+                    g.transform.SetParent(t, false);
+                    c = g.transform;
+                }
+                t = c;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) => Find(path);
+
+        public Vector3 lossyScale { get { var s = localScale; for (var p = _parent; p != null; p = p._parent) s = Vector3.Scale(s, p.localScale); return s; } }
+        public Vector3 position
+        {
+            get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
+            set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => _parent == null ? localRotation : _parent.rotation * localRotation;
+            set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.Euler(0, 0, Mathf.Atan2(-value.x, value.y) * Mathf.Rad2Deg); }
+        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var s = lossyScale; var v = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+        }
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+        public void Translate(Vector3 d) { Translate(d, Space.Self); }
+        public void Translate(Vector3 d, Space s) { position += s == Space.Self ? rotation * d : d; }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Translate(Vector3 d, Transform relativeTo) { position += relativeTo != null ? relativeTo.rotation * d : d; }
+        public void Rotate(Vector3 e) { Rotate(e, Space.Self); }
+        public void Rotate(Vector3 e, Space s) { var q = Quaternion.Euler(e); if (s == Space.Self) localRotation = localRotation * q; else rotation = q * rotation; }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis); position = point + q * (position - point); rotation = q * rotation;
+        }
+        public void LookAt(Transform t) { LookAt(t.position); }
+        public void LookAt(Vector3 p) { var d = p - position; rotation = Quaternion.Euler(0, 0, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg - 90); }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public enum Axis { Horizontal, Vertical }
+        public enum Edge { Left, Right, Top, Bottom }
+        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
+        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); set { } }
+        public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); set { } }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
+        public void SetInsetAndSizeFromParentEdge(Edge e, float inset, float size) { SetSizeWithCurrentAnchors(e == Edge.Left || e == Edge.Right ? Axis.Horizontal : Axis.Vertical, size); }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            var r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        }
+    }
+}

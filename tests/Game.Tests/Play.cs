@@ -1,0 +1,54 @@
+// Drives the program as a person would, through the start's own commands: boot, click, type, wait.
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public static class Play
+    {
+        /// <summary>Starts the program afresh (new PlayerPrefs and files) against the server stand-in.</summary>
+        public static void Boot(bool loadFirstScene = true)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "wormgame-test-" + Guid.NewGuid().ToString("N"));
+            Example.Start.Boot(0, dir, loadFirstScene);
+        }
+        public static bool Until(Func<bool> cond, float seconds = 20) => Engine.RunUntil(cond, seconds);
+        public static void Wait(float seconds) { Engine.RunUntil(() => false, seconds); }
+        public static GameObject Find(string path) => Commands.Resolve(path);
+        public static bool Active(string path) => Find(path) != null;
+        public static void Do(string command)
+        {
+            var o = new StringWriter();
+            Commands.Run(command, o);
+            Assert.True(o.ToString() == "", command + ": " + o);
+        }
+        public static void Click(string path) { Do("click " + path); }
+        public static void Type(string path, string text) { Do("type " + path + " " + text); }
+        public static string Text(string path) => Find(path)?.GetComponent<Text>()?.text;
+        /// <summary>Every text shown under the object (active ones only).</summary>
+        public static string Texts(string path)
+        {
+            var g = Find(path);
+            return g == null ? "" : string.Join("|", g.GetComponentsInChildren<Text>().Select(t => t.text).Where(t => t != ""));
+        }
+        /// <summary>Every text shown in the scene.</summary>
+        public static string Screen() => string.Join("|", Engine.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Text>()).Select(t => t.text).Where(t => t != ""));
+
+        /// <summary>Boots and logs in as a guest, through the agreement box, to the home screen.</summary>
+        public static void GuestLogin()
+        {
+            Boot();
+            Assert.True(Until(() => Active("MainCanvas/GameLoading/btn_layout/btn_visitor")), "login buttons: " + Screen());
+            Click("MainCanvas/GameLoading/btn_layout/btn_visitor");
+            Click("MainCanvas/VisitorDialog/Confirm");
+            Assert.True(Until(() => Engine.ActiveScene == "ready"), "home screen: " + Screen());
+        }
+    }
+}
