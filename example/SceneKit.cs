@@ -44,6 +44,16 @@ namespace Example
             if (target != null) t.onValueChanged.AddPersistentListener(target, method);
             return t;
         }
+        /// <summary>Sets a serialized field, as the scene file would (private ones too).</summary>
+        public static void Set(object component, string field, object value)
+        {
+            for (var t = component.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(component, value); return; }
+            }
+            throw new ArgumentException(component.GetType().Name + " has no field " + field);
+        }
         /// <summary>A UI root with a Canvas.</summary>
         public static GameObject UiRoot(string name, bool active = true)
         {

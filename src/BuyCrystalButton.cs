@@ -58,7 +58,7 @@ public class BuyCrystalButton : MonoBehaviour
         }
         else if (ConfigManager.realnameCheckLevel.Equals("2"))
         {
-            if (!ConfigManager.user.realname_checked.Equals("1"))
+            if (!ConfigManager.user.realname_checked.Equals(1))
             {
                 Utils.CancleDialog("只有实名认证用户可以购买钻石。现在去认证么？", GameObject.Find("MainCanvas"), "取消", "确认", null, delegate
                 {

@@ -199,7 +199,7 @@ public class BuyCrystalPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDele
 				DidPruchaseCrystalToReloadUI ();
 				// The analytics price and amount come from the last pressed button's static
 				// position, not from the verified transaction.
-				Umeng.GA.Pay (ConfigManager.inAppPurchases [BuyCrystalButton.position].price, Umeng.GA.PaySource.Paypal, ConfigManager.inAppPurchases [BuyCrystalButton.position].attachments [0].number);
+				Umeng.GA.Pay (ConfigManager.inAppPurchases [BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.Paypal, ConfigManager.inAppPurchases [BuyCrystalButton.position - 1].attachments [0].number);
 			}
 		}
         else if (code == 1011)

@@ -287,7 +287,7 @@ public class Choujiang : MonoBehaviour
 	{
 		StartCoroutine (NetWorkUtils.GetUsers ((response) => {
 			UserModel user = JsonToObject.UserToObject (response);
-			if (user.userr == null || user.userr.avatar.Length == 0) {
+			if (user.userr != null && string.IsNullOrEmpty (user.userr.avatar)) {
 				foreach (var item in ConfigManager.wormtypes.Values) {
 					if (item.visible == 1) {
 						user.userr.avatar = item.name_en;

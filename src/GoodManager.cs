@@ -129,7 +129,7 @@ public class GoodManager : MonoBehaviour {
                     }
                 }
 
-                if (shard.name_zh != string.Empty)
+                if (!string.IsNullOrEmpty(shard.name_zh))
                 {
                     CreatNewGood(commodities[i].id, shard.name_en, "gold_price", commodities[i].pay_attachments[0].number, commodities[i], shard);
                 }

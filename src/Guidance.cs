@@ -109,7 +109,7 @@ public class Guidance : MonoBehaviour
         else if (this.name.Equals("ShopPanel"))
         {
             // Shop panel steps: 2 or 3 is the first visit, 4 is the alert after buying a worm, 6
-            // and 7 lock everything, and 9 or more leaves only Upgrade open.
+            // and 7 lock everything, 9 and 10 leave only Upgrade open, and past 10 all is open.
             if (PlayerPrefsMgr.GuidanceStep == 2 || PlayerPrefsMgr.GuidanceStep == 3 )
             {
                 GuidanceFirstEnterSummon();
@@ -118,7 +118,7 @@ public class Guidance : MonoBehaviour
                 GuidanceBuyWormCompletion();
             }else if (PlayerPrefsMgr.GuidanceStep >= 6 && PlayerPrefsMgr.GuidanceStep < 8){
                 GuidanceFirstEnterStandaloneReady();
-            }else if (PlayerPrefsMgr.GuidanceStep >= 9 ) {
+            }else if (PlayerPrefsMgr.GuidanceStep == 9 || PlayerPrefsMgr.GuidanceStep == 10) {
                 SummonEnableUpgrade();
             }else if (PlayerPrefsMgr.GuidanceStep > 10) {
                 SummonEnableAll();
@@ -257,9 +257,9 @@ public class Guidance : MonoBehaviour
                             StartCoroutine(NetWorkUtils.DoTask(ConfigManager.missions[i].id, new NetWorkUtils.NetworkCompletion((string res) =>
                             {
                                 CommonAudioMgr.Instance.PlayButton();
-                                JsonData dat = JsonMapper.ToObject(response);
-                                int cod = (int)data["code"];
-                                if (code == 200)
+                                JsonData dat = JsonMapper.ToObject(res);
+                                int cod = (int)dat["code"];
+                                if (cod == 200)
                                 {
                                     Time.timeScale = 1;
                                     // Jumps straight to step 9 and skips the 6 to 8 shop and index
@@ -367,9 +367,9 @@ public class Guidance : MonoBehaviour
                             StartCoroutine(NetWorkUtils.DoTask(ConfigManager.missions[i].id, new NetWorkUtils.NetworkCompletion((string res) =>
                             {
                                 CommonAudioMgr.Instance.PlayButton();
-                                JsonData dat = JsonMapper.ToObject(response);
-                                int cod = (int)data["code"];
-                                if (code == 200)
+                                JsonData dat = JsonMapper.ToObject(res);
+                                int cod = (int)dat["code"];
+                                if (cod == 200)
                                 {
                                     // The dialog only appears here. Step 9 and the user reload
                                     // below run at once, before it is dismissed.

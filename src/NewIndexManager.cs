@@ -472,10 +472,10 @@ public class NewIndexManager : MonoBehaviour {
             }
             else
             {
-                // The mission's param_name must name an int property of innerUser. The value is
-                // unboxed directly as int.
+                // The mission's param_name must name an int property or field of innerUser. The
+                // value is unboxed directly as int.
                 PropertyInfo info = ConfigManager.user.innerUser.GetType().GetProperty(ConfigManager.missions[j].param_name);
-                itemCount = (int)info.GetValue(ConfigManager.user.innerUser, null);
+                itemCount = (int)(info != null ? info.GetValue(ConfigManager.user.innerUser, null) : ConfigManager.user.innerUser.GetType().GetField(ConfigManager.missions[j].param_name).GetValue(ConfigManager.user.innerUser));
             }
             // Progress is the current count over the target, for example 3/5 = 0.6, which is not
             // yet claimable. A ratio of 1 or more counts as done.
@@ -554,7 +554,7 @@ public class NewIndexManager : MonoBehaviour {
         {
             notice_tip.gameObject.SetActive(true);
         }
-        else if (nm.LoadBuildingData()._buildingList == null && notices == null)
+        else if (nm.LoadBuildingData() == null)
         {
             notice_tip.gameObject.SetActive(false);
         }

@@ -11,6 +11,8 @@ using App.Audio;
 /// </summary>
 public class PanelConfig : MonoBehaviour
 {
+    /// <summary>The farm server's base address (a setting: the start points it at its server).</summary>
+    public static string FarmBaseUrl = "http://203.0.113.10:8088/V1";
     private string candyNumber;
     private int memberCount;
     private GameObject scenesLoading;
@@ -186,7 +188,7 @@ public class PanelConfig : MonoBehaviour
             // Nothing is posted for a worm with no new food.
             if (food <= 0)
                 continue;
-            string urlFood = "http://203.0.113.10:8088/V1/users/" + uid + "/worms/" + wormID + "/food";
+            string urlFood = FarmBaseUrl + "/users/" + uid + "/worms/" + wormID + "/food";
             string jsonFoodString = "&amount=" + food;
             network[i].StartThread(urlFood, jsonFoodString, NetWorkUtils.Type.Post);
         }

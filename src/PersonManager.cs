@@ -183,9 +183,7 @@ public class PersonManager : MonoBehaviour {
                 return;
             }
             Utils.ShowLoading();
-            // Two steps: the availability check must return 200 before ChangeName is sent. Loading
-            // is only closed inside the second callback, so the check's failure branch leaves the
-            // loading overlay open.
+            // Two steps: the availability check must return 200 before ChangeName is sent.
             StartCoroutine(NetWorkUtils.nickNameIsExist(PlayerPrefsMgr.DeviceId, nickname, new NetWorkUtils.NetworkCompletion(delegate(string response)
             {
                 JsonData data = JsonMapper.ToObject(response);
@@ -218,6 +216,7 @@ public class PersonManager : MonoBehaviour {
                     })));
                 }
                 else {
+                    Utils.CloseLoading();
                     Utils.ShowDialogCommon(Localization.Instance.NameOccupation, GameObject.Find("MainCanvas"));
                 }
             })));

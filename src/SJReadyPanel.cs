@@ -48,11 +48,11 @@ public class SJReadyPanel : MonoBehaviour {
     // Use this for initialization
     void Start () {
         staticImg.SetActive(false);
-        // First-visit flag: show the rules once, then delete the key so later visits skip this.
-        if (PlayerPrefsMgr.SjFirst == 1)
+        // First-visit flag: show the rules once, then mark them seen so later visits skip this.
+        if (PlayerPrefsMgr.SjFirst == 0)
         {
             Rule();
-            PlayerPrefs.DeleteKey("sjFirst");
+            PlayerPrefsMgr.SjFirst = 1;
         }
 
         rule.onClick.AddListener(Rule);
@@ -216,9 +216,8 @@ public class SJReadyPanel : MonoBehaviour {
         App.Audio.CommonAudioMgr.Instance.PlayButton();
         
 
-        // The client-side gate is a fixed 3000 candies, regardless of the displayed timingPrice.
         // The server's Pay result is still the final word.
-        if (ConfigManager.user.balance < 3000)
+        if (ConfigManager.user.balance < ConfigManager.timingPrice)
         {
             Utils.ShowDialogCommon("余额不足！", GameObject.Find("MainCanvas"));
             return;

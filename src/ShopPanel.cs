@@ -291,8 +291,8 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
                     }
 
                     else {
-                        // This indexes worms with myWormIndex, which is -1 for an unowned type.
-                        int temp = ConfigManager.myWormList.worms[myWormIndex].client_level;
+                        // level is -1 for an unowned type.
+                        int temp = level;
                         if (temp >= 0) {
                             newSkillPanel.GetComponent<NewSkillPanel>().SetWormDetailData(type, nowStar);
                         }
@@ -467,17 +467,14 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
         int hp = -1;
         int star = 1;
         if (ConfigManager.myWormList.myWormID.TryGetValue(type.id, out worm)) {
-            // This method only sets wormLevel to 1 (owned) or -1. ReturnButtonAction passes it to
-            // GenerateShopWorm.
+            // This method only sets wormLevel to 1 (owned) or -1.
             wormLevel = 1;
             hp = ConfigManager.myWormList.worms[worm].hp;
             star = ConfigManager.myWormList.worms[worm].star_level;
         } else {
             star = ConfigManager.wormtypes.FirstOrDefault(j => j.Value.id == type.id).Value.star_level;
         }
-        // The stat panel uses currentWormType, not the type parameter. Callers set currentWormType
-        // first.
-        ReloadNaturePanel(hp, currentWormType);
+        ReloadNaturePanel(hp, type);
         if(wormLevel > 0) {
             newSkillPanel.GetComponent<NewSkillPanel>().SetWormDetailData(type, star);
         }else {
@@ -590,7 +587,7 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
         foreach (Resourcetypes res in ConfigManager.resourcetypes) {
             // && binds tighter than ||. Type 100 therefore matches every resource entry and starts
             // one backpack request per entry.
-            if (currentWormType.id == res.type_id && res.type.Equals("shard_wormtype") || currentWormType.id == 100) {
+            if (type.id == res.type_id && res.type.Equals("shard_wormtype") || type.id == 100) {
                 // strId is captured per iteration, so each callback uses the entry that started
                 // it.
                 string strId = res.strid;
@@ -690,10 +687,8 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
                                 upgradePanel.FindChild("Upgrade").GetComponent<Button>().onClick.RemoveAllListeners();
                                 upgradePanel.FindChild("Upgrade").GetComponent<Button>().onClick.AddListener(() => {
                                     CommonAudioMgr.Instance.PlayButton ();
-                                    // This compares own shards to nextStarNums, the next-star
-                                    // upgrade cost, while the unlock button checks against price.
-                                    if (pckRes.number < nextStarNums && !isGuidance) {
-                                        Utils.CancleDialog("您现在只有" + pckRes.number + "个该英雄的碎片，确定额外使用" + (nextStarNums - pckRes.number) + "个万能碎片购买该虫子吗？",transform.parent.gameObject, "取消", "确定",null, () => {
+                                    if (pckRes.number < price && !isGuidance) {
+                                        Utils.CancleDialog("您现在只有" + pckRes.number + "个该英雄的碎片，确定额外使用" + (price - pckRes.number) + "个万能碎片购买该虫子吗？",transform.parent.gameObject, "取消", "确定",null, () => {
                                             CommonAudioMgr.Instance.PlayButton ();
                                             Utils.ShowLoading();
                                             StartCoroutine(NetWorkUtils.BuyWorms(type.id));
@@ -770,7 +765,8 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
             // the owned worm.
             if (isClickSkin && !isChooseSkin) {
                 MyWorm myWorm = ConfigManager.myWormList.worms.FirstOrDefault(j => j.wormtype_id == currentWormType.id);
-                GameObject.Find("ShopwormController").GetComponent<ShopWormController>().GenerateShopWorm(wormLevel, currentWormType.id, currentWormType, myWorm.skin_id);
+                ShopWormController shopWorm = GameObject.Find("ShopwormController").GetComponent<ShopWormController>();
+                shopWorm.GenerateShopWorm((int)shopWorm.CameraWorm.Hp, currentWormType.id, currentWormType, myWorm.skin_id);
                 isChooseSkin = false;
             }
             StartCoroutine(CloseChangeClothes());
@@ -1031,7 +1027,7 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
         }
         Wormtype type = item.GetComponent<RolesListItem>().wormType;
         if (ConfigManager.currentEnvriment.Equals("production")) {
-            Umeng.GA.Buy(chooseWormId+":worm",1,type.price);
+            Umeng.GA.Buy(type.id+":worm",1,type.price);
         }
         item.transform.FindChild("Lock").gameObject.SetActive(false);
         // The item gets the type's base star, since a new purchase starts there.
@@ -1164,11 +1160,11 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
         loading.transform.SetParent(GameObject.Find("ShopPanel").transform);
         loading.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0);
         loading.transform.localScale = new Vector3(1, 1);
-        // Both branches show the tip text.
+        // The tip text shows only when isShowTip is set.
         if (isShowTip) {
             loading.transform.Find("Text").gameObject.SetActive(true);
         }else {
-            loading.transform.Find("Text").gameObject.SetActive(true);
+            loading.transform.Find("Text").gameObject.SetActive(false);
         }
     }
 
@@ -1550,13 +1546,9 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
                 skinInfoPanel.gameObject.transform.Find("price").gameObject.SetActive(false);
                 skinInfoPanel.gameObject.transform.Find("ChangeBtn").GetComponent<Image>().sprite = Resources.Load<Sprite>("shop/xuanze");
             }
-            int starLevel = -1;
-            int star = -1;
-            // The preview keeps the creature's level, or -1 if unowned, and only swaps the skin.
-            if (ConfigManager.myWormList.myWormID.TryGetValue(currentWormType.id, out star)) {
-                starLevel = ConfigManager.myWormList.worms[star].client_level;
-            }
-            GameObject.Find("ShopwormController").GetComponent<ShopWormController>().GenerateShopWorm(starLevel,currentWormType.id, currentWormType, skinList[skinClickNew].id);
+            // The preview keeps its hp (size) and only swaps the skin.
+            ShopWormController shopWorm = GameObject.Find("ShopwormController").GetComponent<ShopWormController>();
+            shopWorm.GenerateShopWorm((int)shopWorm.CameraWorm.Hp, currentWormType.id, currentWormType, skinList[skinClickNew].id);
         });
         // This compares against the cached original content width, while SetSkinInfo compares
         // against the viewport.

@@ -180,7 +180,7 @@ public class SystemConfigAction:MonoBehaviour
         }
         else if (ConfigManager.realnameCheckLevel.Equals("2"))
         {
-            if (!ConfigManager.user.realname_checked.Equals("1"))
+            if (!ConfigManager.user.realname_checked.Equals(1))
             {
                 Utils.DisappearBlackMaskPanel(this.transform.parent.parent);
                 GameObject.Find("SystemConfigPanel").SetActive(false);
@@ -299,8 +299,7 @@ public class SystemConfigAction:MonoBehaviour
         }
         if (PlayerPrefsMgr.IsPlayGameArrow == 1)
         {
-            // The arrow switch reuses the record switch's red sprite.
-            transform.Find("Setting").FindChild("Arrow").FindChild("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>("HomeUI/SystemConfig/system_record_red");
+            transform.Find("Setting").FindChild("Arrow").FindChild("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>("HomeUI/SystemConfig/arrow_close");
             var d = transform.Find("Setting").FindChild("Arrow").FindChild("Image").GetComponent<RectTransform>().anchoredPosition;
             d.x += 78.31F;
             transform.Find("Setting").FindChild("Arrow").FindChild("Image").GetComponent<RectTransform>().anchoredPosition = d;

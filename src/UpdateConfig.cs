@@ -50,11 +50,11 @@ public class UpdateConfig : MonoBehaviour {
     /// <param name="type">Type.</param>
     public void WeChatPay(string type)
     {
-        // Price and first attachment number come from the package at BuyCrystalButton.position,
-        // which must be in range with at least one attachment; the payment is recorded whatever
-        // type says.
-        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position].price, Umeng.GA.PaySource.Source10, 
-            ConfigManager.inAppPurchases[BuyCrystalButton.position].attachments[0].number);
+        // Price and first attachment number come from the package at BuyCrystalButton.position
+        // (1-based), which needs at least one attachment; the payment is recorded whatever type
+        // says.
+        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.Source10, 
+            ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].attachments[0].number);
 
         ShowPayResult(type);
     }
@@ -65,8 +65,8 @@ public class UpdateConfig : MonoBehaviour {
     /// <param name="type">Type.</param>
     public void AliPay(string type)
     {
-        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position].price, Umeng.GA.PaySource.支付宝, 
-            ConfigManager.inAppPurchases[BuyCrystalButton.position].attachments[0].number);
+        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.支付宝, 
+            ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].attachments[0].number);
 
         ShowPayResult(type);
     }

@@ -50,6 +50,7 @@ namespace Example
             var lc = language.AddComponent<LanguageController>();
             lc.canvas_home = canvas;
             Btn(language, "Chinese", lc, "OnChineseClick"); Btn(language, "English", lc, "OnEnglishClick");
+            Label(language, "Hint").gameObject.AddComponent<TextLocalization>().textName = "NameLength";
 
             var cam = MainCamera();
             cam.AddComponent<PlayMoive>();

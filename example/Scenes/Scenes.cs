@@ -12,7 +12,8 @@ namespace Example
             // CoreMgr survives scene loads; UpdateConfig on it takes the native side's call-backs (config reload, payments).
             Engine.RegisterPrefab("CoreMgr", g =>
             {
-                g.AddComponent<App.UIComponents.CommonUI.CommonUIMgr>(); g.AddComponent<App.Audio.AudioMgr>(); g.AddComponent<App.Audio.CommonAudioMgr>();
+                g.AddComponent<App.UIComponents.CommonUI.CommonUIMgr>();
+                SceneKit.Set(g.AddComponent<App.Audio.CommonAudioMgr>(), "audioMgr", g.AddComponent<App.Audio.AudioMgr>());
                 g.AddComponent<UpdateConfig>();
             });
             RegisterReady(); RegisterShop(); RegisterGame(); RegisterFarm(); RegisterRooms();

@@ -180,13 +180,19 @@ namespace UnityEngine
                 f.SetValue(comp, Blank(f.FieldType, f.Name));
             }
         }
-        /// <summary>A blank placeholder of an engine object type: an asset, or a placeholder object kept across scenes.</summary>
+        /// <summary>A blank placeholder of an engine object type: an asset, or a placeholder object outside the scene
+        /// (as a prefab is) that Instantiate makes live.</summary>
         public static Object Blank(Type type, string name)
         {
             if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
             {
-                var g = Placeholder(name, true); g.dontDestroy = true;
-                return type == typeof(GameObject) ? (Object)g : g.GetComponent(type) ?? g.AddComponent(type);
+                bool outer = buildingAsset; buildingAsset = true;
+                try
+                {
+                    var g = Placeholder(name, true);
+                    return type == typeof(GameObject) ? (Object)g : g.GetComponent(type) ?? g.AddComponent(type);
+                }
+                finally { buildingAsset = outer; }
             }
             var a = (Object)Activator.CreateInstance(type, true); a.name = name; return a;
         }
@@ -195,7 +201,7 @@ namespace UnityEngine
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (t.Assembly == typeof(Engine).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), true))
-                        if (!f.IsNotSerialized && !f.IsInitOnly) yield return f;
+                        if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) yield return f;
         }
 
         internal static MethodInfo FindMethod(Type t, string name)

@@ -32,7 +32,7 @@ namespace GameServer
 
     public class MissionDef { public int id, param_value, display = 1, before_id; public string param_name, range, title, content; public Att[] attachments; }
 
-    public static class GameData
+    public static class RestData
     {
         static readonly int[] Hp = { 10, 50, 100, 200, 400 };
 

@@ -127,7 +127,7 @@ namespace GameServer
             u.resources["shard_worm_2"] = 5;
             Users[u.uid] = u;
             Tokens[u.token] = u;
-            AddWorm(u, GameData.WormTypes[0].id);
+            AddWorm(u, RestData.WormTypes[0].id);
             AddMail(u, "欢迎来到虫虫世界", "欢迎加入！送你一些糖果，快去召唤英雄吧。", new Att("candy", 1000));
             AddMail(u, "新手礼包", "新手礼包：糖果和钻石。", new Att("candy", 500), new Att("diamond", 50));
             AddMail(u, "比赛规则", "每局比赛吃得越多，排名越高。");
@@ -141,9 +141,9 @@ namespace GameServer
 
         public Worm AddWorm(User u, int wormtypeId)
         {
-            WormType t = GameData.WormTypes.First(x => x.id == wormtypeId);
-            Worm w = new Worm { id = NextId(), uid = u.uid, wormtype_id = t.id, star_level = t.star_level, hp = GameData.StarLevels[t.star_level - 1].birth_hp,
-                skin_id = GameData.Skins.First(s => s.wormtype_id == t.id && s.free).id, created_at = Now };
+            WormType t = RestData.WormTypes.First(x => x.id == wormtypeId);
+            Worm w = new Worm { id = NextId(), uid = u.uid, wormtype_id = t.id, star_level = t.star_level, hp = RestData.StarLevels[t.star_level - 1].birth_hp,
+                skin_id = RestData.Skins.First(s => s.wormtype_id == t.id && s.free).id, created_at = Now };
             Worms[w.id] = w;
             return w;
         }

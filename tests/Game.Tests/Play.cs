@@ -16,9 +16,13 @@ namespace Game.Tests
         /// <summary>Starts the program afresh (new PlayerPrefs and files) against the server stand-in.</summary>
         public static void Boot(bool loadFirstScene = true)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "wormgame-test-" + Guid.NewGuid().ToString("N"));
-            Example.Start.Boot(0, dir, loadFirstScene);
+            DataPath = Path.Combine(Path.GetTempPath(), "wormgame-test-" + Guid.NewGuid().ToString("N"));
+            Example.Start.Boot(0, DataPath, loadFirstScene);
         }
+        /// <summary>Starts the program again on the same device (PlayerPrefs and files kept).</summary>
+        public static void Restart() { Example.Start.Boot(0, DataPath); }
+        public static string DataPath { get; private set; }
+        public static GameServer.ServerState Server => Example.Start.Server.State;
         public static bool Until(Func<bool> cond, float seconds = 20) => Engine.RunUntil(cond, seconds);
         public static void Wait(float seconds) { Engine.RunUntil(() => false, seconds); }
         public static GameObject Find(string path) => Commands.Resolve(path);
