@@ -160,7 +160,7 @@ public class AttachedEffect : MonoBehaviour
         }
     }
     /// <summary>
-    /// Removes, in place, buffs whose ItemtypeId matches a later entry, so one icon shows per type.
+    /// Removes, in place, buffs whose ItemtypeId matches an earlier entry, so one icon shows per type.
     /// Returns the same list object.
     /// </summary>
     public List<Buff> getNewList(List<Buff> list)
@@ -171,7 +171,7 @@ public class AttachedEffect : MonoBehaviour
             {
                 if (list[j].ItemtypeId == list[i].ItemtypeId)
                 {
-                    list.RemoveAt(i);
+                    list.RemoveAt(j);
                 }
             }
         }

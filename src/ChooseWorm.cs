@@ -374,8 +374,7 @@ public class ChooseWorm : MonoBehaviour
                 transform.FindChild("SkillPanel").Find("Skill").FindChild("Skill2").FindChild("Name").GetComponent<Text>().text = itemtype.name_zh;
             }
         }
-        // With one match, Skill1 is hidden whichever skill matched, so a lone match on the first
-        // skill ends up hidden.
+        // With one match, the skill that did not match is hidden.
         if (flag == 0)
         {
             transform.FindChild("SkillPanel").FindChild("Skill").Find("Skill1").gameObject.SetActive(false);
@@ -383,7 +382,7 @@ public class ChooseWorm : MonoBehaviour
         }
         else if (flag == 1)
         {
-            transform.FindChild("SkillPanel").FindChild("Skill").Find("Skill1").gameObject.SetActive(false);
+            transform.FindChild("SkillPanel").FindChild("Skill").Find(System.Array.Exists(ConfigManager.itemtypes, t => t.id.Equals(type.itemtype_1_id)) ? "Skill2" : "Skill1").gameObject.SetActive(false);
         }
     }
     public void Skill1Click()

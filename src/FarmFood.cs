@@ -50,10 +50,9 @@ public class FarmFood : MonoBehaviour
             {
                 return;
             }
-            // The check is strictly greater than, so at least foodHp + 1 candy must remain. A
-            // touch can spawn here from mousePosition and again in the loop below, giving two
-            // stars in one frame.
-            if (wormFarmcontroller.CandyNumber > foodHp)
+            // The check is strictly greater than, so at least foodHp + 1 candy must remain. The
+            // mouse spawns here only when no touch does so in the loop below.
+            if (Input.touchCount == 0 && wormFarmcontroller.CandyNumber > foodHp)
             {
                 GenerateStar(GetWorldPos(Input.mousePosition), 1);
                 wormFarmcontroller.CandyNumber -= foodHp;

@@ -579,12 +579,12 @@ public class GameController : MonoBehaviour
 			{
 				string scoreText = timingMaxScore + "";
 				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num1 =  scoreText;
-				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num1 ="-1";
+				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num2 ="-1";
 			}
 			else
 			{
 				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num1 =  worm.Hp + "";
-				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num1 =  worm.kill + "";
+				GameObject.Find ("Canvas").GetComponent<DrawTest> ().num2 =  worm.kill + "";
 			}
 		} else {
 			if (ConfigManager.gameMode == GameMode.Timing)

@@ -67,8 +67,8 @@ public class GameOverManager : MonoBehaviour {
             if (int.Parse(mobaRecord.winner) != ConfigManager.gameTeamId) {
                 win_or_fail.sprite = lose;
             }
-            blue_kill.text = "" + mobaRecord.team1_kill;
-            red_kill.text = "" + mobaRecord.team2_kill;
+            blue_kill.text = "" + mobaRecord.team2_kill;
+            red_kill.text = "" + mobaRecord.team1_kill;
         }));
     }
 

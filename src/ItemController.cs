@@ -155,10 +155,10 @@ public class ItemController : MonoBehaviour
                 {
                     string ms = ((double)time / 1000).ToString("f1");
                     CommonUIMgr.Instance.FloatInfo("技能冷却中(" + ms + "s)");
+                    return;
                 }
             }
 
-            // OnUseItem is still called during cooldown, after the message is shown.
             OnUseItem(itemtypeId);
         }
     }

@@ -87,12 +87,11 @@ public class LevelSlider : MonoBehaviour {
     }
 
     /// <summary>
-    /// Waits only the tween length while the tween also has a 1s delay, so the level checked here
-    /// can lag the final level.
+    /// Waits the tween's 1s delay plus its length, so the level checked here is the final level.
     /// </summary>
     IEnumerator UplevelMessage(float time)
     {
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(time + 1);
         if (lastLevel < level)
         {
             GameObject Uplevel = Instantiate(Resources.Load("Perfabs/UIPerfabs/UpLevel"), GameObject.Find("Canvas").transform) as GameObject;

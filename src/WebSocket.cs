@@ -43,7 +43,7 @@ public class WebSocket : SocketInterface
     {
         // Returns at once; the connected flag turns true only when OnOpen fires, which is why
         // callers poll IsConnected.
-        m_Socket.ConnectAsync();
+        System.Threading.Tasks.Task.Run(() => m_Socket.Connect());
     }
 
     public byte[] Recv()
@@ -64,7 +64,7 @@ public class WebSocket : SocketInterface
 
     public void Send(byte[] buffer)
     {
-        m_Socket.SendAsync(buffer, null);
+        m_Socket.Send(buffer);
     }
 
     public void Close()

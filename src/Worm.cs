@@ -411,15 +411,13 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
 
     #region farm AI
     /// <summary>
-    /// Near the farm's edge it heads for the middle and sets dangerFarm to 30 frames. After a spin
+    /// Outside the farm's field it heads for the middle and sets dangerFarm to 30 frames. After a spin
     /// (spinCount over 200) it keeps its heading for 30 frames to leave the circle. The heading is
     /// used while dangerFarm is above 0.
     /// </summary>
     public float wormAIFarm()
     {
-        // Half a second of travel: more than the room a half turn takes.
-        float margin = realSpeed / 2;
-        if (X < farmField.xMin + margin || X > farmField.xMax - margin || Y < farmField.yMin + margin || Y > farmField.yMax - margin)
+        if (!farmField.Contains(new Vector2(X, Y)))
         {
             dangerFarm = 30;
             return Helps.GetRadian(farmField.center - new Vector2(X, Y));

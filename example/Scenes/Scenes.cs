@@ -9,6 +9,7 @@ namespace Example
         public static void Register()
         {
             Engine.RegisterScene("Loading", Loading);
+            Engine.RegisterScene("IndexStart", IndexStart);
             // CoreMgr survives scene loads; UpdateConfig on it takes the native side's call-backs (config reload, payments).
             Engine.RegisterPrefab("CoreMgr", g =>
             {

@@ -41,7 +41,7 @@ namespace UnityEngine
         /// <summary>Ends the current run: every object and pending call is dropped (used between tests).</summary>
         public static void Reset()
         {
-            foreach (var g in roots.ToArray()) DestroyNow(g);
+            Unload(roots.ToArray());
             roots.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); timers.Clear(); assets.Clear();
             lock (mainThread) mainThread.Clear();
             pendingScene = null; pendingOp = null; ActiveScene = "";
@@ -149,8 +149,8 @@ namespace UnityEngine
         {
             if (g.isAsset) return;
             var mbs = new List<MonoBehaviour>();
-            void collect(GameObject o) { if (o.activeSelf) { mbs.AddRange(o.components.OfType<MonoBehaviour>()); foreach (var c in o.transform.children.ToArray()) collect(c.gameObject); } }
-            collect(g);
+            void collect(GameObject o) { if (o == g || o.activeSelf) { mbs.AddRange(o.components.OfType<MonoBehaviour>()); foreach (var c in o.transform.children.ToArray()) collect(c.gameObject); } }
+            collect(g); // g itself counts even when it was just switched off
             foreach (var mb in mbs)
             {
                 if (nowActive) { if (deferred != null) deferred.Add(mb); else Wake(mb); }
@@ -259,11 +259,17 @@ namespace UnityEngine
         }
 
         // ---- scenes ----
+        /// <summary>As the engine unloads a scene: every component is disabled while the whole scene still exists, then destroyed.</summary>
+        static void Unload(GameObject[] gos)
+        {
+            foreach (var mb in gos.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>())) Sleep(mb);
+            foreach (var g in gos) DestroyNow(g);
+        }
         internal static void LoadNow()
         {
             var name = pendingScene; pendingScene = null;
             if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder registered"); return; }
-            foreach (var g in roots.ToArray()) if (!g.dontDestroy) DestroyNow(g);
+            Unload(roots.Where(g => !g.dontDestroy).ToArray());
             coroutines.RemoveAll(c => c.owner.destroyed);
             ActiveScene = name; SceneIndex++;
             Time.levelLoadTime = Time.time;
@@ -278,7 +284,8 @@ namespace UnityEngine
         // ---- resources ----
         internal static Object Load(string path, Type type)
         {
-            if (type == typeof(Object)) type = typeof(GameObject);
+            // An untyped load gives what the folder holds: "sound/" holds audio clips, the other folders prefabs.
+            if (type == typeof(Object)) type = path.StartsWith("sound/") ? typeof(AudioClip) : typeof(GameObject);
             var key = type.Name + ":" + path;
             if (assets.TryGetValue(key, out var a) && !a.destroyed) return a;
             var name = path.Substring(path.LastIndexOf('/') + 1);
@@ -426,7 +433,7 @@ namespace UnityEngine
                 if (cur is WaitForSeconds ws) co.until = Time.time + ws.seconds;
                 else if (cur is WaitForSecondsRealtime wr) co.until = Time.realtimeSinceStartup + wr.seconds;
                 else if (cur is WaitForEndOfFrame) { co.endOfFrame = true; co.wait = null; }
-                if (Ready(co) && !(cur == null || cur is WaitForEndOfFrame || cur is WaitForSeconds || cur is WaitForSecondsRealtime) ) continue;
+                if (Ready(co) && (cur is Coroutine || cur is AsyncOperation || cur is WWW || cur is CustomYieldInstruction)) continue; // anything else (null, a number) waits a frame
                 return;
             }
             Finish(co);

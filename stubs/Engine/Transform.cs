@@ -57,7 +57,8 @@ namespace UnityEngine
             }
             return t;
         }
-        /// <summary>The child at path; where it is missing, an empty placeholder child of that name.</summary>
+        /// <summary>The child at path; where it is missing, an empty placeholder child of that name. A clone
+        /// ("...(Clone)") is made at run time, never by a scene, so a missing one is null (the code tests for it).</summary>
         public Transform Find(string path)
         {
             Transform t = this;
@@ -67,6 +68,7 @@ namespace UnityEngine
                 var c = t.FindExisting(part);
                 if (c == null)
                 {
+                    if (part.EndsWith("(Clone)")) return null;
                     var g = Engine.Placeholder(part, t is RectTransform);
                     g.transform.SetParent(t, false);
                     c = g.transform;

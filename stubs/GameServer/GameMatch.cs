@@ -270,8 +270,9 @@ namespace GameServer
             if (killer != null) killer.Owner.Kills++;
             for (int i = 0; i < w.Body.Count; i += 3) AddStar(w.Body[i][0], w.Body[i][1], 3);
             GamePlayer k = killer?.Owner;
-            ToAll(pk => pk.Seg('d').U32(w.Id).U32(killer?.Id ?? 0).U8(Worm).U8(killer != null ? Worm : Border)
-                .Seg('z').U8(Worm).Str(p.Name).U8(p.WormType).U8(p.TeamId)
+            ToAll(pk => pk.Seg('d').U32(w.Id).U32(killer?.Id ?? 0).U8(Worm).U8(killer != null ? Worm : Border));
+            // The kill feed ('z') is a MOBA panel in the client (SetCharcterDeadBg keeps its queue in MOBA only).
+            if (Moba) ToAll(pk => pk.Seg('z').U8(Worm).Str(p.Name).U8(p.WormType).U8(p.TeamId)
                 .U8(k != null ? Worm : Border).Str(k?.Name ?? "").U8(k?.WormType ?? 0).U8(k?.TeamId ?? 0)
                 .U8(0).U16(Math.Clamp((int)w.X, 0, W)).U16(Math.Clamp((int)w.Y, 0, H)));
         }

@@ -84,10 +84,10 @@ namespace GameServer
             });
             Mine("POST", "/users/{uid:int}/inviteCode", (r, u) =>
             {
-                User inviter = st.Users.Values.FirstOrDefault(x => x.invite_code == r.I("invite_code"));
+                User inviter = st.Users.Values.FirstOrDefault(x => x.uid == r.I("invite_code"));
                 if (inviter == null) return Err(1008, "邀请码不存在！");
                 if (inviter == u || u.invitedBy != 0) return Err(1009, inviter == u ? "不能填写自己的邀请码！" : "已经填写过邀请码！");
-                u.invitedBy = inviter.uid;
+                u.invitedBy = u.invite_code = inviter.uid;
                 u.balance += Config("inviteeBonus");
                 if (inviter.count["invite_count"]++ < Config("inviterBonusLimit")) inviter.balance += Config("inviterBonus");
                 return Done;

@@ -122,7 +122,6 @@ namespace GameServer
             User u = new User { uid = ++lastUid, email = email, password = password, deviceId = deviceId, channel = channel, is_guest = email == null ? 1 : 0,
                 created_at = Now, token = Guid.NewGuid().ToString("N"), balance = 5000, gold_balance = 300 };
             u.nickname = "虫虫" + u.uid;
-            u.invite_code = 500000 + u.uid;
             u.count["day_candy_limit"] = 10000;
             u.resources["shard_worm_2"] = 5;
             Users[u.uid] = u;

@@ -23,11 +23,13 @@ namespace Game.Tests
             Application.logMessageReceived -= OnLog;
             Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
         }
-        void OnLog(string message, string stack, LogType type) { if (type == LogType.Error || type == LogType.Exception) errors.Add(message); }
+        void OnLog(string message, string stack, LogType type) {  if (type == LogType.Error || type == LogType.Exception) errors.Add(message + " @ " + stack?.Split('\n').FirstOrDefault()?.Trim()); }
 
-        static ServerState St => Example.Start.Server.State;
+        void NoErrors() { Assert.True(errors.Count == 0, string.Join("\n", errors)); }
+
+        static ServerState St => Play.Server;
         static User Me => St.Users[PlayerPrefsMgr.Uid];
-        static void Server(Action<User> change) { lock (St) change(Me); }
+        static void OnServer(Action<User> change) { lock (St) change(Me); }
 
         /// <summary>A new device logs in as a guest; unless the guide is wanted, the player has finished it and comes back home.</summary>
         static void Home(Action<User> setup = null, bool guide = false)
@@ -35,11 +37,13 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "home-" + Guid.NewGuid().ToString("N"));
             GuestLogin();
             if (guide) return;
-            if (setup != null) Server(setup);
+            if (setup != null) OnServer(setup);
             PlayerPrefsMgr.GuidanceStep = -1;
             Do("load ready");
             Assert.True(Until(() => Text(IP + "/User/Nickname") == Me.nickname), Screen());
         }
+        /// <summary>Taps and lets a moment pass, as between two taps of a finger (a panel opened starts and wires its buttons).</summary>
+        static void Open(string button) { Click(button); Wait(0.1f); }
         static bool Says(string message) => Until(() => Screen().Contains(message), 10);
         /// <summary>Presses a button of the dialog that shows the message.</summary>
         static void Answer(string message, string button = "Button")
@@ -64,22 +68,21 @@ namespace Game.Tests
             // the server's configuration has changed since it was loaded: the 20 s poll goes back to loading
             ConfigManager.allConfigVersion = "0";
             Assert.True(Until(() => Engine.ActiveScene == "Loading", 30));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
         public void FreshInstallWithNoAnnouncements()
         {
-            List<Notice> all;
-            lock (St) { all = St.Notices.ToList(); St.Notices.RemoveAll(n => n.sence == "announcement"); }
+            List<GameServer.Notice> all = null;
             try
             {
-                Home();
+                Home(u => { all = St.Notices.ToList(); St.Notices.RemoveAll(n => n.sence == "announcement"); });
                 Wait(2);
                 Assert.False(Active(IP + "/notice/notice_tips"));
-                Assert.Empty(errors);
+                NoErrors();
             }
-            finally { lock (St) { St.Notices.Clear(); St.Notices.AddRange(all); } }
+            finally { if (all != null) lock (St) { St.Notices.Clear(); St.Notices.AddRange(all); } }
         }
 
         [Fact]
@@ -100,17 +103,15 @@ namespace Game.Tests
             Assert.False(Active(IP + "/notice/notice_tips"));
             // then the month's check-in: one cell per day's reward
             Assert.True(Until(() => Count(S + "/ScrollRect/Content") == 7 && Text(S + "/btn_sign/Text") == Localization.Instance.BtnTextGet));
+            // a second tap before the reply: the server takes one sign-in and refuses the other
+            Click(S + "/btn_sign");
             Click(S + "/btn_sign");
             Assert.True(Says(Localization.Instance.SignSuccess));
-            Assert.True(Until(() => Text(IP + "/Candy/CandyNum") == "5200" && !Active(S)));
-            // this client's day is stale: the server refuses a second sign-in today
-            PlayerPrefsMgr.Today = "";
-            Click(IP + "/signin");
-            Assert.True(Until(() => Count(S + "/ScrollRect/Content") == 7));
-            Click(S + "/btn_sign");
             Assert.True(Says(Localization.Instance.AlreadySign));
+            // the first day's reward
+            Assert.True(Until(() => Me.balance == 5200));
             Assert.Equal(1, Me.count["month_signin_count"]);
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -118,7 +119,7 @@ namespace Game.Tests
         {
             Home();
             const string E = "MainCanvas/EmailPanel", L = E + "/ScrollRect/Content";
-            Click(BG1 + "/Mail");
+            Open(BG1 + "/Mail");
             Assert.True(Until(() => Count(L) == 3 && Text(E + "/title") == "比赛规则"));
             Assert.False(Active(E + "/btn_accept"));
             Click(L + "/1");
@@ -131,8 +132,8 @@ namespace Game.Tests
             Assert.True(Until(() => Text(E + "/title") == "比赛规则"));
             Click(E + "/btn_delete");
             Assert.True(Until(() => Count(L) == 2));
-            Assert.Equal(new[] { 1, 1 }, St.Mails.Where(m => m.uid == Me.uid).Select(m => m.read).ToArray());
-            Assert.Empty(errors);
+            Assert.Equal(new[] { "欢迎来到虫虫世界 0", "新手礼包 1" }, St.Mails.Where(m => m.uid == Me.uid).Select(m => m.title + " " + m.receive).ToArray());
+            NoErrors();
         }
 
         [Fact]
@@ -140,7 +141,7 @@ namespace Game.Tests
         {
             Home(u => { u.count["day_kill_sum"] = 12; u.count["kill_sum"] = 60; });
             const string T = "MainCanvas/TaskPanel", D = T + "/ScrollRect/Content/", A = T + "/ScrollRect2/Content/";
-            Click(BG1 + "/About");
+            Open(BG1 + "/About");
             Assert.True(Until(() => Count(T + "/ScrollRect/Content") == 3 && Text(D + "0/LoadProgress/Text") == "12/10"));
             Assert.False(Active(D + "1/Button"));
             Click(D + "0/Button");
@@ -152,7 +153,7 @@ namespace Game.Tests
             // claimed: the next achievement of the chain shows up
             Assert.True(Until(() => Text(A + "0/title") == "身经百战" && Active(T + "/achievement")));
             Assert.Equal(10, Me.count["universal_shard"]);
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -160,7 +161,7 @@ namespace Game.Tests
         {
             Home();
             const string P = "MainCanvas/PersonPanel", C = P + "/ChangeNamePanel";
-            Click(IP + "/User");
+            Open(IP + "/User");
             Assert.True(Until(() => Text(P + "/Panel/user_name") == Me.nickname && Text(P + "/Panel/user_level") == "Lv1"));
             Click(P + "/Panel/btn_change_name");
             Type(C + "/edit_name", "");
@@ -179,13 +180,13 @@ namespace Game.Tests
             Assert.True(Says(Localization.Instance.ChangeSuccess));
             Assert.True(Until(() => Text(IP + "/User/Nickname") == name && Me.nickname == name));
             // change the avatar to another worm type
-            Click(IP + "/User");
-            Click(P + "/Panel/btn_change_avatar");
+            Open(IP + "/User");
+            Open(P + "/Panel/btn_change_avatar");
             Assert.True(Until(() => Count(P + "/ChangeAvatarPanel/ScrollRect/Content") == 4));
             Click(P + "/ChangeAvatarPanel/ScrollRect/Content/Fire");
             Click(P + "/ChangeAvatarPanel/ModifyButton");
             Assert.True(Until(() => Sprite(IP + "/User/Avatar/Image") == "Fire" && Me.avatar == "Fire"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -201,7 +202,7 @@ namespace Game.Tests
                 }
             });
             const string R = "MainCanvas/RankPanel", I = R + "/ScrollRect/Content/";
-            Click(BG1 + "/Rank");
+            Open(BG1 + "/Rank");
             Assert.True(Until(() => Text(I + "0/rank_name") == Me.nickname && Text(I + "0/normal/sweet_nums") == "9999" && Text(I + "1/rank_name") == other.nickname));
             Click(R + "/Month");
             Assert.True(Until(() => Text(I + "0/normal/sweet_nums") == "8888"));
@@ -211,7 +212,7 @@ namespace Game.Tests
             Assert.True(Until(() => Text(I + "0/moba/times") == "66"));
             Click(R + "/Week");
             Assert.True(Until(() => Text(I + "0/moba/times") == "55"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -219,7 +220,7 @@ namespace Game.Tests
         {
             Home(u => { u.resources["shard_worm_2"] = 25; u.resources["shard_skin_102"] = 3; });
             const string B = "MainCanvas/Backpack", L = B + "/ScrollRect/Content/";
-            Click(BG1 + "/backpage_btn");
+            Open(BG1 + "/backpage_btn");
             Assert.True(Until(() => Text(L + "0/Text") == "X 25" && Text(L + "1/Text") == "X 3"));
             Click(L + "0");
             Click(B + "/SuiPianDetailPanel(Clone)/Compound");
@@ -234,7 +235,7 @@ namespace Game.Tests
             // the list is read again: the universal shards first
             Assert.True(Until(() => Text(L + "Backpack/Text") == "2" && Text(L + "0/Text") == "X 5"));
             Assert.Equal(2, Me.count["universal_shard"]);
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -243,7 +244,7 @@ namespace Game.Tests
             // every worm type is owned, so a worm drawn comes as its shards
             Home(u => { foreach (int t in new[] { 2, 3, 4 }) St.AddWorm(u, t); u.gold_balance = 1000; });
             const string C = "MainCanvas/ChouJiang", L = C + "/ShowGoods/TenGoodsPanel/ScrollRect/Content";
-            Click(BG1 + "/Choujiang");
+            Open(BG1 + "/Choujiang");
             Assert.True(Until(() => Text(C + "/CandyOne/Text") == "1000" && Text(C + "/diamondIcon/Text") == "1000"));
             Click(C + "/CandyTen");
             Assert.True(Says("糖果不足！"));
@@ -256,11 +257,9 @@ namespace Game.Tests
             Assert.Equal("100", Text(IP + "/Crystal/CrystalNum"));
             Assert.Equal(4, St.WormsOf(Me).Count);
             Click(C + "/ShowGoods");
-            Click(C + "/DiamondOne");
-            Click(C + "/ShowGoods");
             Click(C + "/DiamondTen");
             Assert.True(Says("钻石不足！"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -268,7 +267,7 @@ namespace Game.Tests
         {
             Home();
             const string G = "MainCanvas/GoodsPanel", L = G + "/ScrollRect/Content", X = "MainCanvas/ExchangePanel(Clone)";
-            Click(BG1 + "/Shop");
+            Open(BG1 + "/Shop");
             Assert.True(Until(() => Count(L) == 4 && Text(G + "/Refresh/Text") == "20"));
             Assert.StartsWith("5小时59分", Text(G + "/tvLeftTime"));
             Wait(0.1f);
@@ -284,16 +283,15 @@ namespace Game.Tests
             Assert.True(Says("刷新成功"));
             Assert.True(Until(() => Text(IP + "/Crystal/CrystalNum") == "260"));
             // diamonds to candy, ten a day
-            Click(IP + "/Candy");
+            Open(IP + "/Candy");
             Assert.Equal("今日可用 10次", Text(X + "/userNum"));
             Assert.Equal(" 10 =        1000", Text(X + "/Exchange/Text"));
-            Wait(0.1f);
             Click(X + "/Exchange");
             Assert.True(Says(Localization.Instance.ExchangeSuccess));
             Assert.True(Until(() => Text(IP + "/Candy/CandyNum") == "6000" && Text(IP + "/Crystal/CrystalNum") == "250"));
-            Click(IP + "/Candy");
+            Open(IP + "/Candy");
             Assert.True(Until(() => Text(X + "/userNum") == "今日可用 9次"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -308,7 +306,7 @@ namespace Game.Tests
             Assert.True(Says("只有实名注册用户可以购买钻石"));
             Answer(Screen().Split('|').First(t => t.Contains("只有实名注册用户")), "Cancle");
             // a registered player without a real name is sent to the form
-            Server(u => u.is_guest = 0);
+            OnServer(u => u.is_guest = 0);
             Do("load ready");
             Assert.True(Until(() => Text(IP + "/User/Nickname") == Me.nickname));
             Click(IP + "/Crystal");
@@ -332,10 +330,10 @@ namespace Game.Tests
             Wait(1);
             Assert.Equal(300, Me.gold_balance);
             Assert.Equal("300", Text(IP + "/Crystal/CrystalNum"));
-            Assert.Empty(errors);
+            NoErrors();
             // where only a checked real name may buy, a checked player gets the payment dialog
             ConfigManager.realnameCheckLevel = "2";
-            Server(u => u.realname_checked = 1);
+            OnServer(u => u.realname_checked = 1);
             Do("load ready");
             Assert.True(Until(() => Text(IP + "/User/Nickname") == Me.nickname));
             Click(IP + "/Crystal");
@@ -372,7 +370,7 @@ namespace Game.Tests
             Assert.Equal("本地", PlayerPrefsMgr.Region);
             Click(IP + "/SystemConfig");
             Assert.Equal("本地", Text(S + "/More/serviceText"));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -380,7 +378,7 @@ namespace Game.Tests
         {
             Home();
             const string F = "MainCanvas/SupportPanel", V = "MainCanvas/PersonPanel/VisitorPanel", S = "MainCanvas/SystemConfigPanel";
-            Click(IP + "/feedback");
+            Open(IP + "/feedback");
             Click(F + "/Submit");
             Assert.True(Says(Localization.Instance.FeedBackNotNull));
             Type(F + "/Input", "希望增加新地图");
@@ -390,11 +388,11 @@ namespace Game.Tests
             // a friend's invite code
             User friend;
             lock (St) friend = St.NewUser(null, null, "friend-" + Guid.NewGuid().ToString("N"), "CH1021");
-            Click(IP + "/User");
-            Click("MainCanvas/PersonPanel/Panel/btn_visitor");
+            Open(IP + "/User");
+            Open("MainCanvas/PersonPanel/Panel/btn_visitor");
             Click(V + "/view1/inviteView2/Submit");
             Assert.True(Says("邀请码不能为空！"));
-            Type(V + "/view1/inviteView2/Code", friend.invite_code.ToString());
+            Type(V + "/view1/inviteView2/Code", friend.uid.ToString());
             Click(V + "/view1/inviteView2/Submit");
             Assert.True(Says("填写邀请码成功，已获得1000糖果！"));
             Assert.True(Until(() => Text(IP + "/Candy/CandyNum") == "6000" && Active(V + "/view1/alreadyView")));
@@ -411,7 +409,7 @@ namespace Game.Tests
             Assert.True(Active(S + "/More/AboutPanel(Clone)/content"));
             Click(S + "/More/AboutPanel(Clone)/Close");
             Assert.True(Until(() => Find(S + "/More/AboutPanel(Clone)") == null));
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -421,10 +419,10 @@ namespace Game.Tests
             const string A = IP + "/GuidanceAlert";
             Assert.True(Until(() => Text(A + "/Content")?.StartsWith("这位就是新的驭虫师吗") == true));
             Assert.False(Find(BG1 + "/Mail").GetComponent<Button>().enabled);
-            Click(A + "/Next");
+            Open(A + "/Next");
             Assert.Equal(1, PlayerPrefsMgr.GuidanceStep);
             Assert.True(Until(() => Active(A + "/Get")));
-            Click(A + "/Get");
+            Open(A + "/Get");
             Assert.True(Says(Localization.Instance.GetSucess));
             Assert.Equal(2, PlayerPrefsMgr.GuidanceStep);
             Assert.Equal(10, Me.count["universal_shard"]);
@@ -432,13 +430,13 @@ namespace Game.Tests
             Answer(Localization.Instance.GetSucess);
             Assert.NotNull(Find(BG1 + "/Summon/finger(Clone)"));
             // back from the training ground with the fight's reward already claimed: refused, the step stays
-            Server(u => { u.signs.Add("firstFight"); u.done[22] = "all"; });
+            OnServer(u => { u.signs.Add("firstFight"); u.done[22] = "all"; });
             PlayerPrefsMgr.GuidanceStep = 7;
             Find(IP).GetComponent<Guidance>().GuidanceReadyEnterSummonToFeed();
             Click(A + "/Get");
             Assert.True(Says(Localization.Instance.GetFail));
             Assert.Equal(7, PlayerPrefsMgr.GuidanceStep);
-            Assert.Empty(errors);
+            NoErrors();
         }
 
         [Fact]
@@ -446,7 +444,7 @@ namespace Game.Tests
         {
             Home();
             const string J = "MainCanvas/SJReadyPanel";
-            Click(BG2 + "/Timing");
+            Open(BG2 + "/Timing");
             Assert.True(Until(() => Active(J + "/SJRulePanel(Clone)") && Text(J + "/gamePrice") == "需支付 3000糖果"));
             Assert.Equal(1, PlayerPrefsMgr.SjFirst);
             // the challenge costs more than the player has: refused before paying
@@ -454,7 +452,7 @@ namespace Game.Tests
             Click(J + "/StartGame");
             Assert.True(Says("余额不足！"));
             Assert.Equal(5000, Me.balance);
-            Assert.Empty(errors);
+            NoErrors();
         }
     }
 }

@@ -38,6 +38,13 @@ namespace Game.Tests
             Assert.True(Until(() => Active(Chooser)), Screen());
         }
 
+        /// <summary>A tap on the mask behind the chooser closes both.</summary>
+        static void CloseChooser()
+        {
+            Click("MainCanvas/BlackMask(Clone)");
+            Assert.True(Until(() => !Active(Chooser) && !Active("MainCanvas/BlackMask(Clone)")));
+        }
+
         /// <summary>Another player on the gate, through the client's own socket agent and room RPC; reports its room.</summary>
         static RoomRpc OtherPlayer(int uid, Action<GroupInfoStruct> onRoom)
         {
@@ -59,17 +66,17 @@ namespace Game.Tests
             OpenChooser("Online");
             Assert.Equal(GameMode.Normal, ConfigManager.gameMode);
             Assert.True(Find("MainCanvas").GetComponent<SocketAgent>().IsConnected());
-            Click("MainCanvas/BlackMask(Clone)");
-            Assert.True(Until(() => !Active(Chooser)));
+            CloseChooser();
 
             ConfigManager.mobaEnable = "0";
             Click(Modes + "Moba");
             Assert.True(Until(() => Active("MainCanvas/MobaWaiting(Clone)")), Screen());
             Click("MainCanvas/MobaWaiting(Clone)");
+            Assert.True(Until(() => !Active("MainCanvas/MobaWaiting(Clone)")));
             ConfigManager.mobaEnable = "1";
             OpenChooser("Moba");
             Assert.Equal(GameMode.Moba, ConfigManager.gameMode);
-            Click("MainCanvas/BlackMask(Clone)");
+            CloseChooser();
             OpenChooser("Challenge");
             Assert.Equal(GameMode.TA, ConfigManager.gameMode);
             Assert.Empty(errors);
@@ -198,10 +205,12 @@ namespace Game.Tests
             Click("MainCanvas/FightHelp/Close");
             Assert.False(Active("MainCanvas/FightHelp"));
 
+            // the timed challenge shows its rules on the first visit
             Click(Modes + "Timing");
-            Click(SJ + "/Rule");
             const string sjRules = SJ + "/SJRulePanel(Clone)";
+            Assert.True(Until(() => Active(sjRules)), Screen());
             Assert.True(Active(sjRules + "/Rule1") && !Active(sjRules + "/Rule2"));
+            Wait(0.1f); // its buttons are wired when it starts
             Click(sjRules + "/Right");
             Assert.True(Active(sjRules + "/Rule2") && !Active(sjRules + "/Rule1"));
             Click(sjRules + "/Close");
@@ -223,10 +232,10 @@ namespace Game.Tests
             Assert.Equal("需支付 3000糖果", Text(SJ + "/gamePrice"));
             Assert.Equal("5000", Text(SJ + "/candyNum"));
 
-            // the server refuses when the candy was spent elsewhere
+            // the server refuses when the candy was spent elsewhere since the home screen was shown
             lock (state) state.Users[uid].balance = 1000;
             Click(SJ + "/StartGame");
-            Assert.True(Until(() => Active(SJ + "/DialogPanel(Clone)")), Screen());
+            Assert.True(Until(() => Texts(SJ).Contains("糖果不足！")), Screen());
             Assert.False(Active(SJ + "/staticImg"));
             Assert.False(Active("MainCanvas/Room(Clone)"));
 
@@ -235,6 +244,23 @@ namespace Game.Tests
             Assert.True(Until(() => Engine.ActiveScene == "GameScene", 30), Screen());
             Assert.Equal(2000, ConfigManager.user.balance);
             Assert.Equal("ws://127.0.0.1:" + Example.Start.Server.Port + "/game", ConfigManager.gameAddr);
+        }
+
+        [Fact]
+        public void TimedChallengeRefusesAGuestWithoutEnoughCandy()
+        {
+            Boot(false);
+            var state = Example.Start.Server.State;
+            lock (state) state.NewUser(null, null, Environment.GetEnvironmentVariable("GAME_DEVICE_ID"), "CH1021").balance = 1000;
+            GuestLogin();
+            Click(Modes + "Timing");
+            Assert.True(Until(() => Text(SJ + "/candyNum") == "1000"), Screen());
+            Click(SJ + "/StartGame");
+            Assert.Contains("余额不足！", Texts("MainCanvas"));
+            Wait(1);
+            Assert.Equal(1000, state.Users[ConfigManager.user.uid].balance);
+            Assert.False(Active("MainCanvas/Room(Clone)"));
+            Assert.Empty(errors);
         }
     }
 }

@@ -136,6 +136,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LogOutClearsThePreferencesAndGoesBackToLoading()
+        {
+            GuestLogin();
+            Click("SystemConfig");
+            Click("MoreTab");
+            Click("LogOut");
+            Click("Confirm");
+            Assert.True(Until(() => Engine.ActiveScene == "loading" && Active(Buttons)), Screen());
+            Assert.Equal("", PlayerPrefsMgr.Token);
+        }
+
+        [Fact]
         public void AnErrorLogShowsTheNetworkErrorDialog()
         {
             Boot();

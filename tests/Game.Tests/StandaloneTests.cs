@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+    public class StandaloneTests
+    {
+        /// <summary>The home screen's training button: an offline match; the chosen worm steers, eats and grows,
+        /// dies on the border, and starts again.</summary>
+        [Fact]
+        public void TrainingGroundWormSteersEatsGrowsDiesOnTheBorderAndRestarts()
+        {
+            MatchPlay.Home();
+            Click("MainCanvas/IndexPanel/BackgroundLayer/Background_1/Standalone");
+            Assert.True(Until(() => Active("Canvas/ChooseWorm/ScrollView/Content/0")), Screen());
+            Assert.False(ConfigManager.isOnline);
+            Assert.NotNull(Find("MainController").GetComponent<StandaloneGameController>());
+            Click("Canvas/ChooseWorm/ScrollView/Content/0");
+            Click("Canvas/ChooseWorm/StartGame");
+            Worm worm = null;
+            Assert.True(Until(() => (worm = MatchPlay.Character()) != null && Active("Canvas/GameHub")), Screen());
+
+            // Steered at the nearest star, the worm goes there and eats it: its score and length rise.
+            var start = new Vector2(worm.X, worm.Y);
+            uint hp = worm.Hp;
+            float length = worm.GetBodyLength();
+            // A star ahead of the worm, as a player would aim (one behind would be circled, not reached).
+            var star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(worm, s))) < 20)
+                .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), start)).First();
+            for (int i = 0; i < 900 && worm.Hp == hp; i++) MatchPlay.Steer(Angle(worm, star));
+            Assert.True(worm.Hp > hp && worm.Alive, "hp " + hp + " -> " + worm.Hp);
+            Assert.NotEqual(start, new Vector2(worm.X, worm.Y));
+            Assert.Equal(worm.Hp.ToString(), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
+            Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
+
+            // Out past the border: the dead panel; respawn gives a new worm.
+            MatchPlay.Steer(worm.X < ConfigManager.worldWidthNormal / 2 ? 180 : 0);
+            Assert.True(Until(() => Active("Canvas/GameHub/Common/DeadPanel"), 60), Screen());
+            Assert.False(worm.Alive);
+            Assert.Equal("立即复活", Text("Canvas/GameHub/Common/DeadPanel/Rebirth/Text"));
+            Click("Canvas/GameHub/Common/DeadPanel/Rebirth");
+            Assert.True(Until(() => MatchPlay.Character() != worm && MatchPlay.Character().Alive && !Active("Canvas/GameHub/Common/DeadPanel")), Screen());
+            Assert.True(Active("Canvas/GameHub/Common/TouchInput"));
+        }
+
+        static float Angle(Worm worm, Star star) => Mathf.Atan2(star.Y - worm.Y, star.X - worm.X) * Mathf.Rad2Deg;
+    }
+}
