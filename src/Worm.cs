@@ -411,9 +411,9 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
 
     #region farm AI
     /// <summary>
-    /// Outside the farm's field it heads for the middle and sets dangerFarm to 30 frames. After a spin
-    /// (spinCount over 200) it keeps its heading for 30 frames to leave the circle. The heading is
-    /// used while dangerFarm is above 0.
+    /// Outside the farm's field it heads for the middle and sets dangerFarm to 30 frames. After a
+    /// spin (spinCount over 200) it keeps its heading for 30 frames to leave the circle. The heading
+    /// is used while dangerFarm is above 0.
     /// </summary>
     public float wormAIFarm()
     {

@@ -48,6 +48,18 @@ namespace Example
                 Wire(g.AddComponent<MiniMapFlag>(), "rectTransform", g.transform, "avatar", avatar, "attack", attack,
                     "mainImage", g.AddComponent<Image>(), "avatarImage", avatar.AddComponent<Image>());
             });
+            // A notice of the MOBA kill feed: the killer and the killed, each a frame with the worm's picture in it.
+            Engine.RegisterPrefab("mobaIcon/killingWorm", g =>
+            {
+                g.AddComponent<Image>();
+                foreach (var side in new[] { "killer", "killed" }) Add<Image>(Add<Image>(g, side).gameObject, "Icon");
+            });
+            // A card of the dead panel's worm list.
+            Engine.RegisterPrefab("Perfabs/Prefabs/myworm", g =>
+            {
+                g.AddComponent<Image>(); g.AddComponent<Button>(); g.AddComponent<MywormMessage>();
+                Add<Image>(Obj(g, "Image"), "Head"); Label(g, "nameText"); Add<Image>(g, "StarIcon");
+            });
             Engine.RegisterPrefab("Perfabs/UIPerfabs/UpLevel", g =>
             {
                 var m = Obj(g, "Message");
@@ -81,7 +93,7 @@ namespace Example
 
         static void GameScene()
         {
-            Obj(null, "MainController").AddComponent<GameController>();
+            var game = Obj(null, "MainController").AddComponent<GameController>();
             MainCamera().AddComponent<View>();
             Obj(null, "StarManager").AddComponent<StarManager>();
             int colors = Mathf.Max(12, ConfigManager.BaseColor?.Length ?? 0);
@@ -178,6 +190,7 @@ namespace Example
             var overPanel = Add<GameOverPanel>(over, "GameOverPanel");
             Wire(overPanel, "nicknameText", Label(overPanel.gameObject, "Nickname"), "scoreText", Label(overPanel.gameObject, "Score"),
                 "killText", Label(overPanel.gameObject, "Kill"), "levelText", Label(overPanel.gameObject, "Level"), "addCandyText", Label(overPanel.gameObject, "AddCandy"));
+            Btn(overPanel.gameObject, "Share", game, "Share"); Btn(overPanel.gameObject, "Home", game, "Home");
 
             // ---- win or lose: the result picture, the level and candy counted up, the XP bar ----
             var result = win.AddComponent<WinOrFail>();

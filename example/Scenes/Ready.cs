@@ -21,6 +21,7 @@ namespace Example
 
         static void Ready()
         {
+            MainCamera();
             var canvas = UiRoot("MainCanvas");
             canvas.AddComponent<Utils>();
             canvas.AddComponent<DrawTest>().enabled = false;

@@ -17,7 +17,6 @@ namespace Example
             var modes = layer.Find("Background_2");
             foreach (var (name, method) in new[] { ("Online", "OnlineGameButtonAction"), ("Challenge", "ChallengeGameButtonAction"), ("Moba", "MobaGameButtonAction") })
                 modes.Find(name).GetComponent<Button>().onClick.AddPersistentListener(gta, method);
-            if (Camera.main == null) MainCamera(); // every button sound plays at Camera.main, and Ready.cs makes no camera
             Btn(modes.gameObject, "Explain", gta, "OpenExplain"); Btn(modes.gameObject, "BasicPlay", gta, "OpenBasicPlay");
         }
 

@@ -18,13 +18,11 @@ namespace Game.Tests
         readonly List<string> errors = new List<string>();
 
         public HomeTests() { Application.logMessageReceived += OnLog; }
-        public void Dispose()
+        public void Dispose() { Application.logMessageReceived -= OnLog; }
+        void OnLog(string message, string stack, LogType type)
         {
-            Application.logMessageReceived -= OnLog;
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+            if (type == LogType.Error || type == LogType.Exception) errors.Add(message + " @ " + stack?.Split('\n').FirstOrDefault()?.Trim());
         }
-        void OnLog(string message, string stack, LogType type) {  if (type == LogType.Error || type == LogType.Exception) errors.Add(message + " @ " + stack?.Split('\n').FirstOrDefault()?.Trim()); }
-
         void NoErrors() { Assert.True(errors.Count == 0, string.Join("\n", errors)); }
 
         static ServerState St => Play.Server;
@@ -34,7 +32,6 @@ namespace Game.Tests
         /// <summary>A new device logs in as a guest; unless the guide is wanted, the player has finished it and comes back home.</summary>
         static void Home(Action<User> setup = null, bool guide = false)
         {
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "home-" + Guid.NewGuid().ToString("N"));
             GuestLogin();
             if (guide) return;
             if (setup != null) OnServer(setup);

@@ -12,16 +12,20 @@ namespace Game.Tests
     public static class MatchPlay
     {
         /// <summary>A guest who has finished the new-player guide, on the home screen.</summary>
-        public static readonly List<string> Errors = new List<string>();
+        public static readonly List<string> Errors = new List<string>(), Logs = new List<string>();
         static MatchPlay()
         {
-            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Error || type == LogType.Exception) Errors.Add(message + " @ " + stack); };
+            Application.logMessageReceived += (message, stack, type) =>
+            {
+                Logs.Add(message);
+                if (type == LogType.Error || type == LogType.Exception) Errors.Add(message + " @ " + stack);
+            };
         }
         public static void NoErrors() { Assert.True(Errors.Count == 0, string.Join("\n", Errors)); }
 
         public static void Home()
         {
-            Errors.Clear();
+            Errors.Clear(); Logs.Clear();
             Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "match-" + Guid.NewGuid().ToString("N"));
             GuestLogin();
             PlayerPrefsMgr.GuidanceStep = -1;
@@ -39,7 +43,8 @@ namespace Game.Tests
             Assert.True(Until(() => Active("MainCanvas/MobaRulePanel(Clone)") || Active("MainCanvas/ChooseGroupMode(Clone)")), "chooser: " + Screen());
             if (Active("MainCanvas/MobaRulePanel(Clone)")) Click("MainCanvas/MobaRulePanel(Clone)/Close");
             Click("MainCanvas/ChooseGroupMode(Clone)/Single");
-            Assert.True(Until(() => Engine.ActiveScene == "GameScene" && Active("Canvas/ChooseWorm/StartGame")), "worm choice: " + Screen());
+            // The worm list is made (and the start button wired) when the server asks for a worm.
+            Assert.True(Until(() => Engine.ActiveScene == "GameScene" && Active("Canvas/ChooseWorm/ScrollView/Content/0")), "worm choice: " + Screen());
             Click("Canvas/ChooseWorm/StartGame");
             Worm worm = null;
             Assert.True(Until(() => (worm = Character()) != null && Active("Canvas/GameHub/Common/TopPanel")), "character: " + Screen());
@@ -55,6 +60,27 @@ namespace Game.Tests
                 .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
             for (int i = 0; i < 3000 && worm.Hp <= hp && worm.Alive; i++) Steer(Angle(star));
             Assert.True(worm.Hp > hp, "hp " + hp + " -> " + worm.Hp);
+        }
+
+        /// <summary>Waits for the end of the match; the record the server keeps of it, and the player's row.</summary>
+        public static RecvPlayerMobaRecord WaitForTheEnd(out RecvMobaRecord record)
+        {
+            long before = WinOrFail.recordId;
+            Assert.True(Until(() => WinOrFail.recordId != before, 60), "no match end: " + Screen());
+            record = JSON.Parse<RecvMoba>(Server.Records[WinOrFail.recordId.ToString()]).record;
+            return record.user_data.First(u => u.uid == PlayerPrefsMgr.Uid);
+        }
+
+        /// <summary>Steers at the nearest border, rushing, until the dead panel shows.</summary>
+        public static void DieOnTheBorder(Worm worm)
+        {
+            var world = Find("MainController").GetComponent<GameController>();
+            float[] borders = { worm.X, world.worldWidth - worm.X, worm.Y, world.worldHeight - worm.Y };
+            Steer(new[] { 180, 0, 270, 90 }[Array.IndexOf(borders, borders.Min())]);
+            Do("press Canvas/GameHub/Common/Boost on");
+            Assert.True(Until(() => Active("Canvas/GameHub/Common/DeadPanel"), 30), Screen());
+            Do("press Canvas/GameHub/Common/Boost off");
+            Assert.False(worm.Alive);
         }
 
         public static Worm Character() => Find("MainController")?.GetComponent<GameController>().GetCharacter();
@@ -159,25 +185,126 @@ namespace Game.Tests
             MatchPlay.Home();
             lock (Server) Server.AddWorm(Server.Users[PlayerPrefsMgr.Uid], 2);
             var worm = MatchPlay.Join("Online", 60);
-            var world = Find("MainController").GetComponent<GameController>();
-            float[] borders = { worm.X, world.worldWidth - worm.X, worm.Y, world.worldHeight - worm.Y };
-            MatchPlay.Steer(new[] { 180, 0, 270, 90 }[System.Array.IndexOf(borders, borders.Min())]);
-            Do("press Canvas/GameHub/Common/Boost on");
+            MatchPlay.DieOnTheBorder(worm);
             const string Dead = "Canvas/GameHub/Common/DeadPanel";
-            Assert.True(Until(() => Active(Dead), 30), Screen());
-            Do("press Canvas/GameHub/Common/Boost off");
-            Assert.False(worm.Alive);
             Assert.False(Active("Canvas/GameHub/Common/TouchInput"));
             Assert.Equal("立即复活", Text(Dead + "/Rebirth/Text"));
             Assert.Equal("1", Text("Canvas/GameHub/Common/TopPanel/DeathValueText"));
 
             Click(Dead + "/ChangeWorm");
             Assert.True(Until(() => Active(Dead + "/ChangeWormPanel/List/2")), Texts(Dead));
+            Wait(0.1f); // the cards wire their taps when they start
             Click(Dead + "/ChangeWormPanel/List/2");
             Click(Dead + "/ChangeWormPanel/Commit");
             Assert.True(Until(() => MatchPlay.Character() != worm && !Active(Dead)), Screen());
             Assert.Equal(2, MatchPlay.Character().GetWormTypeId());
             Assert.True(MatchPlay.Character().canControl && Active("Canvas/GameHub/Common/TouchInput"));
+            MatchPlay.NoErrors();
+        }
+
+        /// <summary>Normal mode's end: the win/lose screen counts the level and candy up from the match's record and
+        /// fills the XP bar, whose level-up pops up; a tap shows the results, whose share draws the share picture; home
+        /// goes back to the home screen.</summary>
+        [Fact]
+        public void MatchEndCountsTheRecordUpLevelsUpShowsResultsSharesAndGoesHome()
+        {
+            MatchPlay.Home();
+            MatchPlay.Join("Online", 8);
+            var me = MatchPlay.WaitForTheEnd(out var record);
+            Assert.Equal("+" + me.candy, Commands.Resolve("Canvas/GameOver/GameOverPanel/AddCandy", true).GetComponent<UnityEngine.UI.Text>().text);
+            // The player is a little short of the next level: this match's XP reaches it near the end of the bar's fill.
+            var bar = Commands.Resolve("Canvas/WinOrFail/LevelSlider", true).GetComponent<LevelSlider>();
+            int next = 0;
+            while (bar.XpToLevel(next) < 3) next++;
+            ConfigManager.user.xp = next - (int)(me.addXp * 0.95f);
+            ConfigManager.user.level = bar.XpToLevel(ConfigManager.user.xp);
+            Assert.Equal(2, ConfigManager.user.level);
+
+            const string Win = "Canvas/WinOrFail";
+            Assert.True(Until(() => Active(Win + "/TaView")), Screen());
+            Assert.False(Active(Win + "/MobaView"));
+            Assert.True(Until(() => Text(Win + "/TaView/CandyText") == " 糖果 " + me.candy), Text(Win + "/TaView/CandyText") + " vs " + me.candy);
+            Assert.True(Until(() => Active("Canvas/UpLevel(Clone)")), "no level-up: level " + ConfigManager.user.level + ", xp " + ConfigManager.user.xp);
+            Assert.StartsWith("LV 2|3", Texts("Canvas/UpLevel(Clone)/Message"));
+            Assert.Equal(3, ConfigManager.user.level);
+
+            Assert.True(Until(() => Find(Win).GetComponent<UnityEngine.UI.Button>() != null));
+            Click(Win);
+            const string Results = "Canvas/NormalGameFinishPanel(Clone)";
+            Assert.True(Until(() => Active(Results + "/ScrollView/Content/0")), Screen());
+            Assert.Equal(record.user_data[0].nickname, Text(Results + "/ScrollView/Content/0/name"));
+            Assert.Equal(me.hp.ToString(), Text(Results + "/UserItem/length"));
+            Click(Results + "/Share");
+            Assert.True(Until(() => System.IO.File.Exists(DataPath + "/QRCode/shareImage.png") && MatchPlay.Logs.Contains("UMeng event share_wujin")), "no share");
+            Click(Results + "/Home");
+            Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
+            MatchPlay.NoErrors();
+        }
+
+        /// <summary>MOBA: the hub lists the teammates and enemies; on death the camera watches the strongest teammate
+        /// while the dead panel counts down to the respawn, which gives control back; at the end the results show both
+        /// teams, each with its kills.</summary>
+        [Fact]
+        public void MobaDeathWatchesATeammateUntilRespawnAndTheResultsShowBothTeams()
+        {
+            MatchPlay.Home();
+            var worm = MatchPlay.Join("Moba", 25);
+            const string Others = "Canvas/GameHub/GameHub_Moba/OtherPlayerMessage/", Dead = "Canvas/GameHub/Common/DeadPanel";
+            Assert.True(Until(() => Active(Others + "Teammates/Teammate4") && Active(Others + "Enemies/Enemy5")), Texts("Canvas/GameHub"));
+
+            MatchPlay.DieOnTheBorder(worm);
+            Worm watched = null;
+            Assert.True(Until(() => (watched = MatchPlay.Character()) != worm && !watched.canControl), "no teammate watched");
+            Assert.Equal(ConfigManager.gameTeamId, (int)watched.TeamManager.teamId);
+            Assert.True(Until(() => Mathf.Abs(Camera.main.transform.position.x - watched.GameObject.transform.position.x) < 1));
+            Assert.True(Until(() => System.Text.RegularExpressions.Regex.IsMatch(Text(Dead + "/Rebirth/Text"), "^还有[1-5]秒复活$")), Text(Dead + "/Rebirth/Text"));
+            Assert.True(Until(() => Active("Canvas/KillFeed/killingWorm(Clone)/killed/Icon")), "no kill notice");
+            Assert.True(Until(() => Text(Dead + "/Rebirth/Text") == "立即复活"), Text(Dead + "/Rebirth/Text"));
+            Click(Dead + "/Rebirth");
+            Assert.True(Until(() => MatchPlay.Character().canControl && !Active(Dead)), Screen());
+
+            var me = MatchPlay.WaitForTheEnd(out var record);
+            Assert.True(Until(() => Active("Canvas/WinOrFail/MobaView") && Find("Canvas/WinOrFail").GetComponent<UnityEngine.UI.Button>() != null, 30), Screen());
+            Assert.Equal(" 糖果 " + me.candy, Text("Canvas/WinOrFail/MobaView/CandyText"));
+            Click("Canvas/WinOrFail");
+            const string Results = "Canvas/GameFinishPanel(Clone)/";
+            Assert.True(Until(() => Find(Results + "team_red")?.transform.childCount == 5 && Find(Results + "team_blue").transform.childCount == 5), Screen());
+            Assert.Equal(record.team1_kill, Text(Results + "RedKill"));
+            Assert.Equal(record.team2_kill, Text(Results + "BlueKill"));
+            Assert.Contains(me.nickname, Texts(Results + "team_red"));
+            Click(Results + "Back");
+            Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
+            MatchPlay.NoErrors();
+        }
+
+        /// <summary>TA: the hub shows the team scores and the score that wins; a skill stays locked below the hp the
+        /// config asks for, so a tap uses nothing; at the end the results rank the three teams, the winners first.</summary>
+        [Fact]
+        public void TaLockedSkillIsRefusedAndTheResultsRankTheTeams()
+        {
+            MatchPlay.Home();
+            ConfigManager.itemlock_0 = 100000;
+            var worm = MatchPlay.Join("Challenge", 15);
+            Assert.Equal(GameMode.TA, ConfigManager.gameMode);
+            Assert.True(Until(() => Text("Canvas/GameHub/GameHub_Ta/WinScoreText") == "率先达到3000分的团队获胜"), Texts("Canvas/GameHub"));
+            Assert.True(Until(() => Texts("Canvas/GameHub/GameHub_Ta/TaScoreList/ScoreList").Split('|').Length == 3), Texts("Canvas/GameHub/GameHub_Ta"));
+
+            const string Skill = "Canvas/GameHub/Common/Item1Button";
+            Assert.True(Active(Skill + "/Lock"));
+            Click(Skill);
+            Wait(1);
+            Assert.Null(worm.SkillManager.GetItemById(worm.GetItemtype1Id()));
+
+            var me = MatchPlay.WaitForTheEnd(out var record);
+            Assert.True(Until(() => Active("Canvas/WinOrFail/TaView") && Find("Canvas/WinOrFail").GetComponent<UnityEngine.UI.Button>() != null, 30), Screen());
+            Click("Canvas/WinOrFail");
+            const string Results = "Canvas/TaFinishPanel(Clone)/Content/";
+            Assert.True(Until(() => Active(Results + "One/TaItem(Clone)")), Screen());
+            var winners = record.user_data.Where(u => u.teamId.ToString() == record.winner).Select(u => u.nickname);
+            Assert.All(winners, name => Assert.Contains(name, Texts(Results + "One")));
+            Assert.Equal(3, Find(Results + "Two").transform.Cast<Transform>().Count(t => t.name == "TaItem(Clone)"));
+            Click("Canvas/TaFinishPanel(Clone)/Home");
+            Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
             MatchPlay.NoErrors();
         }
     }

@@ -13,9 +13,10 @@ namespace Game.Tests
 {
     public static class Play
     {
-        /// <summary>Starts the program afresh (new PlayerPrefs and files) against the server stand-in.</summary>
-        public static void Boot(bool loadFirstScene = true)
+        /// <summary>Starts the program afresh (a new device: new PlayerPrefs, files and device id) against the server stand-in.</summary>
+        public static void Boot(bool loadFirstScene = true, bool sameDevice = false)
         {
+            if (!sameDevice) Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "test-" + Guid.NewGuid().ToString("N"));
             DataPath = Path.Combine(Path.GetTempPath(), "wormgame-test-" + Guid.NewGuid().ToString("N"));
             Example.Start.Boot(0, DataPath, loadFirstScene);
         }
@@ -46,9 +47,9 @@ namespace Game.Tests
         public static string Screen() => string.Join("|", Engine.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Text>()).Select(t => t.text).Where(t => t != ""));
 
         /// <summary>Boots and logs in as a guest, through the agreement box, to the home screen.</summary>
-        public static void GuestLogin()
+        public static void GuestLogin(bool sameDevice = false)
         {
-            Boot();
+            Boot(true, sameDevice);
             Assert.True(Until(() => Active("MainCanvas/GameLoading/btn_layout/btn_visitor")), "login buttons: " + Screen());
             Click("MainCanvas/GameLoading/btn_layout/btn_visitor");
             Click("MainCanvas/VisitorDialog/Confirm");

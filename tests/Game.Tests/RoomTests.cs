@@ -14,19 +14,9 @@ namespace Game.Tests
             Dial = "MainCanvas/MobaRoulette(Clone)", Two = "MainCanvas/TwoGroupPanel(Clone)", Five = "MainCanvas/FiveGroupPanel(Clone)",
             Search = "MainCanvas/SearchGroupPanel(Clone)", Rules = "MainCanvas/MobaRulePanel(Clone)", SJ = "MainCanvas/SJReadyPanel";
         readonly List<string> errors = new List<string>();
-        readonly string deviceId = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
 
-        // Each test plays a new guest (a new device), so no match, room or spent candy carries over from another test.
-        public RoomTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "rooms-" + Guid.NewGuid().ToString("N"));
-            Application.logMessageReceived += Log;
-        }
-        public void Dispose()
-        {
-            Application.logMessageReceived -= Log;
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", deviceId);
-        }
+        public RoomTests() { Application.logMessageReceived += Log; }
+        public void Dispose() { Application.logMessageReceived -= Log; }
         void Log(string message, string stack, LogType type) { if (type == LogType.Exception || type == LogType.Error) errors.Add(message + "\n" + stack); }
 
         /// <summary>Clicks a mode button and waits for the room chooser, closing the rules that a mode's first visit shows.</summary>
@@ -252,7 +242,7 @@ namespace Game.Tests
             Boot(false);
             var state = Example.Start.Server.State;
             lock (state) state.NewUser(null, null, Environment.GetEnvironmentVariable("GAME_DEVICE_ID"), "CH1021").balance = 1000;
-            GuestLogin();
+            GuestLogin(sameDevice: true);
             Click(Modes + "Timing");
             Assert.True(Until(() => Text(SJ + "/candyNum") == "1000"), Screen());
             Click(SJ + "/StartGame");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -8,14 +9,25 @@ using static Game.Tests.Play;
 
 namespace Game.Tests
 {
+    /// <summary>A test of the shop or the farm fails if the game logged an error or an exception.</summary>
+    public abstract class ShopFarmTest : IDisposable
+    {
+        protected readonly List<string> errors = new List<string>();
+        protected ShopFarmTest() { Application.logMessageReceived += OnLog; }
+        void OnLog(string message, string stack, LogType type) { if (type == LogType.Error || type == LogType.Exception) errors.Add(message + " @ " + stack); }
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+    }
+
     /// <summary>The hero shop, opened from the home screen's summon button.</summary>
-    public class ShopTests : IDisposable
+    public class ShopTests : ShopFarmTest
     {
         const string SP = "MainCanvas/ShopPanel", Rows = SP + "/ScrollPanel/Content/", Up = SP + "/UpgradePanel/", Skins = SP + "/ChangePanel/SkinScroll/Content/";
         const string Detail = SP + "/NewSkillPanel/";
-
-        public ShopTests() { UnityEngine.Application.logMessageReceived += (m, st, t) => { if (t == UnityEngine.LogType.Error || t == UnityEngine.LogType.Exception) System.IO.File.AppendAllText("/tmp/shoperr.txt", System.Environment.StackTrace.Contains("Test") ? "" : ""); if (t == UnityEngine.LogType.Error || t == UnityEngine.LogType.Exception) System.IO.File.AppendAllText("/tmp/shoperr.txt", "[ShopTests] " + m + " @ " + st + "\n"); }; }
-        public void Dispose() { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null); }
 
         internal static ServerState St => Play.Server;
         internal static User Me => St.Users[PlayerPrefsMgr.Uid];
