@@ -15,7 +15,8 @@ namespace Example
     public static class Commands
     {
         public const string Help =
-@"click PATH          click a button (or toggle) by its path, e.g. MainCanvas/GameLoading/btn_layout/btn_visitor
+@"click PATH          click a button (or toggle) by its path, e.g. MainCanvas/GameLoading/btn_layout/btn_visitor,
+                    or by a name; NAME[2] is the third object of that name in its place
 press PATH on|off   hold or release a pointer on an object (hold buttons)
 type PATH TEXT      type into an input field and end the edit
 stick ANGLE         drag the stick toward ANGLE degrees (0 = right, 90 = up); 'stick off' releases it
@@ -41,7 +42,7 @@ quit                stop";
                 case "help": o.WriteLine(Help); break;
                 case "scene": o.WriteLine(Engine.ActiveScene); break;
                 case "load": SceneManager.LoadScene(a1); Engine.Step(); break;
-                case "wait": Engine.RunUntil(() => false, Num(a1)); break;
+                case "wait": RealTime(Num(a1)); break;
                 case "frames": for (int i = 0; i < (int)Num(a1); i++) Engine.Step(); break;
                 case "click": With(a1, o, g => ExecuteEvents.Click(g)); break;
                 case "press": With(a1, o, g => ExecuteEvents.Press(g, a2 != "off")); break;
@@ -81,16 +82,43 @@ quit                stop";
             return true;
         }
 
+        /// <summary>Runs frames of 1/30 s, in step with the clock, for the given seconds.</summary>
+        public static void RealTime(float seconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int frame = 1; frame <= seconds * 30; frame++)
+            {
+                Engine.Step(1 / 30f);
+                int ahead = (int)(frame * 1000 / 30f - clock.ElapsedMilliseconds);
+                if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+            }
+        }
         static float Num(string s) => float.Parse(s ?? "1", CultureInfo.InvariantCulture);
 
-        /// <summary>The live object at a path ("Root/child/child"), or the first active object of that name.</summary>
+        /// <summary>The live object at a path ("Root/child/child"; "name[2]" is the third of that name), or the first
+        /// active object of that name.</summary>
         public static GameObject Resolve(string path, bool includeInactive = false)
         {
             if (path == null) return null;
-            foreach (var g in Engine.LiveObjects())
-                if ((includeInactive || g.activeInHierarchy) && (PathOf(g) == path || (!path.Contains('/') && g.name == path))) return g;
-            return null;
+            var parts = path.Split('/');
+            var found = Engine.LiveObjects().Where(g => includeInactive || g.activeInHierarchy);
+            if (parts.Length == 1) found = found.Where(g => g.name == Name(parts[0]));
+            else
+            {
+                found = found.Where(g => g.transform.parent == null);
+                for (int k = 0; k < parts.Length; k++)
+                {
+                    var named = found.Where(g => g.name == Name(parts[k])).ToList();
+                    int i = Index(parts[k]);
+                    if (i >= named.Count) return null;
+                    if (k == parts.Length - 1) return named[i];
+                    found = named[i].transform.Cast<Transform>().Select(t => t.gameObject).Where(g => includeInactive || g.activeInHierarchy);
+                }
+            }
+            return found.Skip(Index(parts[0])).FirstOrDefault();
         }
+        static string Name(string part) => part.EndsWith("]") ? part.Substring(0, part.LastIndexOf('[')) : part;
+        static int Index(string part) => part.EndsWith("]") ? int.Parse(part.Substring(part.LastIndexOf('[') + 1).TrimEnd(']')) : 0;
         static void With(string path, TextWriter o, Action<GameObject> act, bool includeInactive = false)
         {
             var g = Resolve(path, includeInactive);

@@ -78,6 +78,7 @@ public class ShopWormController : MonoBehaviour {
                 else
                 {
                     list[i].Hp = (uint)level;
+                    CameraWorm = list[i];
                     // Returning here leaves any later list entries untouched, including other worm
                     // types not yet reached.
                     return;

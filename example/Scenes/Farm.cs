@@ -35,7 +35,8 @@ namespace Example
             cam.GetComponent<Camera>().orthographicSize = 375;
             SkinColours();
 
-            // The canvas comes first: PanelConfig.Start makes the row arrays that WormFarmController.Start fills.
+            // The canvas comes first: PanelConfig.Start makes the row arrays that WormFarmController.Start fills. It and
+            // the worms' layer are not named "MainCanvas" and "WormLayer": the shop that the add button opens brings those.
             var canvas = UiRoot("Canvas");
             var pc = Obj(canvas, "WormFarmPanel").AddComponent<PanelConfig>();
             Btn(pc.gameObject, "Close", pc, "CloseButtonAction");
@@ -45,9 +46,8 @@ namespace Example
             var status = Obj(canvas, "statusRotationPoint").AddComponent<StatusController>();
             SceneKit.Set(status, "hideBtn", Btn(status.gameObject, "Hide"));
             status.nickName = Label(status.gameObject, "Name");
-            var stats = new[] { "Speed", "Magnet", "Length", "Width" };
-            status.loadProgress = stats.Select(n => Add<LoadProgress>(status.gameObject, n)).ToArray();
-            status.property = stats.Select(n => Label(status.loadProgress.First(l => l.name == n).gameObject, "Value")).ToArray();
+            status.loadProgress = new[] { "Speed", "Magnet", "Length", "Width" }.Select(n => Add<LoadProgress>(status.gameObject, n)).ToArray();
+            status.property = status.loadProgress.Select(l => Label(l.gameObject, "Value")).ToArray();
 
             Obj(null, "MainController").AddComponent<WormFarmController>();
             Add<WormManager>(Obj(null, "Worms"), "WormManager");

@@ -1,7 +1,7 @@
 // Scene "GameScene" (the match, online or the training ground): "MainController" with GameController (which adds the
 // online or the standalone controller), "Canvas" with the five UI layers that GameSceneUIController switches (loading,
 // hub, old game-over panel, win/lose, worm choice), the camera with View and the world managers found by name; and the
-// prefabs whose content the match relies on (worm, node, eye, star, firefly, border, minimap flag, result panels).
+// prefabs whose content the match relies on (worm, node, eye, star, firefly, tower, border, minimap flag, result panels...).
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -48,6 +48,15 @@ namespace Example
                 Wire(g.AddComponent<MiniMapFlag>(), "rectTransform", g.transform, "avatar", avatar, "attack", attack,
                     "mainImage", g.AddComponent<Image>(), "avatarImage", avatar.AddComponent<Image>());
             });
+            // A MOBA tower: base, turret, (unused), defense ring, and its hp over it.
+            Engine.RegisterPrefab("Perfabs/Building", g =>
+            {
+                g.AddComponent<SpriteRenderer>();
+                foreach (var part in new[] { "Turret", "Shadow", "Defense" }) Add<SpriteRenderer>(g, part);
+                var hp = Add<TextMesh>(g, "Hp");
+                hp.gameObject.AddComponent<MeshRenderer>();
+                Wire(g.AddComponent<BuildingController>(), "hpText", hp);
+            });
             // A notice of the MOBA kill feed: the killer and the killed, each a frame with the worm's picture in it.
             Engine.RegisterPrefab("mobaIcon/killingWorm", g =>
             {
@@ -72,6 +81,13 @@ namespace Example
                 Obj(g, "team_blue"); Obj(g, "team_red");
                 Wire(m, "blue_kill", Label(g, "BlueKill"), "red_kill", Label(g, "RedKill"), "win_or_fail", Add<Image>(g, "Result"));
                 Btn(g, "Back", m, "Back"); Btn(g, "Share", m, "Share");
+            });
+            // A row of the MOBA results: the worm's picture in its frame, name, level, kills, deaths.
+            Engine.RegisterPrefab("Perfabs/team_member", g =>
+            {
+                Add<Image>(Obj(g, "avatar"), "Image");
+                foreach (var text in new[] { "nickname", "level", "kill_text", "died_text" }) Label(g, text);
+                Add<Image>(g, "line");
             });
             Engine.RegisterPrefab("Perfabs/TaFinishPanel", g =>
             {
@@ -185,6 +201,10 @@ namespace Example
             // The kill feed sits outside the layers: its MOBA queue is made in Start, and kills come before the hub shows.
             var feed = Add<SetCharcterDeadBg>(canvas, "KillFeed");
             Wire(feed, "bg", feed.gameObject.AddComponent<Image>());
+            // The hp bar of the tower the character is near: left end, fill, and the tower's icon at the fill's edge.
+            var towerBar = Obj(moba, "buildingbar");
+            var bar = Obj(towerBar, "Bar");
+            Wire(towerBar.AddComponent<BuildingBarController>(), "leftBar", Add<Image>(bar, "Left"), "midBar", Add<Image>(bar, "Mid"), "rightBar", Add<Image>(bar, "Right"));
 
             // ---- the old game-over panel (its layer is not shown any more; settlement still writes to it) ----
             var overPanel = Add<GameOverPanel>(over, "GameOverPanel");

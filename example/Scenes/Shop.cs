@@ -26,10 +26,14 @@ namespace Example
             var ui = (GameObject)Object.Instantiate(Resources.Load("Perfabs/UIPerfabs/ShopPanel"));
             foreach (Transform part in ui.transform) part.SetParent(null, false);
             Object.Destroy(ui);
-            GameObject.Find("shop_btn_back").GetComponent<Button>().onClick.AddPersistentListener(GameObject.Find("ShopPanel").GetComponent<ShopPanel>(), "ReturnButtonAction");
+            // Here the back button is "Return" (the guide masks it by that name) and leaves through ReturnButtonAction.
+            var back = GameObject.Find("shop_btn_back");
+            back.name = "Return";
+            back.GetComponent<Button>().onClick.AddPersistentListener(GameObject.Find("ShopPanel").GetComponent<ShopPanel>(), "ReturnButtonAction");
         }
 
-        /// <summary>The shop: its canvas with the panel and the video player, the preview's controller and worm layer.</summary>
+        /// <summary>The shop: its canvas with the panel and the video player, the preview's controller and worm layer. The
+        /// panels that the guide masks have an Image; the farm's copy keeps its back button unwired (PanelConfig wires it).</summary>
         static void ShopUi(GameObject root)
         {
             var canvas = Obj(root, "MainCanvas");
@@ -37,18 +41,18 @@ namespace Example
             var sp = Obj(canvas, "ShopPanel").AddComponent<ShopPanel>();
             var panel = sp.gameObject;
             sp.btnBack = Btn(panel, "shop_btn_back").gameObject;
-            sp.infoPanel = Obj(panel, "InfoPanel").transform;
+            sp.infoPanel = Add<Image>(panel, "WormInfoPanel").transform;
             Btn(sp.infoPanel.gameObject, "Detail", sp, "WormDetailClick");
-            sp.propertyPanel = Obj(panel, "PropertyPanel").transform;
-            sp.changeClothesPanel = Obj(panel, "ChangeClothesPanel").transform;
-            Btn(sp.changeClothesPanel.gameObject, "Attack", sp, "AttackButtonAction");
-            sp.upgradePanel = Obj(panel, "UpgradePanel").transform;
+            sp.propertyPanel = Add<Image>(panel, "PropertyPanel").transform;
+            sp.changeClothesPanel = Btn(panel, "ChangeClothes", sp, "AttackButtonAction").transform;
+            Add<Image>(sp.changeClothesPanel.gameObject, "Icon"); Add<Image>(sp.changeClothesPanel.gameObject, "Label");
+            sp.upgradePanel = Add<Image>(panel, "UpgradePanel").transform;
             Btn(sp.upgradePanel.gameObject, "Upgrade");
-            Btn(sp.upgradePanel.gameObject, "GetSuiPian", sp, "GetSuiPian");
+            Btn(sp.upgradePanel.gameObject, "BuySuiPian", sp, "GetSuiPian");
             sp.scrollPanel = Obj(panel, "ScrollPanel").transform;
             sp.scroll = sp.scrollPanel.gameObject.AddComponent<ScrollRect>();
             sp.scroll.content = (RectTransform)Obj(sp.scrollPanel.gameObject, "Content").transform;
-            sp.skillPanel = Obj(panel, "SkillPanel").transform;
+            sp.skillPanel = Add<Image>(panel, "SkillPanel").transform;
             sp.changePanel = Obj(panel, "ChangePanel");
             sp.skinScroll = Obj(sp.changePanel, "SkinScroll");
             sp.skinContent = Obj(sp.skinScroll, "Content");

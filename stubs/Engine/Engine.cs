@@ -67,9 +67,11 @@ namespace UnityEngine
                 CallMethod(i.mb, i.method, null);
             }
             foreach (var mb in live) if (mb.started && Alive(mb)) Call(mb, "LateUpdate", null);
+            // As in the engine, objects destroyed this frame are gone before the end-of-frame coroutines run.
+            void DestroyQueued() { foreach (var o in destroyQueue.ToList()) DestroyNow(o); destroyQueue.Clear(); }
+            DestroyQueued();
             RunCoroutines(true);
-            foreach (var o in destroyQueue.ToList()) DestroyNow(o);
-            destroyQueue.Clear();
+            DestroyQueued();
             if (pendingScene != null && (pendingOp == null || pendingOp.allowSceneActivation)) LoadNow();
             Input.EndFrame();
         }

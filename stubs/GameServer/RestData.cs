@@ -38,7 +38,7 @@ namespace GameServer
 
         /// <summary>Star 1..5; an entry's shard_price_levelup is the price of reaching it.</summary>
         public static readonly StarLevel[] StarLevels = Enumerable.Range(1, 5).Select(l => new StarLevel
-            { level = l, birth_hp = Hp[l - 1], rebirth_per = 10 * l, shard_price_buy = 10 << (l - 1), shard_price_levelup = l == 1 ? 0 : 10 << (l - 1) }).ToArray();
+            { level = l, birth_hp = Hp[l - 1], rebirth_per = 10 * l, shard_price_buy = 10 << (l - 1), shard_price_levelup = l == 1 ? 0 : 10 << (l - 2) }).ToArray();
 
         public static readonly WormType[] WormTypes =
         {

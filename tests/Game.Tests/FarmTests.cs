@@ -94,10 +94,6 @@ namespace Game.Tests
             Click("shop_btn_back");
             Assert.True(Until(() => Active("StarLayer") && !Active("Canvas/ShopPanel(Clone)")));
             Assert.Equal("WormFarm", Engine.ActiveScene);
-            // Known fault (src, reported): the shop's preview takes the farm's worm of the first listed type for its own
-            // and leaves ShopWormController.CameraWorm null, so ShopPanel.ReloadData throws and the list stops there.
-            Assert.Single(errors, e => e.Contains("at ShopPanel.ReloadData"));
-            errors.Clear();
         }
     }
 }

@@ -11,7 +11,6 @@ namespace Game.Tests
     /// <summary>What the match tests share: a player on the home screen, the queue to a match, the character.</summary>
     public static class MatchPlay
     {
-        /// <summary>A guest who has finished the new-player guide, on the home screen.</summary>
         public static readonly List<string> Errors = new List<string>(), Logs = new List<string>();
         static MatchPlay()
         {
@@ -23,11 +22,15 @@ namespace Game.Tests
         }
         public static void NoErrors() { Assert.True(Errors.Count == 0, string.Join("\n", Errors)); }
 
+        /// <summary>A guest on a new device (so no match of another test is resumed) who has finished the new-player
+        /// guide, on the home screen.</summary>
         public static void Home()
         {
             Errors.Clear(); Logs.Clear();
+            string device = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
             Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "match-" + Guid.NewGuid().ToString("N"));
             GuestLogin();
+            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", device);
             PlayerPrefsMgr.GuidanceStep = -1;
             Do("load ready");
             Assert.True(Until(() => Active("MainCanvas/IndexPanel/BackgroundLayer/Background_2/Online")), "home screen: " + Screen());
@@ -119,7 +122,7 @@ namespace Game.Tests
             var at = other.GameObject.transform.position;
             Assert.True(Until(() => other.GameObject == null || other.GameObject.transform.position != at), "other worm stays at " + at);
             Assert.True(ObjectManager<Star>.dict.Values.Count(s => s.GameObject != null && s.GameObject.GetComponent<StarController>() != null) > 10);
-            Assert.True(Until(() => ObjectManager<Firefly>.dict.Count > 0 || Find(Hub + "Common/MiniMap").GetComponentsInChildren<MiniMapFlag>().Length > 2));
+            Assert.True(Until(() => ObjectManager<Firefly>.dict.Values.Any(f => f.GameObject != null && f.GameObject.GetComponent<FireflyController>() != null)), "no firefly");
 
             MatchPlay.EatAStar(worm);
             Assert.True(Until(() => Text(Hub + "Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text(Hub + "Common/TopPanel/ScoreValueText") + " vs " + worm.Hp);
@@ -251,14 +254,15 @@ namespace Game.Tests
             var worm = MatchPlay.Join("Moba", 25);
             const string Others = "Canvas/GameHub/GameHub_Moba/OtherPlayerMessage/", Dead = "Canvas/GameHub/Common/DeadPanel";
             Assert.True(Until(() => Active(Others + "Teammates/Teammate4") && Active(Others + "Enemies/Enemy5")), Texts("Canvas/GameHub"));
+            Assert.True(ObjectManager<Building>.dict.Values.Count(b => b.GameObject.GetComponent<BuildingController>() != null) == 6, "towers");
 
             MatchPlay.DieOnTheBorder(worm);
+            Assert.True(Until(() => Active("Canvas/KillFeed/killingWorm(Clone)/killed/Icon")), "no kill notice");
             Worm watched = null;
             Assert.True(Until(() => (watched = MatchPlay.Character()) != worm && !watched.canControl), "no teammate watched");
             Assert.Equal(ConfigManager.gameTeamId, (int)watched.TeamManager.teamId);
             Assert.True(Until(() => Mathf.Abs(Camera.main.transform.position.x - watched.GameObject.transform.position.x) < 1));
             Assert.True(Until(() => System.Text.RegularExpressions.Regex.IsMatch(Text(Dead + "/Rebirth/Text"), "^还有[1-5]秒复活$")), Text(Dead + "/Rebirth/Text"));
-            Assert.True(Until(() => Active("Canvas/KillFeed/killingWorm(Clone)/killed/Icon")), "no kill notice");
             Assert.True(Until(() => Text(Dead + "/Rebirth/Text") == "立即复活"), Text(Dead + "/Rebirth/Text"));
             Click(Dead + "/Rebirth");
             Assert.True(Until(() => MatchPlay.Character().canControl && !Active(Dead)), Screen());
@@ -295,7 +299,7 @@ namespace Game.Tests
             Wait(1);
             Assert.Null(worm.SkillManager.GetItemById(worm.GetItemtype1Id()));
 
-            var me = MatchPlay.WaitForTheEnd(out var record);
+            MatchPlay.WaitForTheEnd(out var record);
             Assert.True(Until(() => Active("Canvas/WinOrFail/TaView") && Find("Canvas/WinOrFail").GetComponent<UnityEngine.UI.Button>() != null, 30), Screen());
             Click("Canvas/WinOrFail");
             const string Results = "Canvas/TaFinishPanel(Clone)/Content/";

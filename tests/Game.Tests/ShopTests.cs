@@ -18,7 +18,6 @@ namespace Game.Tests
         public void Dispose()
         {
             Application.logMessageReceived -= OnLog;
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
     }
@@ -33,11 +32,10 @@ namespace Game.Tests
         internal static User Me => St.Users[PlayerPrefsMgr.Uid];
         static GameServer.Worm MyWorm(int type) { lock (St) return St.WormsOf(Me).FirstOrDefault(w => w.wormtype_id == type); }
 
-        /// <summary>A new device's guest who has finished the guide comes back: the server's record is set up, then the
-        /// game restarts, logs in with the saved token and shows the home screen.</summary>
+        /// <summary>A guest who has finished the guide comes back: the server's record is set up, then the game restarts,
+        /// logs in with the saved token and shows the home screen.</summary>
         internal static void Returning(Action<User> setup = null)
         {
-            Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "shop-" + Guid.NewGuid().ToString("N"));
             GuestLogin();
             lock (St)
             {
@@ -51,7 +49,7 @@ namespace Game.Tests
         {
             Returning(setup);
             Click("MainCanvas/IndexPanel/BackgroundLayer/Background_1/Summon");
-            Assert.True(Until(() => Engine.ActiveScene == "Shop" && Text(SP + "/InfoPanel/Name") != null), Screen());
+            Assert.True(Until(() => Engine.ActiveScene == "Shop" && Text(SP + "/WormInfoPanel/Name") != null), Screen());
         }
         static ShopWormController Preview => Find("ShopwormController").GetComponent<ShopWormController>();
         static bool Says(string text) => Until(() => Screen().Contains(text), 10);
@@ -60,14 +58,14 @@ namespace Game.Tests
         public void ListsOwnedTypesFirstInspectsOneAndLeaves()
         {
             OpenShop();
-            Assert.Equal("蘑菇虫 Mushroom", Text(SP + "/InfoPanel/Name"));
+            Assert.Equal("蘑菇虫 Mushroom", Text(SP + "/WormInfoPanel/Name"));
             Assert.False(Active(Rows + "0/Lock"));
             Assert.Equal(new[] { "未召唤", "未召唤", "未召唤" }, new[] { 1, 2, 3 }.Select(i => Text(Rows + i + "/Text")));
 
             Click(Rows + "2");
             Engine.Step();
-            Assert.Equal("闪电虫 Thunder", Text(SP + "/InfoPanel/Name"));
-            Assert.Equal("雷电族", Text(SP + "/InfoPanel/Race"));
+            Assert.Equal("闪电虫 Thunder", Text(SP + "/WormInfoPanel/Name"));
+            Assert.Equal("雷电族", Text(SP + "/WormInfoPanel/Race"));
             Assert.Equal("鹰眼|奖励", Texts(SP + "/SkillPanel"));
             Assert.Matches("^速度\\d+\\|身长\\d+\\|身宽\\d+\\|吸力\\d+$", Texts(SP + "/PropertyPanel"));
             // The preview worm is the chosen type; it crawls (slowly: not owned yet).
@@ -78,14 +76,14 @@ namespace Game.Tests
             Assert.True(worm.X != x || worm.Y != y);
             Assert.True(Active("WormLayer/Worm(Clone)"));
 
-            Click(SP + "/InfoPanel/Detail");
+            Click(SP + "/WormInfoPanel/Detail");
             Assert.True(Until(() => Find(Detail + "Nav").transform.localScale.y == 1));
             Assert.Equal("闪电虫", Text(Detail + "Content/Hero/WormIcon/WormName"));
             Assert.Equal("50", Text(Detail + "Content/Hero/Property/ChuShi/Text"));
-            Click(SP + "/shop_btn_back");
+            Click(SP + "/Return");
             Assert.True(Until(() => Find(Detail + "Nav").transform.localScale.y == 0));
             Assert.Equal("Shop", Engine.ActiveScene);
-            Click(SP + "/shop_btn_back");
+            Click(SP + "/Return");
             Assert.True(Until(() => Engine.ActiveScene == "ready"));
         }
 
@@ -93,11 +91,11 @@ namespace Game.Tests
         public void InspectsAnUnownedTypeInTheOpenDetailWithNoWormOwned()
         {
             OpenShop(u => { foreach (var w in St.WormsOf(u)) St.Worms.Remove(w.id); });
-            Click(SP + "/InfoPanel/Detail");
+            Click(SP + "/WormInfoPanel/Detail");
             Wait(0.5f);
             Click(Rows + "3");
             Engine.Step();
-            Assert.Equal("幽灵虫 Ghost", Text(SP + "/InfoPanel/Name"));
+            Assert.Equal("幽灵虫 Ghost", Text(SP + "/WormInfoPanel/Name"));
             Assert.Equal("100", Text(Detail + "Content/Hero/Property/ChuShi/Text"));
         }
 
@@ -115,7 +113,7 @@ namespace Game.Tests
             Assert.Equal(0, Me.resources["shard_worm_2"]);
             Assert.Equal(5, Me.count["universal_shard"]);
             // The bought worm, now second in the list, stays chosen, with its own stats.
-            Assert.Equal("火焰虫 Fire", Text(SP + "/InfoPanel/Name"));
+            Assert.Equal("火焰虫 Fire", Text(SP + "/WormInfoPanel/Name"));
             Assert.Equal(stats, Texts(SP + "/PropertyPanel"));
         }
 
@@ -135,8 +133,8 @@ namespace Game.Tests
         [Fact]
         public void RaisesAnOwnedWormsStarLevel()
         {
-            OpenShop(u => u.resources["shard_worm_1"] = 20);
-            Assert.True(Until(() => Text(Up + "worm_suipian/suipian") == "碎片20/20"));
+            OpenShop(u => u.resources["shard_worm_1"] = 10);
+            Assert.True(Until(() => Text(Up + "worm_suipian/suipian") == "碎片10/10"));
             Click(Up + "Upgrade");
             Assert.True(Until(() => Text(SP + "/UpgradeSuccess/LengthUpgrade/UpgradeText") == "50"), Screen());
             Assert.Equal("10", Text(SP + "/UpgradeSuccess/LengthUpgrade/Text"));
@@ -149,7 +147,7 @@ namespace Game.Tests
         /// <summary>Opens the changing room, previews skin item n of the chosen worm and presses the change button.</summary>
         static void ChooseSkin(int n)
         {
-            Click(SP + "/ChangeClothesPanel/Attack");
+            Click(SP + "/ChangeClothes");
             Assert.True(Until(() => Active(Skins + n)));
             Click(Skins + n);
             Click(SP + "/ChangePanel/SkinInfo/ChangeBtn");
@@ -159,7 +157,7 @@ namespace Game.Tests
         public void BuysASkinWithDiamondsAndEquipsTheFreeOneAgain()
         {
             OpenShop();
-            Click(SP + "/ChangeClothesPanel/Attack");
+            Click(SP + "/ChangeClothes");
             Assert.True(Until(() => Active(Skins + "1")));
             Click(Skins + "1");
             Assert.Equal(102, Preview.CameraWorm.skin.id);
@@ -197,7 +195,7 @@ namespace Game.Tests
         public void PlaysASkillVideoToItsEndAndClosesIt()
         {
             OpenShop();
-            Click(SP + "/InfoPanel/Detail");
+            Click(SP + "/WormInfoPanel/Detail");
             Wait(0.5f);
             Click(Detail + "Nav/SkillDes");
             Assert.Equal("加速", Text(Detail + "Content/Skill/skill1/SkillName"));
@@ -216,14 +214,14 @@ namespace Game.Tests
         public void MoreShardsLeadsToTheHomeScreensShopOrChests()
         {
             OpenShop();
-            Click(Up + "GetSuiPian");
+            Click(Up + "BuySuiPian");
             Click("MainCanvas/ShopPanel/CancleDialog(Clone)/Cancle");
             Assert.True(Until(() => Active("MainCanvas/GoodsPanel")), Screen());
             Assert.Equal(0, NewIndexManager.CURRENTPAGE);
 
             Click("MainCanvas/IndexPanel/BackgroundLayer/Background_1/Summon");
-            Assert.True(Until(() => Engine.ActiveScene == "Shop" && Active(Up + "GetSuiPian")));
-            Click(Up + "GetSuiPian");
+            Assert.True(Until(() => Engine.ActiveScene == "Shop" && Active(Up + "BuySuiPian")));
+            Click(Up + "BuySuiPian");
             Click("MainCanvas/ShopPanel/CancleDialog(Clone)/Confirm");
             Assert.True(Until(() => Active("MainCanvas/ChouJiang")), Screen());
         }

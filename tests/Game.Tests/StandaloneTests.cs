@@ -32,7 +32,7 @@ namespace Game.Tests
             for (int i = 0; i < 900 && worm.Hp == hp; i++) MatchPlay.Steer(Angle(worm, star));
             Assert.True(worm.Hp > hp && worm.Alive, "hp " + hp + " -> " + worm.Hp);
             Assert.NotEqual(start, new Vector2(worm.X, worm.Y));
-            Assert.Equal(worm.Hp.ToString(), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
+            Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
             Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
 
             // Out past the border: the dead panel; respawn gives a new worm.
@@ -43,6 +43,7 @@ namespace Game.Tests
             Click("Canvas/GameHub/Common/DeadPanel/Rebirth");
             Assert.True(Until(() => MatchPlay.Character() != worm && MatchPlay.Character().Alive && !Active("Canvas/GameHub/Common/DeadPanel")), Screen());
             Assert.True(Active("Canvas/GameHub/Common/TouchInput"));
+            MatchPlay.NoErrors();
         }
 
         static float Angle(Worm worm, Star star) => Mathf.Atan2(star.Y - worm.Y, star.X - worm.X) * Mathf.Rad2Deg;

@@ -1,0 +1,63 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+    /// <summary>Voice chat in a match through the YunVa stand-in. The talk buttons (CallBack.clickTalk) hand on to
+    /// IMManager.StartAudio only in a 32-bit process, so these tests start where the button would hand on.</summary>
+    public class VoiceTests
+    {
+        const string Box = "Canvas/GameHub/Common/VoiceBox/Box";
+
+        /// <summary>Joining the match logs in to the world and team channels; a clip recorded for at most 3 seconds is
+        /// sent to the world channel, delivered, and played with the speaker's name shown.</summary>
+        [Fact]
+        public void ClipOfAtMostThreeSecondsIsSentDeliveredAndPlayedWithTheSpeakersName()
+        {
+            MatchPlay.Home();
+            MatchPlay.Join("Online", 60);
+            var im = Find("Canvas").GetComponent<IMManager>();
+            Assert.True(Until(() => MatchPlay.Logs.Contains("频道登录成功...2")), "channels: " + string.Join("\n", MatchPlay.Logs.TakeLast(10)));
+
+            float begin = Time.time;
+            im.StartAudio(false);
+            Assert.True(Until(() => Active(Box) && im.isPlaying), "no clip played");
+            Assert.InRange(Time.time - begin, 3f, 3.5f);
+            Assert.Equal(PlayerPrefsMgr.Nickname, Text(Box + "/Name"));
+            var stop = MatchPlay.Logs.First(l => l.StartsWith("结束录音返回"));
+            Assert.InRange(int.Parse(stop.Substring(stop.LastIndexOf('=') + 1)), 2900, 3100);
+            Assert.Contains(MatchPlay.Logs, l => l.StartsWith("登录---IM发送成功"));
+            Assert.True(Until(() => !im.isPlaying && !Active(Box)), "still playing");
+            MatchPlay.NoErrors();
+        }
+
+        /// <summary>A world clip that arrives while one plays waits its turn and plays after it; a team clip plays
+        /// on its own channel.</summary>
+        [Fact]
+        public void IncomingClipsQueueBehindThePlayingOneAndTeamClipsPlayOnTheirOwn()
+        {
+            MatchPlay.Home();
+            MatchPlay.Join("Online", 60);
+            var im = Find("Canvas").GetComponent<IMManager>();
+            Assert.True(Until(() => MatchPlay.Logs.Contains("频道登录成功...2")));
+            im.StartAudio(false);
+            Assert.True(Until(() => im.isPlaying), "no clip played");
+            var clip = MatchPlay.Logs.First(l => l.StartsWith("结束录音返回")).Split('=')[1].Split(',')[0];
+
+            // Another clip comes in on the world channel (the voice service delivers it) while the first plays.
+            float first = Time.time;
+            YunvaIM.YunVaImSDK.instance.SendChannelVoiceMessage(clip, 1000, ConfigManager.gameMapId, "", r => { }, "", "");
+            Assert.True(Until(() => MatchPlay.Logs.Any(l => l.StartsWith("登录--------------isPlaying is ture"))), "not queued");
+            Assert.True(Until(() => !im.isPlaying, 30), "still playing");
+            Assert.True(Time.time - first > 3.5f, "the queued clip did not wait: " + (Time.time - first));
+
+            im.StartAudio(true);
+            Assert.True(Until(() => im.isGroupPlaying), "no team clip played");
+            Assert.Equal(PlayerPrefsMgr.Nickname, Text(Box + "/Name"));
+            Assert.False(im.isPlaying);
+            MatchPlay.NoErrors();
+        }
+    }
+}
