@@ -13,7 +13,10 @@ namespace Example
             // CoreMgr survives scene loads; UpdateConfig on it takes the native side's call-backs (config reload, payments).
             Engine.RegisterPrefab("CoreMgr", g =>
             {
-                g.AddComponent<App.UIComponents.CommonUI.CommonUIMgr>();
+                var container = new GameObject("UIContainer");
+                container.transform.SetParent(g.transform, false);
+                container.AddComponent<Canvas>();
+                SceneKit.Set(g.AddComponent<App.UIComponents.CommonUI.CommonUIMgr>(), "uiContainer", container);
                 SceneKit.Set(g.AddComponent<App.Audio.CommonAudioMgr>(), "audioMgr", g.AddComponent<App.Audio.AudioMgr>());
                 g.AddComponent<UpdateConfig>();
             });

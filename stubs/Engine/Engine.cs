@@ -179,7 +179,14 @@ namespace UnityEngine
             {
                 if (f.GetValue(comp) != null || f.FieldType.Assembly != typeof(Engine).Assembly) continue;
                 if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
-                f.SetValue(comp, Blank(f.FieldType, f.Name));
+                // On a placeholder (a missing prefab's object) the referenced parts would have been its children.
+                var g = comp.gameObject;
+                if (g.placeholder && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                {
+                    var child = g.transform.Find(f.Name);
+                    f.SetValue(comp, f.FieldType == typeof(GameObject) ? (Object)child.gameObject : child.GetComponent(f.FieldType));
+                }
+                else f.SetValue(comp, Blank(f.FieldType, f.Name));
             }
         }
         /// <summary>A blank placeholder of an engine object type: an asset, or a placeholder object outside the scene
