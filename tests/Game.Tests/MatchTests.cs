@@ -164,6 +164,7 @@ namespace Game.Tests
             // Cooling down: the mask fills as the time passes, and a second tap sends nothing.
             Assert.True(Until(() => Find(Skill + "/Mask").GetComponent<UnityEngine.UI.Image>().fillAmount < 1));
             Click(Skill);
+            Assert.Contains("技能冷却中", Screen());
             Wait(1);
             Assert.Equal(1, worm.SkillManager.usingItems.Count(i => i.id == item));
             MatchPlay.NoErrors();
@@ -296,6 +297,7 @@ namespace Game.Tests
             const string Skill = "Canvas/GameHub/Common/Item1Button";
             Assert.True(Active(Skill + "/Lock"));
             Click(Skill);
+            Assert.Contains("才能使用该技能", Screen());
             Wait(1);
             Assert.Null(worm.SkillManager.GetItemById(worm.GetItemtype1Id()));
 
