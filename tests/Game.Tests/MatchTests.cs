@@ -59,9 +59,16 @@ namespace Game.Tests
         {
             uint hp = worm.Hp;
             float Angle(Star s) => Mathf.Atan2(s.Y - worm.Y, s.X - worm.X) * Mathf.Rad2Deg;
-            var star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30)
-                .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
-            for (int i = 0; i < 3000 && worm.Hp <= hp && worm.Alive; i++) Steer(Angle(star));
+            Star star = null;
+            // The server moves the worm in real time; a star eaten by another worm meanwhile gives way to the next one ahead.
+            Until(() =>
+            {
+                if (star == null || !ObjectManager<Star>.dict.ContainsKey(star.Id))
+                    star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30)
+                        .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
+                Steer(Angle(star));
+                return worm.Hp > hp || !worm.Alive;
+            }, 30);
             Assert.True(worm.Hp > hp, "hp " + hp + " -> " + worm.Hp);
         }
 
