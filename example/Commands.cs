@@ -67,7 +67,7 @@ quit                stop";
                     break;
                 case "tree":
                     bool all = a1 == "all";
-                    string path = all ? a2 : a1;
+                    string path = all ? a2 : a2 == null ? a1 : a1 + " " + a2;
                     int depth = 4;
                     if (path != null && path.Contains(' ')) { var pp = path.Split(' '); path = pp[0]; depth = (int)Num(pp[1]); }
                     else if (path != null && int.TryParse(path, out var d)) { depth = d; path = null; }

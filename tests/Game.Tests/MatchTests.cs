@@ -97,6 +97,13 @@ namespace Game.Tests
 
         /// <summary>Points the stick (the mouse, in the desktop's steering mode) toward the angle in degrees.</summary>
         public static void Steer(float degrees) { Do("stick " + degrees); }
+        /// <summary>The length of the way the worm goes in the given seconds (of real time: the server moves it).</summary>
+        public static float Travel(Worm worm, float seconds)
+        {
+            float way = 0, x = worm.X, y = worm.Y;
+            Until(() => { way += Vector2.Distance(new Vector2(x, y), new Vector2(worm.X, worm.Y)); x = worm.X; y = worm.Y; return false; }, seconds);
+            return way;
+        }
     }
 
     public class MatchTests
@@ -158,8 +165,10 @@ namespace Game.Tests
 
             var world = Find("MainController").GetComponent<GameController>();
             MatchPlay.Steer(Mathf.Atan2(world.worldHeight / 2f - worm.Y, world.worldWidth / 2f - worm.X) * Mathf.Rad2Deg);
+            float speed = worm.realSpeed;
             Do("press Canvas/GameHub/Common/Boost on");
             Assert.True(Until(() => worm.rushing), "rushing");
+            Assert.True(worm.realSpeed > speed, "rush speed " + speed + " -> " + worm.realSpeed);
             Do("press Canvas/GameHub/Common/Boost off");
             Assert.True(Until(() => !worm.rushing), "rush ends");
 
@@ -168,12 +177,17 @@ namespace Game.Tests
             Click(Skill);
             Assert.True(Until(() => worm.SkillManager.GetItemById(item) != null && worm.SkillManager.usingBuffs.Any(b => b.ItemtypeId == item)), "skill used");
             Assert.Contains(worm.GameObject.transform.Cast<Transform>(), t => t.name == "baofa(Clone)");
+            float fast = MatchPlay.Travel(worm, 1.5f);
             // Cooling down: the mask fills as the time passes, and a second tap sends nothing.
             Assert.True(Until(() => Find(Skill + "/Mask").GetComponent<UnityEngine.UI.Image>().fillAmount < 1));
             Click(Skill);
             Assert.Contains("技能冷却中", Screen());
             Wait(1);
             Assert.Equal(1, worm.SkillManager.usingItems.Count(i => i.id == item));
+            // The buff's time over, the speed is back: the server moves the worm slower again.
+            Assert.True(Until(() => !worm.SkillManager.usingBuffs.Any(b => b.ItemtypeId == item), 15), "buff ends");
+            float slow = MatchPlay.Travel(worm, 1.5f);
+            Assert.True(fast > slow * 1.2f, "travel with the buff " + fast + ", after " + slow);
             MatchPlay.NoErrors();
         }
 

@@ -25,7 +25,7 @@ namespace Game.Tests
             // Steered at the nearest star, the worm goes there and eats it: its score and length rise.
             var start = new Vector2(worm.X, worm.Y);
             uint hp = worm.Hp;
-            float length = worm.GetBodyLength();
+            float length = worm.GetBodyLength(), width = worm.NodeWidth;
             // A star ahead of the worm, as a player would aim (one behind would be circled, not reached).
             var star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(worm, s))) < 20)
                 .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), start)).First();
@@ -34,6 +34,7 @@ namespace Game.Tests
             Assert.NotEqual(start, new Vector2(worm.X, worm.Y));
             Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
             Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
+            Assert.True(worm.NodeWidth > width, "width " + width + " -> " + worm.NodeWidth);
 
             // Out past the border: the dead panel; respawn gives a new worm.
             MatchPlay.Steer(worm.X < ConfigManager.worldWidthNormal / 2 ? 180 : 0);
