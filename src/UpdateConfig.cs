@@ -51,9 +51,8 @@ public class UpdateConfig : MonoBehaviour {
     public void WeChatPay(string type)
     {
         // Price and first attachment number come from the package at BuyCrystalButton.position
-        // (1-based), which needs at least one attachment; the payment is recorded whatever type
-        // says.
-        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.Source10, 
+        // (1-based), which needs at least one attachment; only a payment made ("yes") is recorded.
+        if (type == "yes") Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.Source10, 
             ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].attachments[0].number);
 
         ShowPayResult(type);
@@ -65,7 +64,7 @@ public class UpdateConfig : MonoBehaviour {
     /// <param name="type">Type.</param>
     public void AliPay(string type)
     {
-        Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.支付宝, 
+        if (type == "yes") Umeng.GA.Pay(ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].price, Umeng.GA.PaySource.支付宝, 
             ConfigManager.inAppPurchases[BuyCrystalButton.position - 1].attachments[0].number);
 
         ShowPayResult(type);

@@ -148,6 +148,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheOldMenuStartsTheTrainingGround()
+        {
+            GuestLogin();
+            Do("load IndexStart");
+            Click("IndexCanvas/IndexPanel/btn_single");
+            Assert.True(Until(() => Engine.ActiveScene == "GameScene" && Active("Canvas/ChooseWorm")), Screen());
+            Assert.NotNull(Find("MainController").GetComponent<StandaloneGameController>());
+        }
+
+        [Fact]
         public void AnErrorLogShowsTheNetworkErrorDialog()
         {
             Boot();
