@@ -11,13 +11,15 @@ namespace Game.Tests
         const string Buttons = "MainCanvas/GameLoading/btn_layout/btn_visitor";
 
         [Fact]
-        public void BootRefreshesApiUrlLoadsConfigAndPingsRegions()
+        public void BootRefreshesApiUrlLoadsConfigSkinsAndPingsRegions()
         {
             Boot();
             Assert.True(Until(() => Active(Buttons)), Screen());
             Assert.EndsWith("/V1", NetUrl.BASEURL);
             Assert.NotEmpty(ConfigManager.wormtypes);
             Assert.Contains("127.0.0.1", string.Join(",", ConfigManager.serverGate));
+            Assert.True(System.IO.File.Exists(ResHandler.LOCAL_RES_PATH + ResHandler.LOCAL_VERSION_FILE));
+            Assert.All(ConfigManager.wormTextureMap.Values, t => Assert.NotNull(t.sprite));
             Assert.Contains(ConfigManager.serverGameRegion, r => r.ping >= 0);
         }
 
