@@ -6,7 +6,8 @@ using static Game.Tests.Play;
 namespace Game.Tests
 {
     /// <summary>Voice chat in a match through the YunVa stand-in. The talk buttons (CallBack.clickTalk) hand on to
-    /// IMManager.StartAudio only in a 32-bit process, so these tests start where the button would hand on.</summary>
+    /// IMManager.StartAudio, and the match's end to the logout, only in a 32-bit process, so these tests start where
+    /// the code would hand on.</summary>
     public class VoiceTests
     {
         const string Box = "Canvas/GameHub/Common/VoiceBox/Box";
@@ -57,6 +58,14 @@ namespace Game.Tests
             Assert.True(Until(() => im.isGroupPlaying), "no team clip played");
             Assert.Equal(PlayerPrefsMgr.Nickname, Text(Box + "/Name"));
             Assert.False(im.isPlaying);
+
+            // Leaving (where the match's end hands on in a 32-bit process): no clip reaches the player any more.
+            Assert.True(Until(() => !im.isGroupPlaying), "team clip still playing");
+            im.LogOutChannel();
+            int heard = MatchPlay.Logs.Count(l => l.StartsWith("登录--wildLength"));
+            YunvaIM.YunVaImSDK.instance.SendChannelVoiceMessage(clip, 1000, ConfigManager.gameMapId, "", r => { }, "", "");
+            Wait(1);
+            Assert.Equal(heard, MatchPlay.Logs.Count(l => l.StartsWith("登录--wildLength")));
             MatchPlay.NoErrors();
         }
     }
