@@ -140,7 +140,8 @@ quit                stop";
             var f = g.GetComponents<InputField>().FirstOrDefault(); if (f != null) sb.Append(" [input \"").Append(f.text).Append("\"]");
             var tg = g.GetComponents<Toggle>().FirstOrDefault(); if (tg != null) sb.Append(tg.isOn ? " [on]" : " [off-toggle]");
             var sl = g.GetComponents<Slider>().FirstOrDefault(); if (sl != null) sb.Append(" [").Append(sl.value.ToString("0.##")).Append(']');
-            if (g.GetComponents<Button>().Any()) sb.Append(" (button)");
+            var bt = g.GetComponents<Button>().FirstOrDefault();
+            if (bt != null) sb.Append(bt.enabled && bt.interactable ? " (button)" : " (button, disabled)");
             o.WriteLine(sb);
             if (level + 1 >= depth) { if (g.transform.childCount > 0) o.WriteLine(new string(' ', level * 2 + 2) + "..."); return; }
             foreach (Transform c in g.transform) Print(c.gameObject, o, level + 1, depth, all);

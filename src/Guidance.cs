@@ -129,7 +129,7 @@ public class Guidance : MonoBehaviour
     void Update() {
         // Runs only once per object. isOver latches before the coroutine starts, so the reward
         // pop-up is not stacked every frame after the score passes the target.
-        if (ConfigManager.gameStatus == GameStatus.GameBegin && ConfigManager.gameMode == GameMode.SinglePlayer && !isOver && GameObject.Find("ScoreValueText") != null ) {
+        if (ConfigManager.gameStatus == GameStatus.GameBegin && ConfigManager.gameMode == GameMode.Standalone && !isOver && GameObject.Find("ScoreValueText") != null ) {
             string status = GameObject.Find("ScoreValueText").GetComponent<Text>().text;
             // The 300 here matches the "达到300分" target in the shop alert text. int.Parse throws if
             // the score label holds anything other than a plain integer.

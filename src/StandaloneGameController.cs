@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class StandaloneGameController : MonoBehaviour, GameEventInterface
 {
-    const int maxStars = 600;
+    const int maxStars = 3000;
     /// <summary>
     /// A grid cell holding this much food hp gets no more stars.
     /// </summary>
@@ -119,7 +119,7 @@ public class StandaloneGameController : MonoBehaviour, GameEventInterface
             star.Id = nextId++;
             star.X = x;
             star.Y = y;
-            star.Hp = (uint)Random.Range(1, 4);
+            star.Hp = (uint)Random.Range(1, 6);
             star.ColorN = (byte)Random.Range(0, 12);
             star.StandaloneOnEaten += StarEaten;
             foodManager.Add(star);
