@@ -11,22 +11,6 @@ namespace SimpleFrame.GameEventSystem
     {
         private static Dictionary<string, Action> eventTable = new Dictionary<string, Action>();
 
-        public static void AddListener(string eventType, Action handler)
-        {
-            Action d;
-            eventTable.TryGetValue(eventType, out d);
-            eventTable[eventType] = d + handler;
-        }
-
-        public static void Broadcast(string eventType)
-        {
-            Action d;
-            if (eventTable.TryGetValue(eventType, out d) && d != null)
-            {
-                d();
-            }
-        }
-
         public static void Cleanup()
         {
             eventTable.Clear();
