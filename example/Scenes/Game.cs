@@ -3,7 +3,6 @@
 // hub, old game-over panel, win/lose, worm choice), the camera with View and the world managers found by name; and the
 // prefabs whose content the match relies on (worm, node, eye, star, firefly, tower, border, minimap flag, result panels...).
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -112,9 +111,7 @@ namespace Example
             var game = Obj(null, "MainController").AddComponent<GameController>();
             MainCamera().AddComponent<View>();
             Obj(null, "StarManager").AddComponent<StarManager>();
-            int colors = Mathf.Max(12, ConfigManager.BaseColor?.Length ?? 0);
-            Wire(Obj(null, "SkinManager").AddComponent<SkinManager>(), "baseColorSprites", Blanks("base_color", colors).ToList(),
-                "starSprites", Blanks("star", colors).ToList());
+            SkinColours();
             Obj(Obj(null, "WormLayer"), "WormManager").AddComponent<WormManager>();
             Obj(null, "FieldManager").AddComponent<FieldManager>();
             Obj(null, "FireflyManager").AddComponent<FireflyManager>();
@@ -278,21 +275,10 @@ namespace Example
 
         static Sprite[] Blanks(string name, int n) => Enumerable.Range(1, n).Select(i => (Sprite)Engine.Blank(typeof(Sprite), name + i)).ToArray();
 
-        /// <summary>Sets inspector fields (name, value, name, value...) as the scene file would; a blank placeholder that
-        /// the engine made for a field is dropped when the field gets its object.</summary>
+        /// <summary>Sets inspector fields (name, value, name, value...) as the scene file would.</summary>
         static T Wire<T>(T c, params object[] fields) where T : Component
         {
-            for (int i = 0; i < fields.Length; i += 2)
-            {
-                var name = (string)fields[i];
-                FieldInfo f = null;
-                for (var t = c.GetType(); f == null; t = t.BaseType)
-                    f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                var old = f.GetValue(c);
-                f.SetValue(c, fields[i + 1]);
-                var blank = old as GameObject ?? (old as Component)?.gameObject;
-                if (blank != null && blank.transform.parent == null && blank.name == name && !ReferenceEquals(old, fields[i + 1])) Object.DestroyImmediate(blank);
-            }
+            for (int i = 0; i < fields.Length; i += 2) Set(c, (string)fields[i], fields[i + 1]);
             return c;
         }
     }

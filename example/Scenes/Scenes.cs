@@ -1,5 +1,6 @@
 // The scene builders: each makes a scene's root objects, the objects that the code finds by name, the components
 // on them and the wiring of their buttons; and the prefabs whose content the code relies on. No scene files.
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -21,6 +22,14 @@ namespace Example
                 g.AddComponent<UpdateConfig>();
             });
             RegisterReady(); RegisterShop(); RegisterGame(); RegisterFarm(); RegisterRooms();
+        }
+        /// <summary>"SkinManager" with a sprite for each base and star colour, as its serialized lists hold.</summary>
+        static void SkinColours()
+        {
+            var sm = new GameObject("SkinManager").AddComponent<SkinManager>();
+            int colors = Mathf.Max(12, ConfigManager.BaseColor?.Length ?? 0);
+            foreach (var f in new[] { "base_color", "star" })
+                SceneKit.Set(sm, f == "star" ? "starSprites" : "baseColorSprites", Enumerable.Range(1, colors).Select(i => Resources.Load<Sprite>("skin/" + f + i)).ToList());
         }
         static partial void RegisterReady();
         static partial void RegisterShop();

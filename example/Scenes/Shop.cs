@@ -95,12 +95,5 @@ namespace Example
             Add<Image>(Obj(g, "Image"), "Icon");
         }
 
-        /// <summary>"SkinManager" with the twelve base and star colours that its serialized lists hold.</summary>
-        static void SkinColours()
-        {
-            var sm = Obj(null, "SkinManager").AddComponent<SkinManager>();
-            foreach (var f in new[] { "baseColorSprites", "starSprites" })
-                SceneKit.Set(sm, f, Enumerable.Range(0, 12).Select(i => Resources.Load<Sprite>("skin/" + f + i)).ToList());
-        }
     }
 }
