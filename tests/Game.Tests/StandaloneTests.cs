@@ -36,6 +36,16 @@ namespace Game.Tests
             Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
             Assert.True(worm.NodeWidth > width, "width " + width + " -> " + worm.NodeWidth);
 
+            // A firefly chased while rushing is caught: a new one takes its place (the caught one leaves the view after 2 s).
+            int flies = ObjectManager<Firefly>.dict.Count;
+            var fly = ObjectManager<Firefly>.dict.Values.OrderBy(f => Vector2.Distance(new Vector2(f.X, f.Y), new Vector2(worm.X, worm.Y))).First();
+            Do("key Space on");
+            for (int i = 0; i < 3000 && ObjectManager<Firefly>.dict.ContainsKey(fly.Id) && worm.Alive; i++)
+                MatchPlay.Steer(Mathf.Atan2(fly.Y - worm.Y, fly.X - worm.X) * Mathf.Rad2Deg);
+            Do("key Space off");
+            Assert.False(ObjectManager<Firefly>.dict.ContainsKey(fly.Id), "firefly not caught");
+            Assert.True(Until(() => ObjectManager<Firefly>.dict.Count == flies), "fireflies: " + ObjectManager<Firefly>.dict.Count);
+
             // Out past the border: the dead panel; respawn gives a new worm.
             MatchPlay.Steer(worm.X < ConfigManager.worldWidthNormal / 2 ? 180 : 0);
             Assert.True(Until(() => Active("Canvas/GameHub/Common/DeadPanel"), 60), Screen());
