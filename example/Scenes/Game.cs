@@ -1,7 +1,8 @@
 // Scene "GameScene" (the match, online or the training ground): "MainController" with GameController (which adds the
 // online or the standalone controller), "Canvas" with the five UI layers that GameSceneUIController switches (loading,
 // hub, old game-over panel, win/lose, worm choice), the camera with View and the world managers found by name; and the
-// prefabs whose content the match relies on (worm, node, eye, star, firefly, tower, border, minimap flag, result panels...).
+// prefabs whose content the match relies on (worm, node, eye, star, firefly, field, flyer, tower, border, minimap flag,
+// result panels...).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -28,6 +29,13 @@ namespace Example
             Engine.RegisterPrefab("Perfabs/Star", g => { g.AddComponent<SpriteRenderer>(); g.AddComponent<StarController>(); });
             Engine.RegisterPrefab("Perfabs/Firefly", g => Wire(g.AddComponent<FireflyController>(),
                 "fireFlySpriteRender", Add<SpriteRenderer>(g, "Body"), "lightSpriteRenderer", Add<SpriteRenderer>(g, "Light")));
+            // What the server casts: a field (its circle; the black hole's and the silence's effects) and a flyer (the fire
+            // arrow's four particle layers).
+            Engine.RegisterPrefab("Perfabs/Field", g => Wire(g.AddComponent<FieldController>(), "FieldSprite", g.AddComponent<SpriteRenderer>()));
+            Engine.RegisterPrefab("Perfabs/Flyer", g => g.AddComponent<FlyerController>());
+            Engine.RegisterPrefab("Effect/heidong", g => Add<ParticleRenderer>(g, "Hole"));
+            Engine.RegisterPrefab("Effect/Silence", g => Add<SpriteRenderer>(g, "Ring"));
+            Engine.RegisterPrefab("Effect/fireArrow", g => { g.AddComponent<ParticleSystem>(); foreach (var part in new[] { "Head", "Trail", "Glow" }) Add<ParticleSystem>(g, part); });
             // Border measures the tiles by the top one's renderer, and lays them along the world's edges.
             Engine.RegisterPrefab("Perfabs/BorderTop", g => { g.AddComponent<MeshRenderer>(); g.transform.localScale = new Vector3(200, 20, 1); });
             // The burst of the speed skill: BaofaBuff sizes a particle system and its three children.

@@ -1,6 +1,7 @@
 // Stands in for one match on the game's game server: the world (worms, food stars, fireflies, MOBA
-// buildings), its tick, and the packets of src/RecvMessageFormat.cs that tell each player what is
-// near. Positions and growth are computed here; bots fill the teams. Lock the match while using it.
+// buildings, the fields and flyers that bots cast), its tick, and the packets of src/RecvMessageFormat.cs
+// that tell each player what is near. Positions and growth are computed here; bots fill the teams. Lock
+// the match while using it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +22,7 @@ namespace GameServer
         public long NextBirth;
         public float SightW = 1200, SightH = 1200, Cx, Cy;
         /// <summary>What this player's client holds, so that only changes are sent.</summary>
-        public HashSet<int> Worms = new HashSet<int>(), Stars = new HashSet<int>(), Flies = new HashSet<int>(), Buildings = new HashSet<int>();
+        public HashSet<int> Worms = new HashSet<int>(), Stars = new HashSet<int>(), Flies = new HashSet<int>(), Buildings = new HashSet<int>(), Fields = new HashSet<int>(), Flyers = new HashSet<int>();
         public Pkt Out;
     }
 
@@ -48,6 +49,17 @@ namespace GameServer
         public float X, Y, D;
     }
 
+    /// <summary>What a worm casts at another: a field (a circle that sits still or follows its target) or a flyer (flies on from the caster).</summary>
+    public sealed class GameCast
+    {
+        public int Id, Team, From, Width;
+        public byte Item;
+        public bool Flyer;
+        public float X, Y, D, Speed;
+        public long Begin, End;
+        public GameWorm Follow;
+    }
+
     public sealed class GameMatch
     {
         // ObjectType and BuildingType numbers as the client's enums declare them.
@@ -55,6 +67,14 @@ namespace GameServer
         const float Speed = 150, TurnSpeed = 4, FlySpeed = 60;
         const int Vision = 1000, BotUid = 900000000;
         static int lastMapId;
+        // What bots cast at their nearest enemy, in turn: item type (as the client's effects know it), flyer, a field that
+        // follows the target (else it sits where the target was), width, speed, lifetime in ms.
+        static readonly (byte Item, bool Flyer, bool Follow, int Width, float Speed, int Ms)[] Casts =
+        {
+            (9, false, false, 300, 0, 5000),   // black hole
+            (24, false, true, 250, 0, 4000),   // silence
+            (19, true, false, 80, 400, 3000),  // fire arrow
+        };
 
         readonly ServerState state;
         readonly Random rnd = new Random();
@@ -62,7 +82,8 @@ namespace GameServer
         readonly List<GamePlayer> players = new List<GamePlayer>();
         readonly Dictionary<int, GameWorm> worms = new Dictionary<int, GameWorm>();
         readonly Dictionary<int, GameThing> stars = new Dictionary<int, GameThing>(), flies = new Dictionary<int, GameThing>(), buildings = new Dictionary<int, GameThing>();
-        int lastId, lastBuff, tick;
+        readonly Dictionary<int, GameCast> casts = new Dictionary<int, GameCast>();
+        int lastId, lastBuff, lastCast, tick;
         bool over;
 
         public readonly string MapId = Interlocked.Increment(ref lastMapId).ToString();
@@ -135,7 +156,7 @@ namespace GameServer
         int NewId()
         {
             do lastId = lastId % 65000 + 1;
-            while (worms.ContainsKey(lastId) || stars.ContainsKey(lastId) || flies.ContainsKey(lastId) || buildings.ContainsKey(lastId));
+            while (worms.ContainsKey(lastId) || stars.ContainsKey(lastId) || flies.ContainsKey(lastId) || buildings.ContainsKey(lastId) || casts.ContainsKey(lastId));
             return lastId;
         }
 
@@ -187,6 +208,15 @@ namespace GameServer
                 else Steer(p.Worm);
             }
             foreach (GameWorm w in worms.Values) Move(w, dt);
+            int every = Math.Max(1, 3000 / state.TickMs);
+            foreach (GameWorm w in worms.Values.Where(w => w.Owner.Bot && tick % every == w.Id % every).ToList()) Cast(w, now);
+            foreach (GameCast c in casts.Values.ToList())
+            {
+                if (c.Follow != null) { c.X = c.Follow.X; c.Y = c.Follow.Y; }
+                c.X += (float)Math.Cos(c.D) * c.Speed * dt;
+                c.Y += (float)Math.Sin(c.D) * c.Speed * dt;
+                if (now >= c.End || (c.Follow != null && !worms.ContainsKey(c.Follow.Id)) || c.X < 0 || c.Y < 0 || c.X > W || c.Y > H) casts.Remove(c.Id);
+            }
             foreach (GameThing f in flies.Values)
             {
                 if (tick % 30 == f.Id % 30) f.D = Norm(f.D + (float)(rnd.NextDouble() - 0.5) * 2);
@@ -240,6 +270,19 @@ namespace GameServer
             else if (tick % 20 == 0) w.TargetD = Norm(w.TargetD + (float)(rnd.NextDouble() - 0.5) * 2);
         }
 
+        /// <summary>The caster's next cast at its nearest enemy: a flyer heads for it, a field follows it or lies where it is.</summary>
+        void Cast(GameWorm w, long now)
+        {
+            GameWorm t = worms.Values.Where(o => o.Owner.TeamId != w.Owner.TeamId).OrderBy(o => Dist(o.X, o.Y, w.X, w.Y)).FirstOrDefault();
+            if (t == null) return;
+            var k = Casts[lastCast++ % Casts.Length];
+            casts[NewId()] = new GameCast
+            {
+                Id = lastId, Team = w.Owner.TeamId, From = w.Id, Width = k.Width, Item = k.Item, Flyer = k.Flyer, Speed = k.Speed, Begin = now, End = now + k.Ms,
+                X = k.Flyer ? w.X : t.X, Y = k.Flyer ? w.Y : t.Y, D = Toward(w.X, w.Y, t.X, t.Y), Follow = k.Follow ? t : null,
+            };
+        }
+
         /// <summary>Turns the head toward the heading at the turn speed, moves it and pulls the body after it.</summary>
         void Move(GameWorm w, float dt)
         {
@@ -280,7 +323,7 @@ namespace GameServer
         bool Near(GamePlayer p, float x, float y) { return Math.Abs(x - p.Cx) <= p.SightW / 2 + 200 && Math.Abs(y - p.Cy) <= p.SightH / 2 + 200; }
         int TeamHp(int team) { return players.Where(p => p.TeamId == team).Sum(p => p.Worm?.Hp ?? 0); }
 
-        /// <summary>Brings one player's client up to date: worms and buildings (all), stars and fireflies in sight, positions, and now and then the map info of the mode.</summary>
+        /// <summary>Brings one player's client up to date: worms and buildings (all), stars, fireflies, fields and flyers in sight, positions, and now and then the map info of the mode.</summary>
         void Sync(GamePlayer p, Pkt pk, bool info)
         {
             GameWorm seen = worms.GetValueOrDefault(p.Watch) ?? p.Worm;
@@ -331,6 +374,27 @@ namespace GameServer
                 GameWorm w = worms[id];
                 pk.Seg('p').U16(w.Id).Pos(w.X).Pos(w.Y).U16(0x13F).U24(w.Hp).U8(w.Rushing && w.Hp > 60 ? 1 : 0).U8(w.Owner.Kills)
                     .U16((int)(w.Gap * 10)).U8(w.Body.Count).U16((int)(w.Width * 10)).U8((int)(w.TargetD / (Math.PI * 2) * 255));
+            }
+            foreach (bool flyer in new[] { false, true })
+            {
+                HashSet<int> held = flyer ? p.Flyers : p.Fields;
+                List<GameCast> addC = casts.Values.Where(c => c.Flyer == flyer && !held.Contains(c.Id) && Near(p, c.X, c.Y)).ToList();
+                del = held.Where(id => !casts.TryGetValue(id, out GameCast c) || !Near(p, c.X, c.Y)).ToList();
+                if (addC.Count + del.Count > 0)
+                {
+                    pk.Seg(flyer ? 'x' : 'h').U16(addC.Count);
+                    foreach (GameCast c in addC)
+                        if (flyer) pk.U32(c.Id).U16((int)c.X).U16((int)c.Y).U16(c.Team).U16(c.Width).U8(c.Item);
+                        else pk.U32(c.Id).U16((int)c.X).U16((int)c.Y).U16(c.Team).U16(c.From).U16(c.Width).U8(c.Item).U48(c.Begin);
+                    pk.U16(del.Count);
+                    foreach (int id in del) pk.U32(id);
+                    held.UnionWith(addC.Select(c => c.Id));
+                    held.ExceptWith(del);
+                }
+                // Flyers move in tenths ('y'); a field that follows its target moves in whole units ('c').
+                foreach (GameCast c in held.Select(id => casts[id]))
+                    if (flyer) pk.Seg('y').U16(c.Id).Pos(c.X).Pos(c.Y);
+                    else if (c.Follow != null) pk.Seg('c').U16(c.Id).U16((int)c.X).U16((int)c.Y).U16(c.Width);
             }
             foreach (int id in p.Flies) pk.Seg('t').U16(id).U24((int)(flies[id].X * 10)).U24((int)(flies[id].Y * 10)).U8(0);
             if (info) WriteInfo(p, pk);
@@ -388,7 +452,7 @@ namespace GameServer
         {
             p.Peer = peer;
             if (!string.IsNullOrEmpty(name)) p.Name = name;
-            p.Worms.Clear(); p.Stars.Clear(); p.Flies.Clear(); p.Buildings.Clear();
+            p.Worms.Clear(); p.Stars.Clear(); p.Flies.Clear(); p.Buildings.Clear(); p.Fields.Clear(); p.Flyers.Clear();
             var pk = new Pkt(Pkt.Now);
             pk.KV("config", JsonSerializer.Serialize(new { serverNow = Pkt.Now, resVersion = "", worldWidth = W, worldHeight = H, mapEndTime = End, mapBeginTime = Begin, taWinScore = TaWinScore }));
             if (p.Worm == null) pk.KV("choiceWormType", "");

@@ -64,8 +64,8 @@ namespace Game.Tests
             Until(() =>
             {
                 if (star == null || !ObjectManager<Star>.dict.ContainsKey(star.Id))
-                    star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30)
-                        .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
+                    star = ObjectManager<Star>.dict.Values.OrderBy(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30 ? 0 : 1)
+                        .ThenBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
                 Steer(Angle(star));
                 return worm.Hp > hp || !worm.Alive;
             }, 30);
@@ -140,6 +140,12 @@ namespace Game.Tests
 
             MatchPlay.EatAStar(worm);
             Assert.True(Until(() => Text(Hub + "Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text(Hub + "Common/TopPanel/ScoreValueText") + " vs " + worm.Hp);
+            // The bots' casts: fields (a circle of a team, from a worm) and flyers that fly on.
+            Assert.True(Until(() => ObjectManager<Field>.dict.Values.Any(f => f.GameObject != null && f.GameObject.GetComponent<FieldController>() != null && f.TeamManager.teamId != 0 && f.FromUnitId != 0), 30), "no field");
+            Flyer flyer = null;
+            Assert.True(Until(() => (flyer = ObjectManager<Flyer>.dict.Values.FirstOrDefault(f => f.GameObject != null && f.GameObject.GetComponent<FlyerController>() != null)) != null, 30), "no flyer");
+            float flyerX = flyer.X, flyerY = flyer.Y;
+            Assert.True(Until(() => flyer.X != flyerX || flyer.Y != flyerY, 2), "flyer stays at " + flyerX + "," + flyerY);
             var names = Texts(Hub + "GameHub_Normal/Leaderboard");
             Assert.Contains("Bot", names);
             Assert.True(Find(Hub + "Common/MiniMap").GetComponentsInChildren<MiniMapFlag>().Length >= 2, "minimap flags");
