@@ -38,12 +38,6 @@ namespace Example
             if (target != null) f.onEndEdit.AddPersistentListener(target, method);
             return f;
         }
-        public static Toggle Tog(GameObject parent, string name, Component target = null, string method = null)
-        {
-            var t = Add<Toggle>(parent, name);
-            if (target != null) t.onValueChanged.AddPersistentListener(target, method);
-            return t;
-        }
         /// <summary>Sets a serialized field, as the scene file would (private ones too).</summary>
         public static void Set(object component, string field, object value)
         {

@@ -28,15 +28,12 @@ namespace UnityEngine
         internal static AsyncOperation pendingOp;
         public static string ActiveScene { get; private set; } = "";
         public static int SceneIndex { get; private set; }
-        /// <summary>Raised after a scene was built, with its name.</summary>
-        public static event Action<string> SceneBuilt;
 
         class InvokeEntry { public MonoBehaviour mb; public string method; public float time, rate; }
 
         // ---- registrations made by the start ----
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; assets.Remove("GameObject:" + path); }
-        public static bool HasScene(string name) => scenes.ContainsKey(name);
 
         /// <summary>Ends the current run: every object and pending call is dropped (used between tests).</summary>
         public static void Reset()
@@ -115,11 +112,7 @@ namespace UnityEngine
             g.isAsset = asset;
             foreach (var c in g.transform.children) SetAsset(c.gameObject, asset);
         }
-        internal static GameObject Placeholder(string name, bool rect)
-        {
-            var g = new GameObject(name, true) { placeholder = true };
-            return g;
-        }
+        internal static GameObject Placeholder(string name) => new GameObject(name, true) { placeholder = true };
 
         // ---- components and life cycle ----
         internal static Component AddComponent(GameObject g, Type t)
@@ -198,7 +191,7 @@ namespace UnityEngine
                 bool outer = buildingAsset; buildingAsset = true;
                 try
                 {
-                    var g = Placeholder(name, true);
+                    var g = Placeholder(name);
                     return type == typeof(GameObject) ? (Object)g : g.GetComponent(type) ?? g.AddComponent(type);
                 }
                 finally { buildingAsset = outer; }
@@ -286,7 +279,6 @@ namespace UnityEngine
             if (pendingOp != null) { pendingOp.Done(); pendingOp = null; }
             foreach (var g in roots.ToArray().Where(r => r.dontDestroy))
                 foreach (var mb in g.GetComponentsInChildren<MonoBehaviour>()) CallMethod(mb, "OnLevelWasLoaded", SceneIndex);
-            SceneBuilt?.Invoke(name);
             SceneManagement.SceneManager.RaiseLoaded(name);
         }
 

@@ -69,7 +69,7 @@ namespace UnityEngine
                 if (c == null)
                 {
                     if (part.EndsWith("(Clone)")) return null;
-                    var g = Engine.Placeholder(part, t is RectTransform);
+                    var g = Engine.Placeholder(part);
                     g.transform.SetParent(t, false);
                     c = g.transform;
                 }
