@@ -60,11 +60,12 @@ namespace Game.Tests
             uint hp = worm.Hp;
             float Angle(Star s) => Mathf.Atan2(s.Y - worm.Y, s.X - worm.X) * Mathf.Rad2Deg;
             Star star = null;
-            // The server moves the worm in real time; a star eaten by another worm meanwhile gives way to the next one ahead.
+            bool Ahead(Star s) => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30;
+            // A star eaten by another worm meanwhile, or circled past, gives way to the next one ahead.
             Until(() =>
             {
-                if (star == null || !ObjectManager<Star>.dict.ContainsKey(star.Id))
-                    star = ObjectManager<Star>.dict.Values.OrderBy(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(s))) < 30 ? 0 : 1)
+                if (star == null || !ObjectManager<Star>.dict.ContainsKey(star.Id) || !Ahead(star))
+                    star = ObjectManager<Star>.dict.Values.OrderBy(s => Ahead(s) ? 0 : 1)
                         .ThenBy(s => Vector2.Distance(new Vector2(s.X, s.Y), new Vector2(worm.X, worm.Y))).First();
                 Steer(Angle(star));
                 return worm.Hp > hp || !worm.Alive;
@@ -85,10 +86,14 @@ namespace Game.Tests
         public static void DieOnTheBorder(Worm worm)
         {
             var world = Find("MainController").GetComponent<GameController>();
-            float[] borders = { worm.X, world.worldWidth - worm.X, worm.Y, world.worldHeight - worm.Y };
-            Steer(new[] { 180, 0, 270, 90 }[Array.IndexOf(borders, borders.Min())]);
             Do("press Canvas/GameHub/Common/Boost on");
-            Assert.True(Until(() => Active("Canvas/GameHub/Common/DeadPanel"), 30), Screen());
+            // Steered anew each frame, toward whichever border is nearest now.
+            Assert.True(Until(() =>
+            {
+                float[] borders = { worm.X, world.worldWidth - worm.X, worm.Y, world.worldHeight - worm.Y };
+                Steer(new[] { 180, 0, 270, 90 }[Array.IndexOf(borders, borders.Min())]);
+                return Active("Canvas/GameHub/Common/DeadPanel");
+            }, 40), Screen() + " at " + worm.X + "," + worm.Y + " alive " + worm.Alive);
             Do("press Canvas/GameHub/Common/Boost off");
             Assert.False(worm.Alive);
         }

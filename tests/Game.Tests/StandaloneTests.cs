@@ -24,13 +24,8 @@ namespace Game.Tests
 
             // Steered at the nearest star, the worm goes there and eats it: its score and length rise.
             var start = new Vector2(worm.X, worm.Y);
-            uint hp = worm.Hp;
             float length = worm.GetBodyLength(), width = worm.NodeWidth;
-            // A star ahead of the worm, as a player would aim (one behind would be circled, not reached).
-            var star = ObjectManager<Star>.dict.Values.Where(s => Mathf.Abs(Mathf.DeltaAngle(worm.D * Mathf.Rad2Deg, Angle(worm, s))) < 20)
-                .OrderBy(s => Vector2.Distance(new Vector2(s.X, s.Y), start)).First();
-            for (int i = 0; i < 900 && worm.Hp == hp; i++) MatchPlay.Steer(Angle(worm, star));
-            Assert.True(worm.Hp > hp && worm.Alive, "hp " + hp + " -> " + worm.Hp);
+            MatchPlay.EatAStar(worm);
             Assert.NotEqual(start, new Vector2(worm.X, worm.Y));
             Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
             Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
@@ -56,7 +51,5 @@ namespace Game.Tests
             Assert.True(Active("Canvas/GameHub/Common/TouchInput"));
             MatchPlay.NoErrors();
         }
-
-        static float Angle(Worm worm, Star star) => Mathf.Atan2(star.Y - worm.Y, star.X - worm.X) * Mathf.Rad2Deg;
     }
 }
