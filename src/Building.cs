@@ -18,9 +18,15 @@ public class Building : BaseObject,IBaseTeamObject, IBaseSkillObject
     public BuildingType BuildingType { get; set; }
 
     // Buildings have no stats of their own: ratios are 1 and flags are off.
-    public float GetValueByName(ValueName name) { return 1; }
+    public float GetValueByName(ValueName name)
+    {
+        return 1;
+    }
 
-    public bool GetBoolValueByName(ValueName name) { return false; }
+    public bool GetBoolValueByName(ValueName name)
+    {
+        return false;
+    }
 
     /// <summary>
     /// Applies a partial update: zero fields (or a null hp) mean "not sent" and keep the current

@@ -142,7 +142,7 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         return rCollision * Size(hp);
     }
 
-    public float GetNodeGap()
+    private float GetNodeGap()
     {
         return NodeWidth * ConfigManager.NodegapR;
     }
@@ -172,8 +172,15 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         return false;
     }
 
-    public bool IsSilenceRush() { return SkillManager.GetRBool(ValueName.isSilenceRush); }
-    public bool IsSilenceSkill() { return SkillManager.GetRBool(ValueName.isSilenceSkill); }
+    public bool IsSilenceRush()
+    {
+        return SkillManager.GetRBool(ValueName.isSilenceRush);
+    }
+
+    public bool IsSilenceSkill()
+    {
+        return SkillManager.GetRBool(ValueName.isSilenceSkill);
+    }
     #endregion
 
     #region type and look
@@ -198,9 +205,20 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         ReShape();
     }
 
-    public byte GetWormTypeId() { return wormtypeId; }
-    public byte GetItemtype1Id() { return (byte)wormtype.itemtype_1_id; }
-    public byte GetItemtype2Id() { return (byte)wormtype.itemtype_2_id; }
+    public byte GetWormTypeId()
+    {
+        return wormtypeId;
+    }
+
+    public byte GetItemtype1Id()
+    {
+        return (byte)wormtype.itemtype_1_id;
+    }
+
+    public byte GetItemtype2Id()
+    {
+        return (byte)wormtype.itemtype_2_id;
+    }
 
     /// <summary>
     /// The worm gets its own shallow copy, so buffs may swap its content.
@@ -328,7 +346,10 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         RefreshPosition();
     }
 
-    public long GetLastWayPointTime() { return onlineMove.ToT; }
+    public long GetLastWayPointTime()
+    {
+        return onlineMove.ToT;
+    }
 
     /// <summary>
     /// Adds one interval of the last frame's move to the target.
@@ -342,7 +363,10 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
     /// <summary>
     /// Lays the target out again from the last waypoint along the server's heading.
     /// </summary>
-    public void RefreshPosition() { AimForecast(DByLastOnlineFrame); }
+    public void RefreshPosition()
+    {
+        AimForecast(DByLastOnlineFrame);
+    }
 
     /// <summary>
     /// For the steered worm: turns toward targetD, and lays the forecasts along that heading so
@@ -362,7 +386,10 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         onlineMove.ToT = wayT + n * ConfigManager.intervalTime;
     }
 
-    public float GetMoveRate(long now, int intervalT) { return onlineMove.GetMoveRate(now, intervalT); }
+    public float GetMoveRate(long now, int intervalT)
+    {
+        return onlineMove.GetMoveRate(now, intervalT);
+    }
 
     public void FollowByMoveRate(float moveRate)
     {
@@ -370,28 +397,76 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
         FollowHead();
     }
 
-    public void FollowByRotateRate(float rotateRate) { onlineMove.FollowByRotateRate(rotateRate); }
+    public void FollowByRotateRate(float rotateRate)
+    {
+        onlineMove.FollowByRotateRate(rotateRate);
+    }
 
     /// <summary>
     /// Zero (or null) fields were not sent and keep the current value.
     /// </summary>
     public void Fill(RecvWorm data)
     {
-        if (data.id != 0) { Id = data.id; }
-        if (data.name != null) { name = data.name; }
-        if (data.wormtypeId != 0) { SetWormTypeId(data.wormtypeId); }
-        if (data.skinId != 0) { SetSkinId(data.skinId); }
-        if (data.colorN != 0) { colorN = data.colorN; }
-        if (data.star_level != 0) { star_level = (int)data.star_level; }
-        if (data.teamId != 0) { TeamManager.teamId = data.teamId; }
-        if (data.identity != null) { identity = data.identity.Value; }
-        if (data.kill != 0) { kill = data.kill; }
-        if (data.death != 0) { death = data.death; }
-        if (data.vision != 0) { sentVision = data.vision; }
-        if (data.turnspeed != null && data.turnspeed.Value > 0) { turnSpeed = data.turnspeed.Value; }
-        if (data.targetD != null && !canControl) { targetD = data.targetD.Value; }
-        if (data.rushing != null) { rushing = data.rushing.Value; }
-        if (data.alive != null) { Alive = data.alive.Value; }
+        if (data.id != 0)
+        {
+            Id = data.id;
+        }
+        if (data.name != null)
+        {
+            name = data.name;
+        }
+        if (data.wormtypeId != 0)
+        {
+            SetWormTypeId(data.wormtypeId);
+        }
+        if (data.skinId != 0)
+        {
+            SetSkinId(data.skinId);
+        }
+        if (data.colorN != 0)
+        {
+            colorN = data.colorN;
+        }
+        if (data.star_level != 0)
+        {
+            star_level = (int)data.star_level;
+        }
+        if (data.teamId != 0)
+        {
+            TeamManager.teamId = data.teamId;
+        }
+        if (data.identity != null)
+        {
+            identity = data.identity.Value;
+        }
+        if (data.kill != 0)
+        {
+            kill = data.kill;
+        }
+        if (data.death != 0)
+        {
+            death = data.death;
+        }
+        if (data.vision != 0)
+        {
+            sentVision = data.vision;
+        }
+        if (data.turnspeed != null && data.turnspeed.Value > 0)
+        {
+            turnSpeed = data.turnspeed.Value;
+        }
+        if (data.targetD != null && !canControl)
+        {
+            targetD = data.targetD.Value;
+        }
+        if (data.rushing != null)
+        {
+            rushing = data.rushing.Value;
+        }
+        if (data.alive != null)
+        {
+            Alive = data.alive.Value;
+        }
         if (data.body != null && data.body.Count > 0)
         {
             body = data.body.Select(p => new float[] { p[0], p[1] }).ToList();
@@ -400,13 +475,23 @@ public class Worm : BaseObject, IBaseSkillObject, IBaseTeamObject, IBaseMoveObje
             wayY = Y;
             RefreshPosition();
         }
-        if (data.hp != 0) { Hp = data.hp; }
+        if (data.hp != 0)
+        {
+            Hp = data.hp;
+        }
     }
     #endregion
 
     #region events
-    public void Eate(ObjectType type) { OnEat(type); }
-    public void FloatInfo(string content) { OnFloatInfo(content); }
+    public void Eate(ObjectType type)
+    {
+        OnEat(type);
+    }
+
+    public void FloatInfo(string content)
+    {
+        OnFloatInfo(content);
+    }
     #endregion
 
     #region farm AI

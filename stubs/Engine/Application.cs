@@ -53,9 +53,9 @@ namespace UnityEngine
         }
         public static string streamingAssetsPath => Path.Combine(persistentDataPath, "StreamingAssets");
         public static string temporaryCachePath => Path.GetTempPath();
-        public static string version { get; set; } = Environment.GetEnvironmentVariable("GAME_VERSION") ?? "1.0.0";
+        public static string version => "1.0.0";
         public static string identifier => "game.worm";
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static bool isEditor => false;
         public static bool isPlaying => true;

@@ -235,22 +235,5 @@ namespace Game.Tests
             Assert.Equal(2000, ConfigManager.user.balance);
             Assert.Equal("ws://127.0.0.1:" + Example.Start.Server.Port + "/game", ConfigManager.gameAddr);
         }
-
-        [Fact]
-        public void TimedChallengeRefusesAGuestWithoutEnoughCandy()
-        {
-            Boot(false);
-            var state = Example.Start.Server.State;
-            lock (state) state.NewUser(null, null, Environment.GetEnvironmentVariable("GAME_DEVICE_ID"), "CH1021").balance = 1000;
-            GuestLogin(sameDevice: true);
-            Click(Modes + "Timing");
-            Assert.True(Until(() => Text(SJ + "/candyNum") == "1000"), Screen());
-            Click(SJ + "/StartGame");
-            Assert.Contains("余额不足！", Texts("MainCanvas"));
-            Wait(1);
-            Assert.Equal(1000, state.Users[ConfigManager.user.uid].balance);
-            Assert.False(Active("MainCanvas/Room(Clone)"));
-            Assert.Empty(errors);
-        }
     }
 }

@@ -1,19 +1,13 @@
-using System;
-using System.Collections.Generic;
-
 namespace SimpleFrame.GameEventSystem
 {
     /// <summary>
-    /// Static event bus: listeners are kept by event name until Cleanup, which MessengerHelper
-    /// calls after each level load.
+    /// Static event bus. MessengerHelper calls Cleanup after each level load; no listener is
+    /// registered anywhere yet, so there is nothing to clear.
     /// </summary>
     public static class Messenger
     {
-        private static Dictionary<string, Action> eventTable = new Dictionary<string, Action>();
-
         public static void Cleanup()
         {
-            eventTable.Clear();
         }
     }
 }

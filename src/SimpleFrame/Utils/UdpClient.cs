@@ -8,11 +8,6 @@ namespace SimpleFrame.Utils
     {
         private System.Net.Sockets.UdpClient client = new System.Net.Sockets.UdpClient();
 
-        public UdpClient(string host, int port)
-        {
-            client.Connect(host, port);
-        }
-
         public void Send(byte[] data)
         {
             client.Send(data, data.Length);
