@@ -17,10 +17,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
         internal static float levelLoadTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt; unscaledTime += dt;
@@ -33,7 +31,6 @@ namespace UnityEngine
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
     public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -51,18 +48,11 @@ namespace UnityEngine
             }
             set { dataPath = value; PlayerPrefs.Reload(); }
         }
-        public static string streamingAssetsPath => Path.Combine(persistentDataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
         public static string version => "1.0.0";
-        public static string identifier => "game.worm";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Chinese;
         public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string loadedLevelName => Engine.ActiveScene;
         /// <summary>The URLs the program asked the system to open (no browser here).</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
@@ -75,45 +65,29 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool Verbose = Environment.GetEnvironmentVariable("GAME_VERBOSE") == "1";
-        public static bool isDebugBuild => true;
         static void Write(object m, LogType t, string stack = "")
         {
             if (Verbose || t == LogType.Exception || t == LogType.Error) Console.Error.WriteLine("[" + t + "] " + m + (t == LogType.Exception ? "\n" + stack : ""));
             try { Application.RaiseLog(m?.ToString() ?? "Null", stack, t); } catch (Exception e) { Console.Error.WriteLine("[log handler] " + e); }
         }
         public static void Log(object m) { Write(m, LogType.Log); }
-        public static void Log(object m, Object ctx) { Write(m, LogType.Log); }
-        public static void LogFormat(string f, params object[] a) { Write(string.Format(f, a), LogType.Log); }
         public static void LogWarning(object m) { Write(m, LogType.Warning); }
-        public static void LogWarning(object m, Object ctx) { Write(m, LogType.Warning); }
         public static void LogError(object m) { Write(m, LogType.Error); }
-        public static void LogError(object m, Object ctx) { Write(m, LogType.Error); }
-        public static void LogErrorFormat(string f, params object[] a) { Write(string.Format(f, a), LogType.Error); }
         public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void Assert(bool c) { if (!c) Write("Assertion failed", LogType.Assert); }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static float dpi => 160;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
         /// <summary>Setting GAME_DEVICE_ID, else one id per machine user.</summary>
         public static string deviceUniqueIdentifier => Environment.GetEnvironmentVariable("GAME_DEVICE_ID") ?? ("dev-" + Environment.MachineName + "-" + Environment.UserName).ToLowerInvariant();
-        public static string deviceModel => "headless";
-        public static string deviceName => Environment.MachineName;
-        public static string operatingSystem => Environment.OSVersion.ToString();
     }
 
     public static class Handheld
@@ -121,17 +95,14 @@ namespace UnityEngine
         public static readonly List<string> PlayedMovies = new List<string>();
         public static bool PlayFullScreenMovie(string path) { PlayedMovies.Add(path); return true; }
         public static bool PlayFullScreenMovie(string path, Color bg, FullScreenMovieControlMode mode) => PlayFullScreenMovie(path);
-        public static bool PlayFullScreenMovie(string path, Color bg, FullScreenMovieControlMode mode, FullScreenMovieScalingMode s) => PlayFullScreenMovie(path);
-        public static void Vibrate() { }
     }
     public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
     public enum KeyCode { None, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow = 273, DownArrow, RightArrow, LeftArrow, LeftShift = 304, Mouse0 = 323, Mouse1 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId; public Vector2 position, deltaPosition; public TouchPhase phase; public int tapCount; public float deltaTime;
+        public int fingerId; public Vector2 position; public TouchPhase phase; public int tapCount;
     }
 
     /// <summary>Input, fed by the start (SetKey, SetMouse, SetTouches) and read by the game.</summary>
@@ -142,16 +113,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static int touchCount => touches.Length;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey => held.Count > 0;
         public static Touch GetTouch(int i) => touches[i];
-        public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButton(int b) => mouse[b];
-        public static bool GetMouseButtonDown(int b) => mouseDown[b];
-        public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static float GetAxis(string a) => 0;
         public static void SetKey(KeyCode k, bool pressed) { if (pressed) { if (held.Add(k)) down.Add(k); } else if (held.Remove(k)) up.Add(k); }
         public static void SetMouse(int b, bool pressed, Vector3 pos) { mousePosition = pos; if (pressed && !mouse[b]) mouseDown[b] = true; if (!pressed && mouse[b]) mouseUp[b] = true; mouse[b] = pressed; }
         public static void SetTouches(params Touch[] t) { touches = t; }
@@ -183,13 +148,9 @@ namespace UnityEngine
         public static void Save() { System.IO.File.WriteAllLines(File, V.Select(kv => Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value))); }
         static void Set(string k, string v) { V[k] = v; Save(); }
         public static void SetInt(string k, int v) { Set(k, v.ToString()); }
-        public static void SetFloat(string k, float v) { Set(k, v.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string k, string v) { Set(k, v ?? ""); }
         public static int GetInt(string k, int d = 0) => V.TryGetValue(k, out var s) && int.TryParse(s, out var i) ? i : d;
-        public static float GetFloat(string k, float d = 0) => V.TryGetValue(k, out var s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : d;
         public static string GetString(string k, string d = "") => V.TryGetValue(k, out var s) ? s : d;
-        public static bool HasKey(string k) => V.ContainsKey(k);
-        public static void DeleteKey(string k) { V.Remove(k); Save(); }
         public static void DeleteAll() { V.Clear(); Save(); }
     }
 
@@ -198,11 +159,8 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string method, params object[] args) { Billing.Answer(method); }
-        public T Call<T>(string method, params object[] args) { Billing.Answer(method); return default; }
         public void CallStatic(string method, params object[] args) { Billing.Answer(method); }
-        public T CallStatic<T>(string method, params object[] args) { Billing.Answer(method); return default; }
         public T GetStatic<T>(string field) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
-        public T Get<T>(string field) => default;
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
@@ -213,18 +171,13 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode { Single, Additive }
     public struct Scene
     {
-        public string name; public int buildIndex;
-        public bool isLoaded => true;
+        public string name;
     }
     public static class SceneManager
     {
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = Engine.SceneIndex };
         public static void LoadScene(string name) { Engine.pendingScene = name; }
-        public static void LoadScene(string name, LoadSceneMode mode) { LoadScene(name); }
-        public static void LoadScene(int index) { }
         public static AsyncOperation LoadSceneAsync(string name) { LoadScene(name); return Engine.pendingOp = new AsyncOperation { progress = 0.5f }; }
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) => LoadSceneAsync(name);
         internal static void RaiseLoaded(string name) { sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single); }
     }
 }

@@ -73,8 +73,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Runs frames for the given seconds of game time.</summary>
-        public static void Run(float seconds, float dt = 1 / 30f) { for (float t = 0; t < seconds; t += dt) Step(dt); }
 
         /// <summary>Runs frames until cond holds or the seconds (of wall time) pass; true if it held.</summary>
         public static bool RunUntil(Func<bool> cond, float seconds = 10, float dt = 1 / 30f)
@@ -386,11 +384,6 @@ namespace UnityEngine
             Advance(co);
             return co;
         }
-        internal static void StopCoroutine(MonoBehaviour owner, object which)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner && (c == which || c.routine == which || (which is string s && c.routine.GetType().Name.Contains("<" + s + ">")))).ToList())
-                Finish(c);
-        }
         internal static void StopCoroutines(MonoBehaviour owner) { foreach (var c in coroutines.Where(c => c.owner == owner).ToList()) Finish(c); }
         static void Finish(Coroutine c) { c.done = true; coroutines.Remove(c); }
 
@@ -443,7 +436,6 @@ namespace UnityEngine
         // ---- Invoke ----
         internal static void AddInvoke(MonoBehaviour mb, string m, float t, float rate) { invokes.Add(new InvokeEntry { mb = mb, method = m, time = Time.time + t, rate = rate }); }
         internal static void CancelInvoke(MonoBehaviour mb, string m) { invokes.RemoveAll(i => i.mb == mb && (m == null || i.method == m)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string m) => invokes.Any(i => i.mb == mb && (m == null || i.method == m));
     }
 
     public class YieldInstruction { }
@@ -457,9 +449,8 @@ namespace UnityEngine
         internal bool done, endOfFrame;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float s) { seconds = s; } }
+    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -467,14 +458,13 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> f; public WaitUntil(Func<bool> f) { this.f = f; } public override bool keepWaiting => !f(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> f; public WaitWhile(Func<bool> f) { this.f = f; } public override bool keepWaiting => f(); }
+    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> f; public override bool keepWaiting => !f(); }
+    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> f; public override bool keepWaiting => f(); }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Done() { isDone = true; progress = 1; completed?.Invoke(this); }
     }
@@ -486,7 +476,6 @@ namespace UnityEngine
         public static Object Load(string path, Type t) => Engine.Load(path, t);
         public static T Load<T>(string path) where T : Object => (T)Engine.Load(path, typeof(T));
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { var r = new ResourceRequest { asset = Load<T>(path) }; r.Done(); return r; }
-        public static ResourceRequest LoadAsync(string path) { var r = new ResourceRequest { asset = Load(path) }; r.Done(); return r; }
         public static AsyncOperation UnloadUnusedAssets() { var r = new AsyncOperation(); r.Done(); return r; }
     }
 }

@@ -7,16 +7,13 @@ using System.Linq;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 a);
     public delegate void UnityAction<T0, T1>(T0 a, T1 b);
-    public delegate void UnityAction<T0, T1, T2>(T0 a, T1 b, T2 c);
 
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
         internal readonly List<(Object target, string method, object arg)> persistent = new List<(Object, string, object)>();
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() => persistent.Count;
         /// <summary>Wires a method of a scene object, as the scene file would.</summary>
         public void AddPersistentListener(Object target, string method, object arg = null) { persistent.Add((target, method, arg)); }
         protected void Raise(object[] args)
@@ -36,19 +33,10 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
         public void Invoke() { Raise(new object[0]); }
     }
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
         public void Invoke(T0 v) { Raise(new object[] { v }); }
-    }
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0, T1> a) { listeners.Remove(a); }
-        public void Invoke(T0 a, T1 b) { Raise(new object[] { a, b }); }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the engine's web and bundle classes: WWW, WWWForm, UnityEngine.Networking.UnityWebRequest and
-// AssetBundle. Requests are real HTTP (HttpClient), so they reach the server stand-in.
+// Stand-in for the engine's web and bundle classes: WWW, WWWForm and AssetBundle (UnityEngine.Networking is only
+// imported). Requests are real HTTP (HttpClient), so they reach the server stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,8 +15,6 @@ namespace UnityEngine
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public Dictionary<string, string> headers { get; } = new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
         public void AddField(string k, string v) { fields.Add(new KeyValuePair<string, string>(k, v ?? "")); }
-        public void AddField(string k, int v) { AddField(k, v.ToString()); }
-        public void AddBinaryData(string k, byte[] d) { AddField(k, Convert.ToBase64String(d)); }
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
     }
 
@@ -33,12 +31,9 @@ namespace UnityEngine
         public byte[] bytes => body;
         public string text => Encoding.UTF8.GetString(body);
         public Texture2D texture { get { var t = new Texture2D(); t.LoadImage(body); return t; } }
-        public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = url };
-        public AssetBundle assetBundle => new AssetBundle { name = url };
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -69,76 +64,21 @@ namespace UnityEngine
             });
         }
         static string UrlOf(HttpRequestMessage r) => r.RequestUri?.ToString() ?? "";
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
         public void Dispose() { }
     }
 
     public class AssetBundle : Asset
     {
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { var r = new AssetBundleCreateRequest { assetBundle = new AssetBundle { name = path } }; r.Done(); return r; }
-        public static AssetBundle LoadFromFile(string path) => new AssetBundle { name = path };
-        public static AssetBundle LoadFromMemory(byte[] b) => new AssetBundle();
         public T LoadAsset<T>(string n) where T : Object => (T)LoadAsset(n, typeof(T));
-        public Object LoadAsset(string n) => LoadAsset(n, typeof(Object));
         public Object LoadAsset(string n, Type t) => Resources.Load(name + "/" + n, t == typeof(Object) ? typeof(Sprite) : t);
-        public AssetBundleRequest LoadAssetAsync<T>(string n) where T : Object { var r = new AssetBundleRequest { asset = LoadAsset<T>(n) }; r.Done(); return r; }
-        public T[] LoadAllAssets<T>() where T : Object => new T[0];
-        public string[] GetAllAssetNames() => new string[0];
         public void Unload(bool all) { }
     }
     public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
-    public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
 }
 
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler { internal byte[] data = new byte[0]; public byte[] data_ => data; public string text => Encoding.UTF8.GetString(data); public byte[] GetData() => data; }
-    public class DownloadHandlerBuffer : DownloadHandler { }
-    public class UploadHandler { internal byte[] data; }
-    public class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] d) { data = d; } }
-    public class UnityWebRequestAsyncOperation : AsyncOperation { }
-    public class UnityWebRequest : IDisposable
-    {
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbDELETE = "DELETE";
-        readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        public string url, method = "GET";
-        public DownloadHandler downloadHandler = new DownloadHandlerBuffer();
-        public UploadHandler uploadHandler;
-        public long responseCode { get; private set; }
-        public string error { get; private set; }
-        public bool isDone { get; private set; }
-        public bool isNetworkError => error != null && responseCode == 0;
-        public bool isHttpError => responseCode >= 400;
-        public int timeout { get; set; }
-        public UnityWebRequest() { }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET");
-        public static UnityWebRequest Delete(string url) => new UnityWebRequest(url, "DELETE");
-        public static UnityWebRequest Put(string url, string data) => new UnityWebRequest(url, "PUT") { uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(data)) };
-        public static UnityWebRequest Post(string url, WWWForm form)
-        {
-            var r = new UnityWebRequest(url, "POST") { uploadHandler = new UploadHandlerRaw(form.data) };
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
-        public static UnityWebRequest Post(string url, Dictionary<string, string> fields)
-        {
-            var f = new WWWForm(); foreach (var kv in fields) f.AddField(kv.Key, kv.Value); return Post(url, f);
-        }
-        public void SetRequestHeader(string k, string v) { headers[k] = v; }
-        public string GetResponseHeader(string k) => null;
-        public UnityWebRequestAsyncOperation SendWebRequest()
-        {
-            var op = new UnityWebRequestAsyncOperation();
-            var req = new HttpRequestMessage(new HttpMethod(method), url);
-            if (uploadHandler?.data != null) req.Content = new ByteArrayContent(uploadHandler.data);
-            foreach (var h in headers)
-                if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null) { req.Content.Headers.Remove(h.Key); req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value); }
-            WWW.Send(req, r => { downloadHandler.data = r.body; error = r.error; responseCode = r.code; isDone = true; op.Done(); });
-            return op;
-        }
-        public UnityWebRequestAsyncOperation Send() => SendWebRequest();
-        public void Dispose() { }
-    }
+    // Only imported by the project (Leaderboard.cs, ToolButtonAction.cs); declared so the namespace exists.
+    public class UnityWebRequest { }
 }
