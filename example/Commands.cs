@@ -16,16 +16,19 @@ namespace Example
     {
         public const string Help =
 @"click PATH          click a button (or toggle) by its path, e.g. MainCanvas/GameLoading/btn_layout/btn_visitor,
-                    or by a name; NAME[2] is the third object of that name in its place
+                    or by a name; NAME[2] is the third object of that name in its place; the path is the rest of
+                    the line, spaces and all, e.g. click MainCanvas/ChooseGroupMode(Clone)/Button (3)
 press PATH on|off   hold or release a pointer on an object (hold buttons)
 type PATH TEXT      type into an input field and end the edit
 stick ANGLE         drag the stick toward ANGLE degrees (0 = right, 90 = up); 'stick off' releases it
 key KEY [on|off]    press (and release) a key, e.g. key Space, key Q
 tap X Y             tap the screen at pixel X,Y (finger down and up)
+drag X1 Y1 X2 Y2    drag a finger across the screen from pixel X1,Y1 to X2,Y2 (down, moves, up), e.g. a swipe
 wait SECONDS        run the game for that many seconds
 frames N            run N frames
-tree [PATH] [DEPTH] print the object tree (active objects) with texts; 'tree all' includes inactive ones
-find NAME           print the paths of live objects with that name
+tree [PATH] [DEPTH] print the object tree (active objects) with texts; 'tree all' includes inactive ones; a last
+                    word that is a number is the depth, the words before it the path
+find NAME           print the paths of live objects with that name (the rest of the line)
 scene               print the current scene
 load NAME           load a scene by its name, as the engine would
 quit                stop";
@@ -35,7 +38,7 @@ quit                stop";
         {
             var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return true;
-            string a1 = parts.Length > 1 ? parts[1] : null, a2 = parts.Length > 2 ? parts[2] : null;
+            string a1 = parts.Length > 1 ? parts[1] : null, a2 = parts.Length > 2 ? parts[2] : null, rest = a2 == null ? a1 : a1 + " " + a2;
             switch (parts[0].ToLowerInvariant())
             {
                 case "quit": case "exit": return false;
@@ -44,7 +47,7 @@ quit                stop";
                 case "load": SceneManager.LoadScene(a1); Engine.Step(); break;
                 case "wait": RealTime(Num(a1)); break;
                 case "frames": for (int i = 0; i < (int)Num(a1); i++) Engine.Step(); break;
-                case "click": With(a1, o, g => ExecuteEvents.Click(g)); break;
+                case "click": With(rest, o, g => ExecuteEvents.Click(g)); break;
                 case "press": With(a1, o, g => ExecuteEvents.Press(g, a2 != "off")); break;
                 case "type":
                     With(a1, o, g =>
@@ -65,17 +68,21 @@ quit                stop";
                     var pos = new Vector3(Num(a1), Num(a2));
                     Finger.Tap(pos);
                     break;
+                case "drag":
+                    var n = rest.Split(' ').Select(Num).ToArray();
+                    Finger.Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3]));
+                    break;
                 case "tree":
                     bool all = a1 == "all";
-                    string path = all ? a2 : a2 == null ? a1 : a1 + " " + a2;
-                    int depth = 4;
-                    if (path != null && path.Contains(' ')) { var pp = path.Split(' '); path = pp[0]; depth = (int)Num(pp[1]); }
+                    string path = all ? a2 : rest;
+                    int depth = 4, sp = path?.LastIndexOf(' ') ?? -1;
+                    if (sp > 0 && int.TryParse(path.Substring(sp + 1), out var dd)) { depth = dd; path = path.Substring(0, sp); }
                     else if (path != null && int.TryParse(path, out var d)) { depth = d; path = null; }
                     if (path == null) foreach (var r in Engine.Roots) Print(r, o, 0, depth, all);
                     else With(path, o, g => Print(g, o, 0, depth, all), true);
                     break;
                 case "find":
-                    foreach (var g in Engine.LiveObjects().Where(g => g.name == a1)) o.WriteLine(PathOf(g) + (g.activeInHierarchy ? "" : " (inactive)"));
+                    foreach (var g in Engine.LiveObjects().Where(g => g.name == rest)) o.WriteLine(PathOf(g) + (g.activeInHierarchy ? "" : " (inactive)"));
                     break;
                 default: o.WriteLine("unknown command; type help"); break;
             }

@@ -1,5 +1,5 @@
 // The start's finger and mouse: steering by the mouse position (the game's mouse mode), taps as a touch and a
-// mouse press, and the finger events of the gesture plug-in.
+// mouse press, and the finger events of the gesture plug-in (also a drag's).
 using UnityEngine;
 
 namespace Example
@@ -22,6 +22,19 @@ namespace Example
             Input.SetMouse(0, false, pos);
             Input.SetTouches();
             FingerGestures.RaiseFingerUp(0, pos, 0.1f);
+            Engine.Step();
+        }
+        /// <summary>A finger put down at from, moved to to over five frames, and lifted there.</summary>
+        public static void Drag(Vector2 from, Vector2 to)
+        {
+            FingerGestures.RaiseFingerDown(0, from);
+            Engine.Step();
+            for (int i = 1; i <= 5; i++)
+            {
+                FingerGestures.RaiseFingerDragMove(0, Vector2.Lerp(from, to, i / 5f), (to - from) / 5);
+                Engine.Step();
+            }
+            FingerGestures.RaiseFingerUp(0, to, 0.2f);
             Engine.Step();
         }
     }

@@ -210,6 +210,17 @@ namespace Example
             var towerBar = Obj(moba, "buildingbar");
             var bar = Obj(towerBar, "Bar");
             Wire(towerBar.AddComponent<BuildingBarController>(), "leftBar", Add<Image>(bar, "Left"), "midBar", Add<Image>(bar, "Mid"), "rightBar", Add<Image>(bar, "Right"));
+            // The hero switch: its button shows the hero list (hidden until then) and turns off the stick.
+            var heroes = Obj(moba, "ScrollView", false);
+            var switchHero = Btn(moba, "SwitchHero");
+            Wire(switchHero.gameObject.AddComponent<SwitchHeroBtn>(), "gameSceneUIController", ui, "btn", switchHero, "ScrollView", heroes);
+            // The training ground's help pages (offline only): five pictures, back and next; the panel goes after the last.
+            if (!ConfigManager.isOnline)
+            {
+                var help = Obj(hub, "StandaloneGuidance");
+                Wire(help.AddComponent<StandaloneGameGuidance>(), "lastStep", Btn(help, "lastStep"), "nextStep", Btn(help, "nextStep"),
+                    "GuidanceImage", Enumerable.Range(1, 5).Select(i => Pic(help, "Page" + i, i == 1)).ToArray());
+            }
 
             // ---- the old game-over panel (its layer is not shown any more; settlement still writes to it) ----
             var overPanel = Add<GameOverPanel>(over, "GameOverPanel");

@@ -2,6 +2,7 @@
 // ToolButtonAction; the header, the toolbar and "BackgroundLayer" with GameTypeButtonAction) and the panels that the
 // toolbar opens by name; and the prefabs whose content those panels rely on (list items read by child index, items
 // whose components hold wiring).
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,6 +35,15 @@ namespace Example
             var game = layer.AddComponent<GameTypeButtonAction>();
             var bg1 = Pic(layer, "Background_1");
             bg1.AddComponent<FingerEvent>();
+            // The backdrop's life: the worm peeking from its burrow (its eye the first child), four fogs, the tower lights,
+            // the sliding worm, and the effect shown on the second page.
+            var burrow = Pic(bg1, "burrow");
+            var peek = Pic(burrow, "worm");
+            Pic(peek, "eye");
+            var fogs = Obj(bg1, "fogPoint");
+            Wire(bg1.AddComponent<SetEffectActive>(), "eyeTra", burrow.transform, "fogs", Enumerable.Range(1, 4).Select(i => Pic(fogs, "fog" + i)).ToArray(),
+                "towerLights", Enumerable.Range(1, 3).Select(i => Pic(bg1, "TowerLight" + i)).ToArray(), "UIworm", Pic(bg1, "UIWorm"),
+                "effect", Add<ParticleSystem>(bg1, "Effect").gameObject, "worm", peek);
             Btn(bg1, "Standalone", game, "StandaloneGameButtonAction");
             var summon = Btn(bg1, "Summon", tool, "SummonButtonAction").gameObject;
             for (int i = 1; i <= 4; i++) Pic(Pic(summon, "Image (" + i + ")"), "Image");
@@ -50,7 +60,12 @@ namespace Example
             Btn(bg2, "Online"); Btn(bg2, "Moba"); Btn(bg2, "Challenge");
             Btn(bg2, "Timing", game, "AppearSJReadyPanel");
             Btn(bg2, "FightHelp", game, "OpenFightHelp");
-            Pic(layer, "Background_3"); Pic(layer, "Background_4");
+            // The far layer's seven clouds drift right from point1 to point2, again and again.
+            var bg3 = Pic(layer, "Background_3");
+            Obj(bg3, "point1").transform.localPosition = new Vector3(-667, 250);
+            Obj(bg3, "point2").transform.localPosition = new Vector3(667, 250);
+            for (int i = 1; i <= 7; i++) Pic(bg3, "cloud" + i).AddComponent<MoveCloud>().transform.localPosition = new Vector3(190 * i - 760, 250);
+            Pic(layer, "Background_4");
 
             var user = Btn(index, "User").gameObject;
             var info = user.AddComponent<UserInfoButtonAction>();

@@ -17,6 +17,14 @@ namespace Example
             Engine.RegisterPrefab("Perfabs/UIPerfabs/ShopPanel", ShopUi);
             Engine.RegisterPrefab("Perfabs/UIPerfabs/RolesListItem", g => { ListItem(g); g.AddComponent<RolesListItem>(); });
             Engine.RegisterPrefab("Perfabs/UIPerfabs/skin_item", ListItem);
+            // The guide's help pages on the first visit: back, next, and the picture that shows the page.
+            Engine.RegisterPrefab("Perfabs/UIPerfabs/SummonPanel", g =>
+            {
+                var pages = Blanks("summon_step", 3).ToList();
+                var img = Add<Image>(g, "img");
+                img.sprite = pages[0];
+                Wire(g.AddComponent<SummonPanel>(), "lastStep", Btn(g, "lastStep"), "nextStep", Btn(g, "nextStep"), "img", img, "stepImage", pages);
+            });
         }
 
         static void Shop()

@@ -409,6 +409,19 @@ namespace Game.Tests
             NoErrors();
         }
 
+        /// <summary>A drag across the home screen moves the background to the other page, where its effect shows.</summary>
+        [Fact]
+        public void DragMovesTheBackgroundToTheOtherPage()
+        {
+            // The first page and no slide under way, as at a fresh start (an earlier test may have cut a slide short).
+            Home(u => { NewIndexManager.indexPanelTranformStatus = 1; NewIndexManager.isiTweenPlaying = false; });
+            var bg = Find(BG1).transform;
+            float x = bg.position.x;
+            Do("drag 200 300 900 300");
+            Assert.True(Until(() => bg.position.x == x + UnityEngine.Screen.width && Active(BG1 + "/Effect")), bg.position.x + " from " + x);
+            NoErrors();
+        }
+
         [Fact]
         public void NewPlayerGuideOnTheHomeScreen()
         {

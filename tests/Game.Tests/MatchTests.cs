@@ -278,8 +278,8 @@ namespace Game.Tests
         }
 
         /// <summary>MOBA: the hub lists the teammates and enemies; on death the camera watches the strongest teammate
-        /// while the dead panel counts down to the respawn, which gives control back; at the end the results show both
-        /// teams, each with its kills.</summary>
+        /// while the dead panel counts down to the respawn, which gives control back; the hero switch shows the list and
+        /// turns off the stick; at the end the results show both teams, each with its kills.</summary>
         [Fact]
         public void MobaDeathWatchesATeammateUntilRespawnAndTheResultsShowBothTeams()
         {
@@ -299,6 +299,8 @@ namespace Game.Tests
             Assert.True(Until(() => Text(Dead + "/Rebirth/Text") == "立即复活"), Text(Dead + "/Rebirth/Text"));
             Click(Dead + "/Rebirth");
             Assert.True(Until(() => MatchPlay.Character().canControl && !Active(Dead)), Screen());
+            Click("Canvas/GameHub/GameHub_Moba/SwitchHero");
+            Assert.True(Active("Canvas/GameHub/GameHub_Moba/ScrollView") && !Active("Canvas/GameHub/Common/TouchInput"));
 
             var me = MatchPlay.WaitForTheEnd(out var record);
             Assert.True(Until(() => Active("Canvas/WinOrFail/MobaView") && Find("Canvas/WinOrFail").GetComponent<UnityEngine.UI.Button>() != null, 30), Screen());
@@ -311,6 +313,12 @@ namespace Game.Tests
             Assert.Contains(me.nickname, Texts(Results + "team_red"));
             Click(Results + "Back");
             Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
+            // The chooser's fourth button, a name with a space, shows the rules again.
+            Click("MainCanvas/IndexPanel/BackgroundLayer/Background_2/Moba");
+            Assert.True(Until(() => Active("MainCanvas/ChooseGroupMode(Clone)")), Screen());
+            Wait(0.1f);
+            Click("MainCanvas/ChooseGroupMode(Clone)/Button (3)");
+            Assert.True(Active("MainCanvas/MobaRulePanel(Clone)"));
             MatchPlay.NoErrors();
         }
 

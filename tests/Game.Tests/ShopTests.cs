@@ -225,5 +225,24 @@ namespace Game.Tests
             Click("MainCanvas/ShopPanel/CancleDialog(Clone)/Confirm");
             Assert.True(Until(() => Active("MainCanvas/ChouJiang")), Screen());
         }
+
+        /// <summary>The guide's first visit: its summon pages turn both ways; after the last the finger points along the
+        /// list to its fifth row.</summary>
+        [Fact]
+        public void GuideTurnsTheSummonPagesThenPointsAtTheFifthRow()
+        {
+            GuestLogin();
+            PlayerPrefsMgr.GuidanceStep = 2;
+            Do("load Shop");
+            const string H = "MainCanvas/SummonPanel(Clone)/";
+            Func<string> page = () => Find(H + "img").GetComponent<Image>().sprite.name;
+            Assert.True(Until(() => Find(SP + "/ScrollPanel/Content").transform.childCount == 5 && !Active(H + "lastStep")), Screen());
+            Click(H + "nextStep");
+            Assert.Equal("summon_step2", page());
+            Click(H + "lastStep");
+            Assert.True(page() == "summon_step1" && !Active(H + "lastStep"));
+            for (int i = 0; i < 3; i++) Click(H + "nextStep");
+            Assert.True(Until(() => !Active("MainCanvas/SummonPanel(Clone)") && Active(SP + "/finger(Clone)")), Screen());
+        }
     }
 }

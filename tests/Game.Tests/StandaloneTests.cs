@@ -21,6 +21,15 @@ namespace Game.Tests
             Click("Canvas/ChooseWorm/StartGame");
             Worm worm = null;
             Assert.True(Until(() => (worm = MatchPlay.Character()) != null && Active("Canvas/GameHub")), Screen());
+            // The help pages over the hub turn both ways and go after the fifth.
+            const string Help = "Canvas/GameHub/StandaloneGuidance/";
+            Assert.True(Until(() => Active(Help + "Page1") && !Active(Help + "lastStep")), Screen());
+            Click(Help + "nextStep");
+            Assert.True(Active(Help + "Page2") && !Active(Help + "Page1") && Active(Help + "lastStep"));
+            Click(Help + "lastStep");
+            Assert.True(Active(Help + "Page1") && !Active(Help + "Page2") && !Active(Help + "lastStep"));
+            for (int i = 0; i < 5; i++) Click(Help + "nextStep");
+            Assert.True(Until(() => !Active("Canvas/GameHub/StandaloneGuidance")));
 
             // Steered at the nearest star, the worm goes there and eats it: its score and length rise.
             var start = new Vector2(worm.X, worm.Y);
