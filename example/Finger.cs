@@ -31,7 +31,7 @@ namespace Example
             Engine.Step();
             for (int i = 1; i <= 5; i++)
             {
-                FingerGestures.RaiseFingerDragMove(0, Vector2.Lerp(from, to, i / 5f), (to - from) / 5);
+                FingerGestures.RaiseFingerDragMove(0, from + (to - from) * (i / 5f), (to - from) / 5);
                 Engine.Step();
             }
             FingerGestures.RaiseFingerUp(0, to, 0.2f);
