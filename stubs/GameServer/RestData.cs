@@ -1,5 +1,5 @@
 // The game server stand-in: the game's catalogue, served as `/game/configs` and used by the REST
-// rules: a few worm types with their skins and shards, the item types that src's ItemManager and
+// rules: five worm types with their skins and shards, the item types that src's ItemManager and
 // BuffManager know, star levels, missions, commodities and in-app purchases. Field names are the
 // ones src's config structs (Wormtype, Skin, Resourcetypes, Mission, ...) read.
 using System.Collections.Generic;
@@ -46,6 +46,7 @@ namespace GameServer
             W(2, 2, "火焰虫", "Fire", 1, 2, 4, 1.1f, 0.9f, 1f, 1f),
             W(3, 3, "闪电虫", "Thunder", 2, 17, 25, 1.2f, 1f, 0.9f, 0.9f),
             W(4, 1, "幽灵虫", "Ghost", 3, 29, 205, 0.9f, 1.2f, 1.1f, 1.1f),
+            W(5, 3, "冰霜虫", "Frost", 2, 4, 7, 1f, 1.1f, 1.2f, 0.9f),
         };
 
         static WormType W(int id, int race, string zh, string en, int star, int item1, int item2, float speed, float magnet, float length, float collision)
@@ -64,7 +65,7 @@ namespace GameServer
         {
             id = t.id * 100 + k, wormtype_id = t.id, colorN = (t.id * 2 + k) % 12, free = k == 1, gold_price = k == 1 ? 0 : 100, exchange_number = k == 1 ? 0 : 20,
             name_zh = t.name_zh + (k == 1 ? "" : "·金"), name_en = t.name_en + (k == 1 ? "" : "_gold"),
-            content = new { head = new[] { t.id }, body = new[] { t.id, t.id + 4 }, tail = new[] { k == 1 ? 0 : t.id + 4 } },
+            content = new { head = new[] { t.id }, body = new[] { t.id, t.id % 4 + 5 }, tail = new[] { k == 1 ? 0 : t.id % 4 + 5 } },
             eye = new { enable = 1, src = "eye_" + t.id, r = 0.3, x = 0.25, y = 0.2 },
         })).ToArray();
 
