@@ -65,7 +65,7 @@ namespace GameServer
         {
             id = t.id * 100 + k, wormtype_id = t.id, colorN = (t.id * 2 + k) % 12, free = k == 1, gold_price = k == 1 ? 0 : 100, exchange_number = k == 1 ? 0 : 20,
             name_zh = t.name_zh + (k == 1 ? "" : "·金"), name_en = t.name_en + (k == 1 ? "" : "_gold"),
-            content = new { head = new[] { t.id }, body = new[] { t.id, t.id % 4 + 5 }, tail = new[] { k == 1 ? 0 : t.id % 4 + 5 } },
+            content = new { head = new[] { t.id }, body = new[] { t.id, (t.id - 1) % 4 + 5 }, tail = new[] { k == 1 ? 0 : (t.id - 1) % 4 + 5 } },
             eye = new { enable = 1, src = "eye_" + t.id, r = 0.3, x = 0.25, y = 0.2 },
         })).ToArray();
 

@@ -179,7 +179,7 @@ namespace Game.Tests
             // change the avatar to another worm type
             Open(IP + "/User");
             Open(P + "/Panel/btn_change_avatar");
-            Assert.True(Until(() => Count(P + "/ChangeAvatarPanel/ScrollRect/Content") == 4));
+            Assert.True(Until(() => Count(P + "/ChangeAvatarPanel/ScrollRect/Content") == 5));
             Click(P + "/ChangeAvatarPanel/ScrollRect/Content/Fire");
             Click(P + "/ChangeAvatarPanel/ModifyButton");
             Assert.True(Until(() => Sprite(IP + "/User/Avatar/Image") == "Fire" && Me.avatar == "Fire"));
@@ -239,7 +239,7 @@ namespace Game.Tests
         public void ChestDrawsWithCandyAndDiamonds()
         {
             // every worm type is owned, so a worm drawn comes as its shards
-            Home(u => { foreach (int t in new[] { 2, 3, 4 }) St.AddWorm(u, t); u.gold_balance = 1000; });
+            Home(u => { foreach (int t in new[] { 2, 3, 4, 5 }) St.AddWorm(u, t); u.gold_balance = 1000; });
             const string C = "MainCanvas/ChouJiang", L = C + "/ShowGoods/TenGoodsPanel/ScrollRect/Content";
             Open(BG1 + "/Choujiang");
             Assert.True(Until(() => Text(C + "/CandyOne/Text") == "1000" && Text(C + "/diamondIcon/Text") == "1000"));
@@ -252,7 +252,7 @@ namespace Game.Tests
             Assert.True(Until(() => Count(L) == 10 && Find(L).transform.Cast<Transform>().All(i => Text(Example.Commands.PathOf(i.gameObject) + "/Text")?.StartsWith("X ") == true), 20));
             Assert.Equal("100", Text(C + "/diamondIcon/Text"));
             Assert.Equal("100", Text(IP + "/Crystal/CrystalNum"));
-            Assert.Equal(4, St.WormsOf(Me).Count);
+            Assert.Equal(5, St.WormsOf(Me).Count);
             Click(C + "/ShowGoods");
             Click(C + "/DiamondTen");
             Assert.True(Says("钻石不足！"));
