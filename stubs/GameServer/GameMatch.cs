@@ -527,7 +527,7 @@ namespace GameServer
             var rows = players.OrderByDescending(x => x.BestHp).Select(x =>
             {
                 int addXp = 10 + x.Kills * 5 + x.BestHp / 50, candy = x.BestHp / 10;
-                int xp = x.Bot ? addXp : state.CreditUser(x.Uid, addXp, candy);
+                int xp = x.Bot ? addXp : state.CreditUser(x, Mode, x.TeamId == winner, addXp, candy);
                 return new { uid = x.Uid, nickname = x.Name, xp, addXp, kill = x.Kills, death = x.Deaths, level = x.Bot ? 1 : state.UserLevel(x.Uid), teamId = x.TeamId, wormtypeId = x.WormType, candy, killMax = x.Kills, hp = x.BestHp };
             }).ToList();
             state.Records[recordId] = JsonSerializer.Serialize(new

@@ -123,7 +123,7 @@ namespace GameServer
             ["forcedUpdateVersionAndroid"] = st.ForcedUpdateVersion, ["widthR1"] = "10", ["widthR2"] = "0.5", ["worldHeightNormal"] = "4000",
             ["worldWidthNormal"] = "4000", ["worldHeightMoba"] = "3000", ["worldWidthMoba"] = "3000",
             ["serverGate"] = "[\"ws://127.0.0.1:" + st.Port + "/gate\"]", ["serverGameIp"] = "[\"127.0.0.1\"]",
-            ["serverGameRegion"] = "[{\"region\":\"本地\",\"host\":\"127.0.0.1\",\"ping\":0}]", ["mobaEnable"] = "1", ["allConfigVersion"] = "1",
+            ["serverGameRegion"] = "[{\"region\":\"本地\",\"host\":\"127.0.0.1\",\"ping\":0}]", ["mobaEnable"] = st.MobaEnable, ["allConfigVersion"] = "1",
             ["androidVersionFileName"] = "version_android.json", ["iOSVersionFileName"] = "version_ios.json", ["updateUrlIOS"] = baseUrl + "/download",
             ["updateUrlAndroid"] = baseUrl + "/download", ["assetBundlePath"] = baseUrl + "/assets/", ["realnameCheckLevel"] = "1",
             ["inviterBonus"] = "500", ["inviteeBonus"] = "1000", ["itemlock_0"] = "0", ["itemlock_1"] = "0", ["inviterBonusLimit"] = "10",

@@ -37,8 +37,8 @@ namespace GameServer
         public Func<int, int> UserLevel = uid => 1;
         /// <summary>(uid, the user's worm id, 0 before the player chose) → wormtype id.</summary>
         public Func<int, uint, int> UserWormType = (uid, wormId) => 1;
-        /// <summary>(uid, addXp, addCandy) after a match; returns the user's xp afterwards.</summary>
-        public Func<int, int, int, int> CreditUser = (uid, xp, candy) => xp;
+        /// <summary>(player, the match's mode, whether the player's team won, addXp, addCandy) after a match; returns the user's xp afterwards.</summary>
+        public Func<GamePlayer, byte, bool, int, int, int> CreditUser = (p, mode, won, xp, candy) => xp;
 
         long lastRecordId = 1000;
         public string NewRecordId() { return Interlocked.Increment(ref lastRecordId).ToString(); }

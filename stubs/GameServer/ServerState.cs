@@ -82,6 +82,8 @@ namespace GameServer
         public readonly List<object> CashBills = new List<object>();
         /// <summary>Forced-update version sent in the config (env GAME_FORCED_UPDATE_VERSION; "0.0.0" never forces).</summary>
         public string ForcedUpdateVersion = Environment.GetEnvironmentVariable("GAME_FORCED_UPDATE_VERSION") ?? "0.0.0";
+        /// <summary>The MOBA switch sent in the config (env GAME_MOBA_ENABLE; "0" shows the MOBA waiting panel).</summary>
+        public string MobaEnable = Environment.GetEnvironmentVariable("GAME_MOBA_ENABLE") ?? "1";
         public readonly Random Rand = new Random();
         int lastUid = 10000, lastId;
 
@@ -102,20 +104,29 @@ namespace GameServer
             UserLevel = uid => Locked(() => Users.TryGetValue(uid, out User u) ? Level(u) : 1);
             UserWormType = (uid, wormId) => Locked(() => (Worms.TryGetValue((int)wormId, out Worm w) && w.uid == uid ? w
                 : Worms.Values.FirstOrDefault(x => x.uid == uid))?.wormtype_id ?? 1);
-            CreditUser = (uid, xp, candy) => Locked(() =>
+            CreditUser = (p, mode, won, xp, candy) => Locked(() =>
             {
-                if (!Users.TryGetValue(uid, out User u)) return xp;
+                if (!Users.TryGetValue(p.Uid, out User u)) return xp;
                 Roll(u);
                 u.xp += xp;
                 u.balance += candy;
-                foreach (string k in new[] { "play_count", "candy_sum", "day_candy_sum" }) u.count[k] += k == "play_count" ? 1 : candy;
+                // The counters of every match and those of the match's mode (Mode 1..4), each by what its name counts;
+                // the timed challenge's day plays are counted when it is paid for.
+                string[] modes = { "normal_", "timing_", "moba_", "ta_" };
+                foreach (string k in CounterNames.Where(k => k.StartsWith(modes[mode - 1]) || !modes.Any(k.StartsWith)))
+                {
+                    int v = k.Contains("score_") ? p.BestHp : k.Contains("kill_") ? p.Kills : k.EndsWith("death_sum") ? p.Deaths : k.EndsWith("candy_sum") ? candy
+                        : k.EndsWith("play_count") && k != "timing_day_play_count" || won && (k.EndsWith("win_count") || k.EndsWith("champion_count")) ? 1 : 0;
+                    u.count[k] = k.EndsWith("_max") ? Math.Max(u.count[k], v) : u.count[k] + v;
+                }
                 return u.xp;
             });
         }
 
         T Locked<T>(Func<T> f) { lock (this) return f(); }
 
-        public static int Level(User u) => Math.Max(1, (int)Math.Sqrt(100 + u.xp) - 9);
+        /// <summary>The client's curve (LevelSlider.XpToLevel): floor((xp/1.1)^(1/2.8)), at least 1.</summary>
+        public static int Level(User u) => Math.Max(1, (int)Math.Floor((float)Math.Pow(u.xp / 1.1f, 1 / 2.8f)));
 
         public User NewUser(string email, string password, string deviceId, string channel)
         {

@@ -345,5 +345,77 @@ namespace Game.Tests
             Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
             MatchPlay.NoErrors();
         }
+
+        // What the server stand-in keeps of a match: the level on the client's curve, the rank and mission counters.
+        const string IP = "MainCanvas/IndexPanel", BG1 = IP + "/BackgroundLayer/Background_1";
+
+        /// <summary>A new player's online match to its end (the level-up popup seen), then the home screen again.</summary>
+        static RecvPlayerMobaRecord PlayOneMatch(out string popup)
+        {
+            MatchPlay.Home();
+            MatchPlay.Join("Online", 8);
+            var me = MatchPlay.WaitForTheEnd(out _);
+            Assert.True(Until(() => Active("Canvas/UpLevel(Clone)")), Screen());
+            popup = Texts("Canvas/UpLevel(Clone)/Message");
+            Do("load ready");
+            Assert.True(Until(() => Active(BG1 + "/Rank")), Screen());
+            Wait(0.5f);
+            return me;
+        }
+
+        [Fact]
+        public void AfterAMatchTheHeaderShowsThePopupsLevel()
+        {
+            PlayOneMatch(out string popup);
+            Assert.StartsWith("LV 1|2", popup);
+            Assert.True(Until(() => Text(IP + "/User/Grade") == "Lv2"), Text(IP + "/User/Grade"));
+        }
+
+        [Fact]
+        public void TheRankTabShowsTheScoreOfAMatchJustPlayed()
+        {
+            var me = PlayOneMatch(out _);
+            Click(BG1 + "/Rank");
+            const string Rows = "MainCanvas/RankPanel/ScrollRect/Content";
+            Assert.True(Until(() => Find(Rows)?.transform.Cast<Transform>().Any(r => Text(Commands.PathOf(r.gameObject) + "/rank_name") == me.nickname
+                && Text(Commands.PathOf(r.gameObject) + "/normal/sweet_nums") == me.hp.ToString()) == true), Texts(Rows));
+        }
+
+        [Fact]
+        public void ADailyTaskFinishedByMatchesIsClaimed()
+        {
+            PlayOneMatch(out _);
+            lock (Server) Server.Users[PlayerPrefsMgr.Uid].count["normal_day_play_count"] += 2;   // two earlier matches of the day
+            Click(BG1 + "/About");
+            const string Row = "MainCanvas/TaskPanel/ScrollRect/Content/0";   // a finished task comes first
+            Assert.True(Until(() => Text(Row + "/LoadProgress/Text") == "3/3"), Texts("MainCanvas/TaskPanel/ScrollRect/Content"));
+            Click(Row + "/Button");
+            Assert.True(Until(() => Text(IP + "/Crystal/CrystalNum") == "310"), Screen());
+        }
+
+        [Fact]
+        public void GuideShopFingerPointsAtTheFifthWorm()
+        {
+            MatchPlay.Home();
+            PlayerPrefsMgr.GuidanceStep = 2;
+            Click(BG1 + "/Summon");
+            Assert.True(Until(() => Active("MainCanvas/SummonPanel(Clone)") && Active("MainCanvas/ShopPanel/ScrollPanel/Content/0")), Screen());
+            Find("MainCanvas/ShopPanel").GetComponent<ShopPanel>().ShowMoveFinger();   // the summon pages' last step
+            Assert.True(Active("MainCanvas/ShopPanel/finger(Clone)"));
+        }
+
+        [Fact]
+        public void MobaSwitchedOffShowsTheWaitingPanel()
+        {
+            Server.MobaEnable = "0";
+            try
+            {
+                MatchPlay.Home();
+                Click(IP + "/BackgroundLayer/Background_2/Moba");
+                Assert.True(Until(() => Active("MainCanvas/MobaWaiting(Clone)")), Screen());
+                MatchPlay.NoErrors();
+            }
+            finally { Server.MobaEnable = "1"; }
+        }
     }
 }
