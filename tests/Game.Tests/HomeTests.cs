@@ -195,7 +195,7 @@ namespace Game.Tests
                 other = St.NewUser(null, null, "rank-" + Guid.NewGuid().ToString("N"), "CH1021");
                 foreach (var (key, mine) in new[] { ("normal_week_score_max", 9999), ("normal_month_score_max", 8888), ("ta_month_win_count", 77), ("moba_month_win_count", 66), ("moba_week_win_count", 55) })
                 {
-                    u.count[key] = mine; other.count[key] = 1;
+                    u.count[key] = mine; other.count[key] = mine - 1;   // above what matches of other tests credit
                 }
             });
             const string R = "MainCanvas/RankPanel", I = R + "/ScrollRect/Content/";
