@@ -63,7 +63,6 @@ namespace GameServer
         readonly byte[] b;
         int p;
         public PktIn(byte[] b) { this.b = b; p = 8; }
-        public bool More => p < b.Length;
         public int U8() { return b[p++]; }
         public int U16() { int v = b[p] << 8 | b[p + 1]; p += 2; return v; }
         public string Str()

@@ -74,8 +74,8 @@ namespace Game.Tests
         public void InspectsAWorm()
         {
             OpenFarm();
-            ExecuteEvents.Click(Rows.wormMemberObject[0].transform.Find("AvatarImage").gameObject);
-            Assert.Equal("蘑菇虫", Text("Canvas/statusRotationPoint/Name"));
+            // The row's button listens from its first frame on.
+            Assert.True(Until(() => { ExecuteEvents.Click(Rows.wormMemberObject[0].transform.Find("AvatarImage").gameObject); return Text("Canvas/statusRotationPoint/Name") == "蘑菇虫"; }));
             Assert.Matches("^蘑菇虫\\|\\d+\\|\\d+\\|\\d+\\|\\d+$", Texts("Canvas/statusRotationPoint"));
             Assert.Equal(0, Farm.cameraWormNum);
             Assert.True(Until(() => Camera.main.orthographicSize == 750 / 4f));

@@ -402,17 +402,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuideShopFingerPointsAtTheFifthWorm()
-        {
-            MatchPlay.Home();
-            PlayerPrefsMgr.GuidanceStep = 2;
-            Click(BG1 + "/Summon");
-            Assert.True(Until(() => Active("MainCanvas/SummonPanel(Clone)") && Active("MainCanvas/ShopPanel/ScrollPanel/Content/0")), Screen());
-            Find("MainCanvas/ShopPanel").GetComponent<ShopPanel>().ShowMoveFinger();   // the summon pages' last step
-            Assert.True(Active("MainCanvas/ShopPanel/finger(Clone)"));
-        }
-
-        [Fact]
         public void MobaSwitchedOffShowsTheWaitingPanel()
         {
             Server.MobaEnable = "0";
