@@ -91,6 +91,10 @@ public class ChangePasswrod : MonoBehaviour
                     }
                 }));
             }
+            else
+            {
+                Utils.ShowDialogCommon((string)json["msg"], GameObject.Find("MainCanvas"));
+            }
         }));
     }
 	public void GetInpupCode(string str)

@@ -281,6 +281,7 @@ public class ResLoader : MonoBehaviour
             CommonAudioMgr.Instance.PlayButton();
             visitorDialog.SetActive(false);
             isAgree = true;
+            confirmBtn.enabled = true;
             doneImg.SetActive(true);
             confirmBtn.GetComponent<Image>().sprite = normal;
         });

@@ -26,6 +26,7 @@ public class SendEmail : MonoBehaviour
         Utils.ShowLoading();
         StartCoroutine(NetWorkUtils.SendEmail(email, (response) =>
         {
+            Utils.CloseLoading();
             JsonData json = JsonMapper.ToObject(response);
             int code = (int)json["code"];
             if (code == 200)

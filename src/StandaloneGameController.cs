@@ -55,7 +55,13 @@ public class StandaloneGameController : MonoBehaviour, GameEventInterface
         float x = Random.Range(gameController.worldWidth * 0.2f, gameController.worldWidth * 0.8f);
         float y = Random.Range(gameController.worldHeight * 0.2f, gameController.worldHeight * 0.8f);
 
+        Worm old = worm;
         worm = new Worm(false);
+        if (old != null)
+        {
+            worm.death = old.death;
+            worm.kill = old.kill;
+        }
         worm.Id = (uint)myWorm.id;
         worm.name = ConfigManager.nickname;
         worm.star_level = myWorm.star_level;

@@ -53,7 +53,8 @@ namespace Game.Tests
                 Wait(1);
                 Assert.Equal("Loading", Engine.ActiveScene);
                 Assert.False(Find("MainCanvas/VisitorDialog/Confirm").GetComponent<UnityEngine.UI.Button>().enabled);
-                Click("MainCanvas/VisitorDialog/UserProtocol/AgreeBtn");
+                Click("MainCanvas/VisitorDialog/Cancle");
+                Click(Buttons);   // reopened: ticked again, and Confirm works
                 Click("MainCanvas/VisitorDialog/Confirm");
                 Assert.True(Until(() => Engine.ActiveScene == "ready"), Screen());
                 Assert.Equal(1, Server.Users[PlayerPrefsMgr.Uid].user_agreement);
@@ -101,19 +102,27 @@ namespace Game.Tests
         public void EmailLoginRefusesAWrongPasswordThenResetsIt()
         {
             var email = System.Guid.NewGuid().ToString("N") + "@b.c";
-            Server.NewUser(email, "secret1", null, "CH1021");
             Boot();
+            Server.NewUser(email, "secret1", null, "CH1021");
             Assert.True(Until(() => Active(Buttons)), Screen());
             EmailLogin(email, "wrong1");
             Assert.True(Until(() => Screen().Contains("密码错误！")), Screen());
 
             Click("MainCanvas/UserLogin/ForgetPassword");
+            Type("MainCanvas/FindPassword/Email", "x" + email);
+            Click("MainCanvas/FindPassword/Submit");
+            Assert.True(Until(() => Screen().Contains("该邮箱未注册！")), Screen());
+            Assert.False(Active("LoadingPanel(Clone)"));
             Type("MainCanvas/FindPassword/Email", email);
             Click("MainCanvas/FindPassword/Submit");
             Assert.True(Until(() => Active("MainCanvas/FindPassword2")), Screen());
-            Type("MainCanvas/FindPassword2/Code", Server.VerifyCodes[email]);
+            Assert.False(Active("LoadingPanel(Clone)"));
+            Type("MainCanvas/FindPassword2/Code", "1");
             Type("MainCanvas/FindPassword2/Password", "secret2");
             Type("MainCanvas/FindPassword2/Password2", "secret2");
+            Click("MainCanvas/FindPassword2/Submit");
+            Assert.True(Until(() => Screen().Contains("验证码错误！")), Screen());
+            Type("MainCanvas/FindPassword2/Code", Server.VerifyCodes[email]);
             Click("MainCanvas/FindPassword2/Submit");
             Assert.True(Until(() => Screen().Contains("修改成功！点击进入登录界面！")), Screen());
             Click("Button");
