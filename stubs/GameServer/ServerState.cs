@@ -137,7 +137,6 @@ namespace GameServer
             u.resources["shard_worm_2"] = 5;
             Users[u.uid] = u;
             Tokens[u.token] = u;
-            AddWorm(u, RestData.WormTypes[0].id);
             AddMail(u, "欢迎来到虫虫世界", "欢迎加入！送你一些糖果，快去召唤英雄吧。", new Att("candy", 1000));
             AddMail(u, "新手礼包", "新手礼包：糖果和钻石。", new Att("candy", 500), new Att("diamond", 50));
             AddMail(u, "比赛规则", "每局比赛吃得越多，排名越高。");

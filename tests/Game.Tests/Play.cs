@@ -46,10 +46,12 @@ namespace Game.Tests
         /// <summary>Every text shown in the scene.</summary>
         public static string Screen() => string.Join("|", Engine.Roots.Where(r => r.activeInHierarchy).SelectMany(r => r.GetComponentsInChildren<Text>()).Select(t => t.text).Where(t => t != ""));
 
-        /// <summary>Boots and logs in as a guest, through the agreement box, to the home screen.</summary>
+        /// <summary>Boots and logs in as a guest, through the agreement box, to the home screen. A new device's account
+        /// owns the first worm type, as after the guide's summon.</summary>
         public static void GuestLogin(bool sameDevice = false)
         {
             Boot(true, sameDevice);
+            if (!sameDevice) lock (Server) Server.AddWorm(Server.NewUser(null, null, Environment.GetEnvironmentVariable("GAME_DEVICE_ID"), "CH1021"), 1);
             Assert.True(Until(() => Active("MainCanvas/GameLoading/btn_layout/btn_visitor")), "login buttons: " + Screen());
             Click("MainCanvas/GameLoading/btn_layout/btn_visitor");
             Click("MainCanvas/VisitorDialog/Confirm");

@@ -231,18 +231,29 @@ namespace Game.Tests
         [Fact]
         public void GuideTurnsTheSummonPagesThenPointsAtTheFifthRow()
         {
-            GuestLogin();
-            PlayerPrefsMgr.GuidanceStep = 2;
-            Do("load Shop");
+            Boot(false);
+            GuestLogin(sameDevice: true);   // a new account, owning no worm yet
+            // The guide's supply of universal shards is taken, then its finger leads to the shop.
+            const string A = "MainCanvas/IndexPanel/GuidanceAlert/";
+            Assert.True(Until(() => Active(A + "Next")), Screen());
+            Click(A + "Next");
+            Assert.True(Until(() => Active(A + "Get")), Screen());
+            Click(A + "Get");
+            Assert.True(Until(() => Active("MainCanvas/DialogPanel(Clone)/Button")), Screen());
+            Click("MainCanvas/DialogPanel(Clone)/Button");
+            Click("MainCanvas/IndexPanel/BackgroundLayer/Background_1/Summon");
             const string H = "MainCanvas/SummonPanel(Clone)/";
             Func<string> page = () => Find(H + "img").GetComponent<Image>().sprite.name;
-            Assert.True(Until(() => Find(SP + "/ScrollPanel/Content").transform.childCount == 5 && !Active(H + "lastStep")), Screen());
+            Assert.True(Until(() => Find(SP + "/ScrollPanel/Content")?.transform.childCount == 5 && Active(H + "nextStep") && !Active(H + "lastStep")), Screen());
             Click(H + "nextStep");
             Assert.Equal("summon_step2", page());
             Click(H + "lastStep");
             Assert.True(page() == "summon_step1" && !Active(H + "lastStep"));
             for (int i = 0; i < 3; i++) Click(H + "nextStep");
             Assert.True(Until(() => !Active("MainCanvas/SummonPanel(Clone)") && Active(SP + "/finger(Clone)")), Screen());
+            // The first row, chosen, is summoned with the guide's ten universal shards: the guide goes on.
+            Click(SP + "/UpgradePanel/Upgrade");
+            Assert.True(Until(() => PlayerPrefsMgr.GuidanceStep == 5 && Active(SP + "/GuidanceAlert/Done")), Screen());
         }
     }
 }
