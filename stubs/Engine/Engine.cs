@@ -42,7 +42,7 @@ namespace UnityEngine
             roots.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); timers.Clear(); assets.Clear();
             lock (mainThread) mainThread.Clear();
             pendingScene = null; pendingOp = null; ActiveScene = "";
-            Time.Reset(); Input.Clear();
+            Time.Reset(); Input.Clear(); FingerGestures.Reset();
         }
 
         /// <summary>Runs one frame of dt seconds.</summary>

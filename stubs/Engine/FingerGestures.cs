@@ -14,6 +14,8 @@ public static class FingerGestures
     public static void RaiseFingerDown(int fingerIndex, Vector2 fingerPos) { if (OnFingerDown != null) OnFingerDown(fingerIndex, fingerPos); }
     public static void RaiseFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown) { if (OnFingerUp != null) OnFingerUp(fingerIndex, fingerPos, timeHeldDown); }
     public static void RaiseFingerDragMove(int fingerIndex, Vector2 fingerPos, Vector2 delta) { if (OnFingerDragMove != null) OnFingerDragMove(fingerIndex, fingerPos, delta); }
+    // A run's end drops the listeners with the objects, as a new process starts with none.
+    internal static void Reset() { OnFingerDown = null; OnFingerUp = null; OnFingerDragMove = null; }
 }
 
 public class TBComponent : MonoBehaviour

@@ -413,8 +413,9 @@ namespace Game.Tests
         [Fact]
         public void DragMovesTheBackgroundToTheOtherPage()
         {
-            // The first page and no slide under way, as at a fresh start (an earlier test may have cut a slide short).
-            Home(u => { NewIndexManager.indexPanelTranformStatus = 1; NewIndexManager.isiTweenPlaying = false; });
+            // The first page and no slide under way, as at a fresh start (an earlier test may have cut a slide short);
+            // signed in today, so no notice opens over the screen (an open panel turns the swipe off).
+            Home(u => { u.signin_last_day = ServerState.Today; NewIndexManager.indexPanelTranformStatus = 1; NewIndexManager.isiTweenPlaying = false; });
             var bg = Find(BG1).transform;
             float x = bg.position.x;
             Do("drag 200 300 900 300");
