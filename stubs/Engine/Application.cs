@@ -18,13 +18,12 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
-        internal static float levelLoadTime;
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime; frameCount++;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -109,7 +108,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+        static readonly bool[] mouse = new bool[3];
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static int touchCount => touches.Length;
@@ -118,9 +117,9 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButton(int b) => mouse[b];
         public static void SetKey(KeyCode k, bool pressed) { if (pressed) { if (held.Add(k)) down.Add(k); } else if (held.Remove(k)) up.Add(k); }
-        public static void SetMouse(int b, bool pressed, Vector3 pos) { mousePosition = pos; if (pressed && !mouse[b]) mouseDown[b] = true; if (!pressed && mouse[b]) mouseUp[b] = true; mouse[b] = pressed; }
+        public static void SetMouse(int b, bool pressed, Vector3 pos) { mousePosition = pos; mouse[b] = pressed; }
         public static void SetTouches(params Touch[] t) { touches = t; }
-        internal static void EndFrame() { down.Clear(); up.Clear(); Array.Clear(mouseDown, 0, 3); Array.Clear(mouseUp, 0, 3); }
+        internal static void EndFrame() { down.Clear(); up.Clear(); }
         internal static void Clear() { held.Clear(); EndFrame(); Array.Clear(mouse, 0, 3); touches = new Touch[0]; }
     }
 

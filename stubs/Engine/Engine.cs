@@ -73,7 +73,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-
         /// <summary>Runs frames until cond holds or the seconds (of wall time) pass; true if it held.</summary>
         public static bool RunUntil(Func<bool> cond, float seconds = 10, float dt = 1 / 30f)
         {
@@ -272,7 +271,6 @@ namespace UnityEngine
             Unload(roots.Where(g => !g.dontDestroy).ToArray());
             coroutines.RemoveAll(c => c.owner.destroyed);
             ActiveScene = name; SceneIndex++;
-            Time.levelLoadTime = Time.time;
             Batch(build);
             if (pendingOp != null) { pendingOp.Done(); pendingOp = null; }
             foreach (var g in roots.ToArray().Where(r => r.dontDestroy))
@@ -403,11 +401,9 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds w: return Time.time >= co.until;
-                case WaitForSecondsRealtime w: return Time.realtimeSinceStartup >= co.until;
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
                 case WWW www: return www.isDone;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return true;
             }
         }
@@ -422,12 +418,11 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogException(e); Finish(co); return; }
                 if (!more) { co.stack.Pop(); continue; }
                 var cur = top.Current;
-                if (cur is IEnumerator nested && !(cur is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
+                if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = cur;
                 if (cur is WaitForSeconds ws) co.until = Time.time + ws.seconds;
-                else if (cur is WaitForSecondsRealtime wr) co.until = Time.realtimeSinceStartup + wr.seconds;
                 else if (cur is WaitForEndOfFrame) { co.endOfFrame = true; co.wait = null; }
-                if (Ready(co) && (cur is Coroutine || cur is AsyncOperation || cur is WWW || cur is CustomYieldInstruction)) continue; // anything else (null, a number) waits a frame
+                if (Ready(co) && (cur is Coroutine || cur is AsyncOperation || cur is WWW)) continue; // anything else (null, a number) waits a frame
                 return;
             }
             Finish(co);
@@ -449,17 +444,7 @@ namespace UnityEngine
         internal bool done, endOfFrame;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-    public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> f; public override bool keepWaiting => !f(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> f; public override bool keepWaiting => f(); }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }

@@ -131,7 +131,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour { }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
-
     /// <summary>Writes an uncompressed (stored deflate) PNG; enough for the share images the game saves.</summary>
     static class Png
     {

@@ -82,7 +82,6 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
         public Graphic graphic;
         bool _isOn;
-        ToggleGroup _group;
         public bool isOn
         {
             get => _isOn;
@@ -90,16 +89,10 @@ namespace UnityEngine.UI
             {
                 if (_isOn == value) return; _isOn = value;
                 if (graphic != null) graphic.enabled = value;
-                if (value && _group != null) _group.NotifyOn(this);
                 onValueChanged.Invoke(value);
             }
         }
         public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && IsInteractable()) isOn = !isOn; }
-    }
-    public class ToggleGroup : UIBehaviour
-    {
-        readonly List<Toggle> toggles = new List<Toggle>();
-        internal void NotifyOn(Toggle t) { foreach (var o in toggles.ToList()) if (o != t) o.isOn = false; }
     }
     public class Slider : Selectable
     {
