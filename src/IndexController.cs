@@ -17,6 +17,7 @@ public class IndexController : MonoBehaviour
 	public void BeginSingleGame()
 	{
 		print("BeginSingleGame");
+		ConfigManager.gameMode = GameMode.Standalone;
 		ConfigManager.isOnline = false;
 		SceneManager.LoadScene("GameScene");
 	}

@@ -161,11 +161,18 @@ namespace Game.Tests
         [Fact]
         public void TheOldMenuStartsTheTrainingGround()
         {
-            GuestLogin();
+            MatchPlay.Home();
+            ConfigManager.gameMode = GameMode.Normal;   // the last game was an online match
             Do("load IndexStart");
             Click("IndexCanvas/IndexPanel/btn_single");
-            Assert.True(Until(() => Engine.ActiveScene == "GameScene" && Active("Canvas/ChooseWorm")), Screen());
+            Assert.True(Until(() => Engine.ActiveScene == "GameScene" && Active("Canvas/ChooseWorm/ScrollView/Content/0")), Screen());
             Assert.NotNull(Find("MainController").GetComponent<StandaloneGameController>());
+            Click("Canvas/ChooseWorm/StartGame");
+            Worm worm = null;
+            Assert.True(Until(() => (worm = MatchPlay.Character()) != null && Active("Canvas/GameHub")), Screen());
+            MatchPlay.EatAStar(worm);
+            Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
+            MatchPlay.NoErrors();
         }
 
         [Fact]
