@@ -57,7 +57,7 @@ namespace Game.Tests
             Assert.Equal("立即复活", Text("Canvas/GameHub/Common/DeadPanel/Rebirth/Text"));
             Click("Canvas/GameHub/Common/DeadPanel/Rebirth");
             Assert.True(Until(() => MatchPlay.Character() != worm && MatchPlay.Character().Alive && !Active("Canvas/GameHub/Common/DeadPanel")), Screen());
-            Wait(0.5f);
+            Do("frames 10");   // a third of a game second (a real half second ran enough frames to reach the border again)
             Assert.Equal("1", Text("Canvas/GameHub/Common/TopPanel/DeathValueText"));   // the death count stays across the rebirth
             Assert.True(Active("Canvas/GameHub/Common/TouchInput"));
             MatchPlay.NoErrors();
