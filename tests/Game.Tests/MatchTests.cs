@@ -54,7 +54,8 @@ namespace Game.Tests
             return worm;
         }
 
-        /// <summary>Steers at a star ahead of the character until it eats one (a star behind would be circled).</summary>
+        /// <summary>Steers at a star ahead of the character until it eats one (a star behind would be circled); the HUD's
+        /// score then shows the worm's.</summary>
         public static void EatAStar(Worm worm)
         {
             uint hp = worm.Hp;
@@ -71,6 +72,8 @@ namespace Game.Tests
                 return worm.Hp > hp || !worm.Alive;
             }, 30);
             Assert.True(worm.Hp > hp, "hp " + hp + " -> " + worm.Hp);
+            const string Score = "Canvas/GameHub/Common/TopPanel/ScoreValueText";
+            Assert.True(Until(() => Text(Score) == worm.Hp.ToString()), Text(Score) + " vs " + worm.Hp);
         }
 
         /// <summary>Waits for the end of the match; the record the server keeps of it, and the player's row.</summary>
@@ -144,7 +147,6 @@ namespace Game.Tests
             Assert.True(Until(() => ObjectManager<Firefly>.dict.Values.Any(f => f.GameObject != null && f.GameObject.GetComponent<FireflyController>() != null)), "no firefly");
 
             MatchPlay.EatAStar(worm);
-            Assert.True(Until(() => Text(Hub + "Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text(Hub + "Common/TopPanel/ScoreValueText") + " vs " + worm.Hp);
             // The bots' casts: fields (a circle of a team, from a worm) and flyers that fly on.
             Assert.True(Until(() => ObjectManager<Field>.dict.Values.Any(f => f.GameObject != null && f.GameObject.GetComponent<FieldController>() != null && f.TeamManager.teamId != 0 && f.FromUnitId != 0), 30), "no field");
             Flyer flyer = null;

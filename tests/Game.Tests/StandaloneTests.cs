@@ -36,7 +36,6 @@ namespace Game.Tests
             float length = worm.GetBodyLength(), width = worm.NodeWidth;
             MatchPlay.EatAStar(worm);
             Assert.NotEqual(start, new Vector2(worm.X, worm.Y));
-            Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
             Assert.True(worm.GetBodyLength() > length, "length " + length + " -> " + worm.GetBodyLength());
             Assert.True(worm.NodeWidth > width, "width " + width + " -> " + worm.NodeWidth);
 

@@ -170,8 +170,7 @@ namespace Game.Tests
             Click("Canvas/ChooseWorm/StartGame");
             Worm worm = null;
             Assert.True(Until(() => (worm = MatchPlay.Character()) != null && Active("Canvas/GameHub")), Screen());
-            MatchPlay.EatAStar(worm);
-            Assert.True(Until(() => Text("Canvas/GameHub/Common/TopPanel/ScoreValueText") == worm.Hp.ToString()), Text("Canvas/GameHub/Common/TopPanel/ScoreValueText"));
+            MatchPlay.EatAStar(worm);   // the HUD's score follows it
             MatchPlay.NoErrors();
         }
 
