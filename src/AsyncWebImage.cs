@@ -95,6 +95,11 @@ public class AsyncWebImage : MonoBehaviour
         Debug.Log("downloading new image:" + path + GetMD5ImageName(url));
         WWW www = new WWW(url);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.Log("image download failed:" + url + " " + www.error);
+            yield break;
+        }
 
         // The downloaded texture is re-encoded as PNG, so every cache file is PNG whatever format
         // the server sent.
