@@ -145,8 +145,8 @@ public class BackpageManager : MonoBehaviour
         {
             if (ConfigManager.resourcetypes[i].strid.Equals(res.strid))
             {
-                // Substring(0, 10) throws when strid has fewer than 10 characters.
-                if (res.strid.Substring(0, 10).Equals("shard_skin"))
+                // Skin shards are recognised by the "shard_skin" prefix of strid.
+                if (res.strid.StartsWith("shard_skin", System.StringComparison.Ordinal))
                 {
                     for (int j = 0; j < ConfigManager.resourcetypes.Length; j++)
                     {
@@ -185,7 +185,7 @@ public class BackpageManager : MonoBehaviour
     {
         detailPanel = Instantiate(Resources.Load("Perfabs/SuiPianDetailPanel")) as GameObject;
         SetPerfabDefault(detailPanel);
-        if (res.strid.Substring(0, 10).Equals("shard_skin"))
+        if (res.strid.StartsWith("shard_skin", System.StringComparison.Ordinal))
         {
             for (int i = 0; i < ConfigManager.resourcetypes.Length; i++)
             {
