@@ -135,7 +135,6 @@ public class Buff
     public void tweenBuffEnd(ValueChange vc, float seconds, long endTime)
     {
         TweenCallback pop = () => ToUnit.SkillManager.PopValueChange(vc);
-        if (Helps.GetUnifiedTime() >= endTime + tweenTime) { pop(); }
         Tween(() => vc.value, v => vc.value = v, 1, seconds, endTime, pop);
     }
 
@@ -154,6 +153,7 @@ public class Buff
 		// When the tween window has already passed, the end value is set at once with no tween.
 		if (nowTime >= tweenBeginTime + this.tweenTime){
 			setter (tweenEndValue);
+			if (callback != null) callback ();
 		}
 		else {
 			// Jumps to the point the tween should have reached by now: 300 ms into a 1000 ms tween
