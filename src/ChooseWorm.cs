@@ -549,8 +549,10 @@ public class ChooseWorm : MonoBehaviour
                 LoginIM();
                 GameObject.Find("MainController").GetComponent<OnlineGameController>().SetWormId();
                 GameObject.Find("MainController").GetComponent<OnlineGameController>().NewWorm();
+                ConfigManager.gameStatus = GameStatus.GameBegin;
 
             }                       
+            GameObject.Find("Canvas").transform.Find("GameHub").Find("Common").Find("TouchInput").GetComponent<TouchInput>().SetHideStick();
             gameObject.SetActive(false);
         }
     }
