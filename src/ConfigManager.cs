@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Global game settings, mostly filled from the server's config by SetByAllConfigs.
@@ -128,23 +129,23 @@ static class ConfigManager
         worldWidthMoba = uint.Parse(configs.rConfigs.worldWidthMoba);
         worldHeightMoba = uint.Parse(configs.rConfigs.worldHeightMoba);
 
-        fireflyRushSpeed = float.Parse(configs.rConfigs.fireflyRushSpeed);
+        fireflyRushSpeed = float.Parse(configs.rConfigs.fireflyRushSpeed, CultureInfo.InvariantCulture);
         fireflySpeed = ushort.Parse(configs.rConfigs.fireflySpeed);
-        fireflyTurnSpeed = float.Parse(configs.rConfigs.fireflyTurnSpeed);
+        fireflyTurnSpeed = float.Parse(configs.rConfigs.fireflyTurnSpeed, CultureInfo.InvariantCulture);
 
         intervalTime = ushort.Parse(configs.rConfigs.intervalTime);
         SpeedBase = ushort.Parse(configs.rConfigs.speedBase);
         SpeedMax = ushort.Parse(configs.rConfigs.speedMax);
-        RushSpeed = float.Parse(configs.rConfigs.rushSpeed);
+        RushSpeed = float.Parse(configs.rConfigs.rushSpeed, CultureInfo.InvariantCulture);
         RushTweenTime = int.Parse(configs.rConfigs.rushTweenTime);
 
         // These are stored in the properties declared at the bottom of the class.
-        NodegapR = float.Parse(configs.rConfigs.nodegapR);
+        NodegapR = float.Parse(configs.rConfigs.nodegapR, CultureInfo.InvariantCulture);
         WidthR1 = ushort.Parse(configs.rConfigs.widthR1);
-        WidthR2 = float.Parse(configs.rConfigs.widthR2);
-        NodesR1 = float.Parse(configs.rConfigs.nodesR1);
+        WidthR2 = float.Parse(configs.rConfigs.widthR2, CultureInfo.InvariantCulture);
+        NodesR1 = float.Parse(configs.rConfigs.nodesR1, CultureInfo.InvariantCulture);
         NodesR2 = ushort.Parse(configs.rConfigs.nodesR2);
-        NodesR3 = float.Parse(configs.rConfigs.nodesR3);
+        NodesR3 = float.Parse(configs.rConfigs.nodesR3, CultureInfo.InvariantCulture);
         NodeMax = ushort.Parse(configs.rConfigs.nodeMax);
        
 
@@ -156,7 +157,7 @@ static class ConfigManager
 
         initialVision = ushort.Parse(configs.rConfigs.visionBase);
         maxVision = ushort.Parse(configs.rConfigs.visionMax);
-        userLevelR = float.Parse(configs.rConfigs.r_userLevel);
+        userLevelR = float.Parse(configs.rConfigs.r_userLevel, CultureInfo.InvariantCulture);
 
 
         timingTime =  uint.Parse(configs.rConfigs.timingTime);
