@@ -147,6 +147,7 @@ public class EmailManager : MonoBehaviour {
                     AddStartWormItem("" + i, email.mails[i]);
                 }
                 tipText.gameObject.SetActive(false);
+                btn_delete.gameObject.SetActive(true);
             }
             else
             {
