@@ -40,6 +40,7 @@ public class FingerEvent : MonoBehaviour {
 	void OnFingerDown( int fingerIndex, Vector2 fingerPos )
 	{
 		fingerStartX = fingerPos.x;
+		fingerMoveX = 0;
 	}
 	
 	//取得手指释放时位置，并判断移动距离，达到条件则发生横开消失
