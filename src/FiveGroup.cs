@@ -65,9 +65,9 @@ public class FiveGroup : MonoBehaviour
             {
                 memberList[i].transform.FindChild("invate").GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Perfabs/MiniMap/Avatar/" + group.playersInfo[i].avatar);
             }
-            // Removes the invite button from filled seats; empty seats add it back below, so
+            // Disables the invite button on filled seats; empty seats enable it again below, so
             // reused seats get it again.
-            Destroy(memberList[i].transform.FindChild("invate").GetComponent<Button>());
+            memberList[i].transform.FindChild("invate").GetComponent<Button>().enabled = false;
         }
         // Seats from the member count up to five become invite slots; seats past maxPlayers have
         // their labels hidden and a blank image.
@@ -79,6 +79,7 @@ public class FiveGroup : MonoBehaviour
             {
                 memberList[i].transform.FindChild("invate").gameObject.AddComponent<Button>();
             }
+            memberList[i].transform.FindChild("invate").GetComponent<Button>().enabled = true;
             if (i >= group.roomInfo.maxPlayers)
             {
                 memberList[i].transform.FindChild("name").gameObject.SetActive(false);
