@@ -345,8 +345,19 @@ public class GameTypeButtonAction : MonoBehaviour {
 		WWW wwwStatusGet = HTTP.Get(NetUrl.get_status, dicStatusGet, null);
 		yield return wwwStatusGet;
 		
-		HttpStatus jsonStatus = JSON.Parse<HttpStatus>(wwwStatusGet.text);
-		Status status = jsonStatus.status;
+		HttpStatus? jsonStatus = null;
+		if (string.IsNullOrEmpty(wwwStatusGet.error)) {
+			try {
+				jsonStatus = JSON.Parse<HttpStatus>(wwwStatusGet.text);
+			} catch (Exception) {
+				jsonStatus = null;
+			}
+		}
+		if (jsonStatus == null) {
+			Utils.CloseLoading ();
+			yield break;
+		}
+		Status status = jsonStatus.Value.status;
 		
 		// A match is resumed only when addr, key and mapId are all non-empty; udpAddr and teamId
 		// are copied without a check.
