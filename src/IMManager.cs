@@ -233,8 +233,8 @@ public class IMManager : MonoBehaviour {
     }
     public void PlayUrlVioce(ImChannelMessageNotify data) {
         this.isPlaying = true;
-        // The shared field data carries the clip to the playback thread, so it must be set before
-        // the thread starts.
+        // The clip is also kept in the shared field data, and the playback thread receives it
+        // together with its start argument.
         this.data = data;
         // The file time string is passed to the SDK as the playback's ext value, so each playback
         // gets a distinct value.
@@ -242,15 +242,17 @@ public class IMManager : MonoBehaviour {
         GameObject.Find("VoiceBox").GetComponent<VoicePlayMessage>().NeedPlayVoice(data.nickname);
         Thread thread = new Thread(goThread3);
         thread.IsBackground = true;
-        thread.Start(tt);
+        thread.Start(new object[] { tt, data });
     }
     private object lockd3 = new object();
     private void goThread3(object ext) {
+        object[] args = (object[])ext;
+        ImChannelMessageNotify clip = (ImChannelMessageNotify)args[1];
         lock (lockd3) {
-            YunVaImSDK.instance.RecordStartPlayRequest(string.Empty, data.messageBody, ext.ToString(), delegate (ImRecordFinishPlayResp data2) {
+            YunVaImSDK.instance.RecordStartPlayRequest(string.Empty, clip.messageBody, args[0].ToString(), delegate (ImRecordFinishPlayResp data2) {
                 if (data2.result == 0) {
                     //播放成功 
-                    if (groupUrlList.Count > 0) {
+                    if (!isGroupPlaying && groupUrlList.Count > 0) {
                         this.isPlaying = false;
                         PlayGroupUrlVioce(groupUrlList[0]);
                         groupUrlList.RemoveAt(0);
@@ -264,6 +266,11 @@ public class IMManager : MonoBehaviour {
                 } else {
                     //播放失败 
                     Debug.Log("登录----------------------世界语音播放失败");
+                    this.isPlaying = false;
+                    if (urlList.Count > 0) {
+                        PlayUrlVioce(urlList[0]);
+                        urlList.RemoveAt(0);
+                    }
                 }
             });
         }
@@ -275,12 +282,14 @@ public class IMManager : MonoBehaviour {
         this.data = data;
         Thread thread = new Thread(goThread4);
         thread.IsBackground = true;
-        thread.Start(tt);
+        thread.Start(new object[] { tt, data });
     }
     private object lockd4 = new object();
     private void goThread4(object ext) {
+        object[] args = (object[])ext;
+        ImChannelMessageNotify clip = (ImChannelMessageNotify)args[1];
         lock (lockd4) {
-            YunVaImSDK.instance.RecordStartPlayRequest(string.Empty, data.messageBody, ext.ToString(), delegate (ImRecordFinishPlayResp data2) {
+            YunVaImSDK.instance.RecordStartPlayRequest(string.Empty, clip.messageBody, args[0].ToString(), delegate (ImRecordFinishPlayResp data2) {
                 Debug.Log("登录--imworm--------------------播放小组语音");
                 if (data2.result == 0) {
                     //播放成功 
@@ -289,7 +298,9 @@ public class IMManager : MonoBehaviour {
                         groupUrlList.RemoveAt(0);
                     } else {
                         isGroupPlaying = false;
-                        if (urlList.Count > 0) {
+                        if (isPlaying) {
+                            // The world playback callback continues its own queue.
+                        } else if (urlList.Count > 0) {
                             PlayUrlVioce(urlList[0]);
                             urlList.RemoveAt(0);
                         } else {
@@ -299,6 +310,11 @@ public class IMManager : MonoBehaviour {
                     }
                 } else {
                     //播放失败 
+                    isGroupPlaying = false;
+                    if (groupUrlList.Count > 0) {
+                        PlayGroupUrlVioce(groupUrlList[0]);
+                        groupUrlList.RemoveAt(0);
+                    }
                 }
             });
         }
