@@ -168,27 +168,27 @@ public class MapManager : MonoBehaviour {
         float mainSnakeX = snakeManager.snake.HeaderPosition.x;
         float mainSnakeY = snakeManager.snake.HeaderPosition.y;
         // Maps world position onto the minimap: the centre is the world origin and each world unit
-        // is map.width / 200 pixels.
+        // is map.width / 400 pixels.
         if (mainSnakeX < 0 && mainSnakeY < 0)
         {
-            x = map.width / 2 - map.width / xLength * -mainSnakeX;
+            x = map.width / 2 - map.width / (xLength * 2) * -mainSnakeX;
             // World y is flipped because GUI coordinates grow downward.
-            y = (map.height / xLength) * -mainSnakeY + map.height / 2;
+            y = (map.height / (xLength * 2)) * -mainSnakeY + map.height / 2;
         }
         else if (mainSnakeX < 0 && mainSnakeY > 0)
         {
-            x = map.width / 2 - map.width / xLength * -mainSnakeX;
-            y = map.height / 2 - (map.height / xLength) * mainSnakeY;
+            x = map.width / 2 - map.width / (xLength * 2) * -mainSnakeX;
+            y = map.height / 2 - (map.height / (xLength * 2)) * mainSnakeY;
         }
         else if (mainSnakeX > 0 && mainSnakeY < 0)
         {
-            x = (map.width / xLength) * mainSnakeX + map.width / 2;
-            y = (map.height / xLength) * -mainSnakeY + map.height / 2;
+            x = (map.width / (xLength * 2)) * mainSnakeX + map.width / 2;
+            y = (map.height / (xLength * 2)) * -mainSnakeY + map.height / 2;
         }
         else
         {
-            x = map.width / xLength * mainSnakeX + map.width / 2;
-            y = map.height / 2 - map.height / xLength * mainSnakeY;
+            x = map.width / (xLength * 2) * mainSnakeX + map.width / 2;
+            y = map.height / 2 - map.height / (xLength * 2) * mainSnakeY;
         }
 
         // The marker's top-left corner is placed at the mapped point, so it is not centred on the
