@@ -129,9 +129,9 @@ public class MiniMap : MonoBehaviour
         else { 
             championAndCharacter = new SimpleWorm[] { wormChampion, character };
         }
+        UpdateWormFriend(friends);
         UpdateWormChampionAndCharacter(championAndCharacter);
         
-        UpdateWormFriend(friends);
         UpdateFirefly(fireflys);
         RemoveUnUsed();
     }
@@ -300,6 +300,7 @@ public class MiniMap : MonoBehaviour
                 {
                     miniMapFlag = flagDict[worm.id];
                     unUsedId.Remove(worm.id);
+                    miniMapFlag.SetMainSprite(greedPoint);
                 }
 
                 miniMapFlag.SetPosition(toMiniMapPosition(worm.x, worm.y));
