@@ -45,14 +45,14 @@ public class NewRankManager : MonoBehaviour
     /// </summary>
     public static int n = 20;
     /// <summary>
-    /// Creating a MonoBehaviour with new gives no scene object, so the instance returned here has
-    /// no transform or serialized buttons.
+    /// Returns the NewRankManager that is active in the scene, with its transform and serialized
+    /// buttons.
     /// </summary>
     public static NewRankManager GetInstance()
     {
         if (manager == null)
         {
-            manager = new NewRankManager();
+            manager = FindObjectOfType<NewRankManager>();
         }
         return manager;
     }
