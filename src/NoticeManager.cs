@@ -58,9 +58,12 @@ public class NoticeManager : MonoBehaviour
             }
             ClickNotice();
             //加载活动图片
-            AsyncWebImage.Instance.SetAsyncImage(imgs[0], img);
-            //加载活动地址
-            url = activitys[0].content;
+            if (imgs.Count > 0)
+            {
+                AsyncWebImage.Instance.SetAsyncImage(imgs[0], img);
+                //加载活动地址
+                url = activitys[0].content;
+            }
             //图片页数
             page.text = imgPosition + 1 + " / " + imgs.Count;
         }));
