@@ -173,11 +173,11 @@ public class Ornament
                 {
                     if (beforeLength > 1)
                     {
-                        float vx = body[beforeLength - 1][0] - body[beforeLength - 2][0];
-                        float vy = body[beforeLength - 1][1] - body[beforeLength - 2][1];
+                        float vx = body[body.Count - 1][0] - body[body.Count - 2][0];
+                        float vy = body[body.Count - 1][1] - body[body.Count - 2][1];
                         float mod_v = nodeGap / Mathf.Sqrt(Mathf.Pow(vx, 2) + Mathf.Pow(vy, 2));
-                        float x = body[beforeLength - 1][0] + mod_v * vx;
-                        float y = body[beforeLength - 1][1] + mod_v * vy;
+                        float x = body[body.Count - 1][0] + mod_v * vx;
+                        float y = body[body.Count - 1][1] + mod_v * vy;
                         body.Add(new float[2] { x, y });
 
                     }
