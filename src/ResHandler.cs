@@ -94,6 +94,10 @@ public class ResHandler
 
             var www = new WWW(SERVER_RES_PATH + fileHashName);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                continue;
+            }
             
             // 替换本地资源
             ReplaceLocalRes(file, www.bytes);
