@@ -72,12 +72,16 @@ public class SJReadyPanel : MonoBehaviour {
         })));
         
 
-        // This subscribes on every enable, and no code here unsubscribes, so repeated opens stack
+        // This subscribes on every enable, and OnDisable unsubscribes, so repeated opens do not stack
         // handlers on the static event.
         BuyCrystalPanel.DidPruchaseCrystalToReloadUI += DidPruchaseCrystal;
 
         candyNumText.text = "" + ConfigManager.user.balance;
         crystalNumText.text = "" + ConfigManager.user.gold_balance;
+    }
+
+    void OnDisable() {
+        BuyCrystalPanel.DidPruchaseCrystalToReloadUI -= DidPruchaseCrystal;
     }
 
     void Rule() {
