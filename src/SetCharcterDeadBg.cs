@@ -59,6 +59,11 @@ public class SetCharcterDeadBg : MonoBehaviour {
 
 	}
 
+	// Deactivation stops running coroutines, so the next message must be free to start a new run.
+	void OnDisable () {
+		isPlay = false;
+	}
+
 
 	public void DeadMessageInit(RecvBattlefieldInfoBroadcast info){
 
