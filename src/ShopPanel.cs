@@ -97,6 +97,7 @@ public class ShopPanel : MonoBehaviour, NetWorkUtils.NetworkCompletionDelegate
         // The Guidance component is added in Awake only while the tutorial runs. It is removed
         // here so it does not stay on the object.
         Destroy(GetComponent<Guidance>());
+        BuyCrystalPanel.DidPruchaseCrystalToReloadUI -= DidPruchaseCrystal;
     }
     void Start() {
         // Order matters. Init creates the lists and registers the network delegate. GetBottomWorms
