@@ -52,7 +52,10 @@ namespace SimpleFrame.Network
 
             m_Socket.OnMessage += (sender, e) =>
             {
-                m_Messages.Enqueue(e.RawData);
+                lock (m_Messages)
+                {
+                    m_Messages.Enqueue(e.RawData);
+                }
             };
         }
 
@@ -66,17 +69,22 @@ namespace SimpleFrame.Network
         {
             // Returns null when nothing is queued, so callers poll until they get a non-null
             // value.
-            if (m_Messages.Count == 0)
-                return null;
+            lock (m_Messages)
+            {
+                if (m_Messages.Count == 0)
+                    return null;
 
-            return m_Messages.Dequeue();
+                return m_Messages.Dequeue();
+            }
         }
 
         public void Clear()
         {
-           // Drops the oldest message; Queue.Dequeue throws InvalidOperationException when the
-           // queue is empty.
-           m_Messages.Dequeue();
+           // Drops all queued messages; an empty queue is left as it is.
+           lock (m_Messages)
+           {
+               m_Messages.Clear();
+           }
         }
 
         public void Send(byte[] buffer)
