@@ -121,7 +121,7 @@ public class TaskManager : MonoBehaviour
 				CreateItem2(i, allMisssion[i]);
 			}
 		}
-		isFirstAllMission = true;
+		isFirstAllMission = allMisssion.Count > 0;
 		scrollRect.SetActive(false);
 		scrollRect2.SetActive(true);
 		btn1.transform.GetComponent<Image>().sprite = pressBtn;
@@ -308,21 +308,24 @@ public class TaskManager : MonoBehaviour
 
 
 		//参数
-		PropertyInfo info = ConfigManager.user.innerUser.GetType().GetProperty(mission.param_name);
-		int userparam = (int)info.GetValue(ConfigManager.user.innerUser, null);
+		int userparam = ConfigManager.user.level;
+		if (!mission.param_name.Equals("user_level"))
+		{
+			PropertyInfo info = ConfigManager.user.innerUser.GetType().GetProperty(mission.param_name);
+			userparam = (int)info.GetValue(ConfigManager.user.innerUser, null);
+		}
 		float paramCompare = ((float)userparam / (float)mission.param_value);
 		if (paramCompare >= 1)
 		{
 			paramCompare = 1;
 			button.onClick.AddListener(() =>
 			{
-				// The index is read from the cell's name at click time, so it must match the
-				// current order of dayMisssion.
-				int index = int.Parse(item.name);
+				// The claim uses the mission this cell was built for, so it does not depend on
+				// the current order of dayMisssion.
 				CommonAudioMgr.Instance.PlayButton();
 				Utils.ShowLoading();	//显示加载页面
 
-				StartCoroutine(NetWorkUtils.DoTask(dayMisssion[index].id, (response) =>
+				StartCoroutine(NetWorkUtils.DoTask(mission.id, (response) =>
 				  {
 					  Utils.CloseLoading();	//关闭加载页面
 					  JsonData jd = JsonMapper.ToObject(response);
@@ -473,9 +476,8 @@ public class TaskManager : MonoBehaviour
 			button.onClick.AddListener(() =>
 			{
 				Utils.ShowLoading();	//显示加载页面
-				int index = int.Parse(item.name);
 				CommonAudioMgr.Instance.PlayButton();
-				StartCoroutine(NetWorkUtils.DoTask(allMisssion[int.Parse(item.name)].id, (response) =>
+				StartCoroutine(NetWorkUtils.DoTask(mission.id, (response) =>
 				{
 					Utils.CloseLoading();	//关闭加载页面
 					JsonData jd = JsonMapper.ToObject(response);
