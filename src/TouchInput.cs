@@ -226,7 +226,7 @@ public class TouchInput : MonoBehaviour
     }
     public void PointUp(BaseEventData baseEventData)
     {
-        // Releasing starts the fade; touchId and isTouching are left as they were.
+        // Releasing starts the fade; releasing the steering finger also ends steering and recentres the knob.
         hideStick = true;
         if (touchMode == 0)
         {
@@ -234,6 +234,12 @@ public class TouchInput : MonoBehaviour
         }
         else
         {
+            if (isTouching && touchId == (baseEventData as PointerEventData).pointerId)
+            {
+                isTouching = false;
+                circleSmall.transform.DOKill();
+                circleSmall.transform.localPosition = Vector3.zero;
+            }
         }
     }
     public void HideStick()
