@@ -20,6 +20,11 @@ public class UpdateConfig : MonoBehaviour {
         WWW www = HTTP.Get(NetUrl.get_config, null, null);
 
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Utils.CloseLoading();
+            yield break;
+        }
   
 
         HttpAllConfigs httpConfigs = JSON.Parse<HttpAllConfigs>(www.text);
