@@ -82,7 +82,12 @@ public class View : MonoBehaviour, ViewInterface
 					   r =>
 					   {
 						   gameCamera.orthographicSize = r;
-					   }, vision, 1f);
+					   }, vision, 1f).OnComplete(() =>
+					   {
+						   ushort[] sight = GetSightSize();
+						   if (OnChangeSight != null)
+							   OnChangeSight(sight[0], sight[1]);
+					   });
 		}
 		else
 		{
