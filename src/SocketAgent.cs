@@ -204,7 +204,7 @@ public class SocketAgent : MonoBehaviour
 
 	public void Clear()
 	{
-		// Drops one queued incoming message.
+		// Drops all queued incoming messages.
 		socket.Clear();
 	}
 }

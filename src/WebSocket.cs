@@ -35,7 +35,10 @@ public class WebSocket : SocketInterface
 
         m_Socket.OnMessage += (sender, e) =>
         {
-            m_Messages.Enqueue(e.RawData);
+            lock (m_Messages)
+            {
+                m_Messages.Enqueue(e.RawData);
+            }
         };
     }
 
@@ -49,17 +52,23 @@ public class WebSocket : SocketInterface
     public byte[] Recv()
     {
         // Null means nothing queued, which callers take as the signal to wait a frame.
-        if (m_Messages.Count == 0)
+        lock (m_Messages)
         {
-            return null;
+            if (m_Messages.Count == 0)
+            {
+                return null;
+            }
+            return m_Messages.Dequeue();
         }
-        return m_Messages.Dequeue();
     }
 
     public void Clear()
     {
-        // Removes one queued message; an empty queue throws InvalidOperationException.
-        m_Messages.Dequeue();
+        // Drops all queued messages; an empty queue is left as it is.
+        lock (m_Messages)
+        {
+            m_Messages.Clear();
+        }
     }
 
     public void Send(byte[] buffer)
