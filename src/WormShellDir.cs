@@ -18,6 +18,8 @@ public class WormShellDir : MonoBehaviour {
 
 	void rotation(Vector3 dir)
 	{	
+		if (dir == Vector3.zero)
+			return;
 		// This gives the angle counter-clockwise from +X in 0–360, e.g. moving straight up gives
 		// 90 and straight down gives 270.
 		if (Vector3.Cross (dir, Vector3.right).z < 0)
