@@ -71,8 +71,9 @@ public class TwoGroup : MonoBehaviour
                 memberList[i].transform.FindChild("invate").transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Perfabs/MiniMap/Avatar/" + group.playersInfo[i].avatar);
             }
 
-            // Removing the invite button from a filled slot stops it being used to invite again.
-            Destroy(memberList[i].transform.FindChild("invate").GetComponent<Button>());
+            // Disabling the invite button on a filled slot stops it being used to invite again;
+            // an emptied slot enables it below.
+            memberList[i].transform.FindChild("invate").GetComponent<Button>().enabled = false;
         }
 
 
@@ -82,6 +83,7 @@ public class TwoGroup : MonoBehaviour
         {
             memberList[i].transform.FindChild("name").GetComponent<Text>().text = "等待队友加入";
             memberList[i].transform.FindChild("invate").transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("groupUI/yaoqing");
+            memberList[i].transform.FindChild("invate").GetComponent<Button>().enabled = true;
         }
     }
 }
