@@ -500,6 +500,10 @@ public class ResLoader : MonoBehaviour
         keyValuePairs.Add("token", PlayerPrefsMgr.Token);
         WWW www = HTTP.Get(NetUrl.get_status, keyValuePairs, null);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         Status statusJson = JSON.Parse<HttpStatus>(www.text).status;
         // A match is resumed only when the address, key and map id are all present. The UDP
         // address, mode and team id are copied without being checked.
