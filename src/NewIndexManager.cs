@@ -89,6 +89,7 @@ public class NewIndexManager : MonoBehaviour {
     void OnDestroy() {
         // The Guidance component added in Awake is removed together with this manager.
         Destroy(this.GetComponent<Guidance>());
+        BuyCrystalPanel.DidPruchaseCrystalToReloadUI -= DidPruchaseCrystal;
     }
 
     void Start() {
