@@ -130,6 +130,16 @@ namespace Game.Tests
             Click(E + "/btn_delete");
             Assert.True(Until(() => Count(L) == 2));
             Assert.Equal(new[] { "欢迎来到虫虫世界 0", "新手礼包 1" }, St.Mails.Where(m => m.uid == Me.uid).Select(m => m.title + " " + m.receive).ToArray());
+            // opened once empty, the box offers delete again when mail has come
+            List<Mail> kept = null;
+            OnServer(u => { kept = St.Mails.Where(m => m.uid == u.uid).ToList(); St.Mails.RemoveAll(kept.Contains); });
+            Click(E + "/Close");
+            Open(BG1 + "/Mail");
+            Assert.True(Until(() => Active(E + "/tipText") && !Active(E + "/btn_delete")));
+            Click(E + "/Close");
+            OnServer(u => St.Mails.AddRange(kept));
+            Open(BG1 + "/Mail");
+            Assert.True(Until(() => Count(L) == 2 && Active(E + "/btn_delete")));
             NoErrors();
         }
 
@@ -138,7 +148,11 @@ namespace Game.Tests
         {
             Home(u => { u.count["day_kill_sum"] = 12; u.count["kill_sum"] = 60; });
             const string T = "MainCanvas/TaskPanel", D = T + "/ScrollRect/Content/", A = T + "/ScrollRect2/Content/";
-            Open(BG1 + "/About");
+            Click(BG1 + "/About");
+            // the achievements tab looked at before the lists arrive still shows them later
+            Do("frames 1");
+            Click(T + "/AllTab");
+            Click(T + "/DayTab");
             Assert.True(Until(() => Count(T + "/ScrollRect/Content") == 3 && Text(D + "0/LoadProgress/Text") == "12/10"));
             Assert.False(Active(D + "1/Button"));
             Click(D + "0/Button");
@@ -419,7 +433,11 @@ namespace Game.Tests
             var bg = Find(BG1).transform;
             float x = bg.position.x;
             Do("drag 200 300 900 300");
+            Do("drag 900 300 200 300");   // while it slides: ignored
             Assert.True(Until(() => bg.position.x == x + UnityEngine.Screen.width && Active(BG1 + "/Effect")), bg.position.x + " from " + x);
+            // a later tap is no swipe
+            Do("tap 500 300");
+            Assert.Equal(2, NewIndexManager.indexPanelTranformStatus);
             NoErrors();
         }
 

@@ -21,6 +21,17 @@ namespace Game.Tests
             Assert.True(System.IO.File.Exists(ResHandler.LOCAL_RES_PATH + ResHandler.LOCAL_VERSION_FILE));
             Assert.All(ConfigManager.wormTextureMap.Values, t => Assert.NotNull(t.sprite));
             Assert.Contains(ConfigManager.serverGameRegion, r => r.ping >= 0);
+            // a device whose decimal separator is a comma reads the config's dotted numbers alike
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Boot();
+                Assert.True(Until(() => Active(Buttons)), Screen());
+                Assert.Equal(0.5f, ConfigManager.NodegapR);
+                Assert.Equal(1.5f, ConfigManager.fireflyRushSpeed);
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]

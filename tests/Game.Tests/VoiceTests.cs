@@ -61,6 +61,22 @@ namespace Game.Tests
 
             // Leaving (where the match's end hands on in a 32-bit process): no clip reaches the player any more.
             Assert.True(Until(() => !im.isGroupPlaying), "team clip still playing");
+
+            // A team clip that ends while a world clip plays leaves the world one playing.
+            var sdk = YunvaIM.YunVaImSDK.instance;
+            string shortClip = clip + ".short";   // a clip the voice service did not record plays for 1 s
+            System.IO.File.Copy(clip, shortClip, true);
+            sdk.SendChannelVoiceMessage(clip, 3000, ConfigManager.gameMapId, "", r => { }, "", "");
+            Assert.True(Until(() => im.isPlaying));
+            sdk.SendChannelVoiceMessage(shortClip, 1000, ConfigManager.gameMapId + ConfigManager.gameTeamId, "", r => { }, "", "");
+            Assert.True(Until(() => im.isGroupPlaying) && Until(() => !im.isGroupPlaying));
+            Assert.True(im.isPlaying, "the team clip's end stopped the world one");
+            Assert.True(Until(() => !im.isPlaying, 30));
+            // A world clip that cannot be played (gone before it plays) frees the world channel.
+            sdk.SendChannelVoiceMessage(shortClip, 1000, ConfigManager.gameMapId, "", r => { }, "", "");
+            System.IO.File.Delete(shortClip);
+            Assert.True(Until(() => MatchPlay.Logs.Contains("登录----------------------世界语音播放失败")));
+            Assert.True(Until(() => !im.isPlaying, 1), "the failed clip kept the world channel");
             im.LogOutChannel();
             int heard = MatchPlay.Logs.Count(l => l.StartsWith("登录--wildLength"));
             YunvaIM.YunVaImSDK.instance.SendChannelVoiceMessage(clip, 1000, ConfigManager.gameMapId, "", r => { }, "", "");
