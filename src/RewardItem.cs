@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using Object = UnityEngine.Object;
-using Helps = Helps;
 
 using MyBitConverter = System.BitConverter;
 
