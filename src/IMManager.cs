@@ -233,9 +233,7 @@ public class IMManager : MonoBehaviour {
     }
     public void PlayUrlVioce(ImChannelMessageNotify data) {
         this.isPlaying = true;
-        // The clip is also kept in the shared field data, and the playback thread receives it
-        // together with its start argument.
-        this.data = data;
+        // The playback thread receives the clip together with its start argument.
         // The file time string is passed to the SDK as the playback's ext value, so each playback
         // gets a distinct value.
         string tt = DateTime.Now.ToFileTime().ToString();
@@ -279,7 +277,6 @@ public class IMManager : MonoBehaviour {
         string tt = DateTime.Now.ToFileTime().ToString();
         isGroupPlaying = true;
         GameObject.Find("VoiceBox").GetComponent<VoicePlayMessage>().NeedPlayVoice(data.nickname);
-        this.data = data;
         Thread thread = new Thread(goThread4);
         thread.IsBackground = true;
         thread.Start(new object[] { tt, data });
@@ -324,7 +321,6 @@ public class IMManager : MonoBehaviour {
         ImChatFriendNotify data1 = data as ImChatFriendNotify;
     }
 
-    ImChannelMessageNotify data;
     public void OnCloudMsgLimitNotify(object data) {
     }
 
