@@ -156,7 +156,7 @@ public class FarmFood : MonoBehaviour
         }
         else    //加不满但今天没达到最大值
         {
-            int bufferValue = 30000 - wormFarmcontroller.myworm[worm.FarmFeedNum].today_feed; //虫虫差的经验值
+            int bufferValue = Mathf.Min(FarmFood.foodHp, 30000 - wormFarmcontroller.myworm[worm.FarmFeedNum].today_feed); //这颗星的食物, 不超过今日余量
             wormFarmcontroller.myworm[worm.FarmFeedNum].today_feed += bufferValue;
             wormFarmcontroller.myworm[worm.FarmFeedNum].progress += bufferValue;
             worm.farmFoodNum += bufferValue;

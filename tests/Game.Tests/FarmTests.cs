@@ -71,6 +71,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStarBelowTheDailyLimitFeedsOnlyItsFood()
+        {
+            // 2000 left today: more than hp 10 still needs, less than it and the next level.
+            OpenFarm(w => w.today_feed = 28000);
+            Feed("mid");
+            Assert.True(Until(() => Farm.myworm[0].today_feed != 28000));
+            Wait(1);
+            Assert.Equal(28025, Farm.myworm[0].today_feed);
+            Assert.Equal(25, Farm.myworm[0].progress);
+        }
+
+        [Fact]
         public void InspectsAWorm()
         {
             OpenFarm();
