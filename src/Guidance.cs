@@ -185,6 +185,12 @@ public class Guidance : MonoBehaviour
                             StartCoroutine(NetWorkUtils.DoTask(ConfigManager.missions[i].id, new NetWorkUtils.NetworkCompletion((string res) =>
                             {
                                 Utils.CloseLoading();
+                                JsonData dat = JsonMapper.ToObject(res);
+                                if ((int)dat["code"] != 200)
+                                {
+                                    Utils.ShowDialogCommon(Localization.Instance.GetFail, GameObject.Find("MainCanvas"));
+                                    return;
+                                }
                                 Utils.ShowDialogCommon(Localization.Instance.GetSucess, GameObject.Find("MainCanvas"),
                                     () =>
                                     {
@@ -192,8 +198,8 @@ public class Guidance : MonoBehaviour
                                         // dialog is dismissed, not when the reward arrives.
                                         GameObject.Find("IndexPanel").GetComponent<NewIndexManager>().ShowShopFinger();
                                     });
-                                // Step 2 is stored only after the task reply, so a failed claim
-                                // leaves the player at step 1 on the next launch.
+                                // Step 2 is stored only after a successful task reply; a failed
+                                // claim shows the failure and leaves the step at 1.
                                 PlayerPrefsMgr.GuidanceStep = 2;
                                 // Only Summon is unmasked and re-enabled. Everything else stays
                                 // locked from the step 1 masking.

@@ -458,6 +458,13 @@ namespace Game.Tests
             Assert.True(Find(BG1 + "/Summon").GetComponent<Button>().enabled);
             Answer(Localization.Instance.GetSucess);
             Assert.NotNull(Find(BG1 + "/Summon/finger(Clone)"));
+            // the supply offered again once claimed: refused, the step stays
+            PlayerPrefsMgr.GuidanceStep = 1;
+            Find(IP).GetComponent<Guidance>().GuidanceGetReplenishment();
+            Click(A + "/Get");
+            Assert.True(Says(Localization.Instance.GetFail));
+            Assert.Equal(1, PlayerPrefsMgr.GuidanceStep);
+            Answer(Localization.Instance.GetFail);
             // back from the training ground with the fight's reward already claimed: refused, the step stays
             OnServer(u => { u.signs.Add("firstFight"); u.done[22] = "all"; });
             PlayerPrefsMgr.GuidanceStep = 7;
