@@ -238,6 +238,9 @@ public class Utils : MonoBehaviour {
 			// object is destroyed.
 			StartCoroutine(NetWorkUtils.CreateWeChatPay(position, response => {
 				print("--------------response:" + response);
+				// Closed before parsing, as Alipay does, so a reply that is not JSON leaves no
+				// loading screen behind.
+				CloseLoading ();
 				// Expects JSON with an integer "code". Only 200 leads on to "cashBill.pay_info".
 				// Any other code shows the PayFail dialog under "MainCanvas".
 				JsonData resultData = JsonMapper.ToObject (response);
@@ -253,9 +256,6 @@ public class Utils : MonoBehaviour {
 				} else {
 					ShowDialogCommon (Localization.Instance.PayFail, GameObject.Find ("MainCanvas"));
 				}
-				// WeChat closes the loading screen only after the native call returns. Alipay
-				// closes it first, before parsing. Both do this only when the callback runs.
-				CloseLoading ();
 			}));
 		});
 		Button alipay = ob.gameObject.transform.FindChild("alipay").GetComponent<Button>();
