@@ -325,8 +325,8 @@ public class Index : MonoBehaviour
                 }
                 userWormList.Add(canUseWorm);
                 AddStartWormItem(i + "", _wormtype);
+                i++;
             }
-            i++;
         }
 
         // Always six item slots, named "0" to "5". Each click handler parses its name back as its
