@@ -77,12 +77,14 @@ public class ResLoader : MonoBehaviour
     {
         yield return StartCoroutine(RefreshApiUrl());
         deviceId = SystemInfo.deviceUniqueIdentifier;
-        // This Android bridge is called unconditionally, so on a non-Android player the
-        // AndroidJavaClass call fails and ProgressMethod never starts.
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        // The Android bridge is called only on Android; elsewhere the channel keeps its default.
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("SendChannel", "suibian");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            jo.Call("SendChannel", "suibian");
+        }
         PlayerPrefsMgr.DeviceId = deviceId;
         StartCoroutine(ProgressMethod());
     }
