@@ -26,6 +26,7 @@ public class IMManager : MonoBehaviour {
     int wildLength = 2;
     string worldCard = "0x001";
     string groupCard = "0x002";
+    int loginRetries;
 
     void Start() {
         // The path is fixed once at startup, so every recording in this session writes to the same
@@ -95,8 +96,9 @@ public class IMManager : MonoBehaviour {
                 Debug.Log(string.Format("账号登录失败，错误消息：{0}", data.msg));
                 // If account login fails, the client logs out and then calls LoginYunVa again with
                 // the same payload. A failed channel login calls it again without logging out.
+                // Both share three retries in all.
                 YunVaImSDK.instance.YunVaLogOut();
-                LoginYunVa(tt);
+                if (loginRetries++ < 3) LoginYunVa(tt);
             }
         }, delegate (YunvaIM.ImChannelLoginResp data1) {
             Debug.Log("登录---------------------------data1：" + data1.result);
@@ -104,7 +106,7 @@ public class IMManager : MonoBehaviour {
                 Debug.Log(string.Format("频道登录成功..." + data1.wildCard.Count, string.Empty));
             } else {
                 Debug.Log(string.Format("频道登录失败...", string.Empty) + data1.msg);
-                LoginYunVa(tt);
+                if (loginRetries++ < 3) LoginYunVa(tt);
             }
         });
         Debug.Log("登录---------------------------222：" + tt);
